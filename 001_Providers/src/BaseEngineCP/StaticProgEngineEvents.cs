@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BaseTypes;
+using ChannelsTreeFormat = BaseTypes.ChannelsTreeFormat;
 using BaseEngine;
 
 namespace BaseEngineCP

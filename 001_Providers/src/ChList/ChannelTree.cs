@@ -3,7 +3,6 @@ using BaseTypes.ChannelsTreeFormat;
 using ChList.File;
 using NoPCL;
 using Providers;
-using ProviderService.BaseTypes.Streem;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1181,7 +1180,7 @@ namespace ChList
 
 
             // Unsort keeps the current order, so only the parameter changes.
-            if (m_Parameters.m_SortType != ChList.BaseTypes.ChannelsTreeFormat.ESortType.Unsort)
+            if (m_Parameters.m_SortType != BaseTypes.ChannelsTreeFormat.ESortType.Unsort)
             {
                 foreach (Node n in Nodes)
                 {
@@ -1876,7 +1875,7 @@ namespace ChList
             return FindChannel(channel, Nodes);
         }
 
-        private Node FindChannel(ChList.BaseTypes.Channel channel, NodesCollection nodes)
+        private Node FindChannel(BaseTypes.Channel channel, NodesCollection nodes)
         {
             foreach (Node node in nodes)
             {

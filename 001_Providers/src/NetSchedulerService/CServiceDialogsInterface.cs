@@ -1,4 +1,3 @@
-using ArchiveUtilities.SpecificPlaylist;
 using ChList;
 using ExchangeHub.AppUpdate;
 using ProvidersEngine;
@@ -10,10 +9,7 @@ using BaseTypes;
 using System.Collections.Generic;
 using EngineWrapper.ProgEngine;
 using ExchangeHub;
-using ExchangeHub.UpdaterHistory;
 using NetSchedulerService;
-using ProvidersEngine.Populators;
-using CPC.Playlist;
 
 namespace NetSchedulerService
 {

@@ -395,7 +395,7 @@ namespace NetSchedulerService
                 return IntPtr.Zero;
             }
 
-            public BaseEngineCP.IUIPlayerForProgEngineManager CreatePlayerForProgEngineManager(MeldaTraGraph en, BaseEngineCP.IEnginePlatformApi api)
+            public BaseEngineCP.IUIPlayerForProgEngineManager CreatePlayerForProgEngineManager(ProgDvbGraph en, BaseEngineCP.IEnginePlatformApi api)
             {
                 return new MeldaTraUIPlayerForProgEngineManager();
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ChList.File;
 using NoPCL;
 using BaseTypes;
+using ChannelsTreeFormat = BaseTypes.ChannelsTreeFormat;
 
 namespace ChList.Storage
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BaseTypes;
 using EPG.Data;
-using EPG.Core;
 
 namespace EPG.UI
 {

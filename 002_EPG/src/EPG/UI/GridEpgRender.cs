@@ -9,7 +9,7 @@ using Tools;
 using IPDev.Skins;
 using EPG.Data;
 using BaseTypes;
-using ProgDvbNet;
+using MeldaTraNet;
 using EPG.UIForms;
 
 namespace EPG.UI

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 
 using EPG.Data;
-using EPG.Forms;
 
 using BaseTypes;
 using Tools;
@@ -34,7 +33,7 @@ namespace EPG.UI {
       if (vScrollBarIndentPanel != null) {
         // The ruler height scales with the UI scale option. The whole assignment is wrapped so
         // that a missing options object leaves the designer height in place.
-        TimeScaleHeight = (int)(40 * ProgDvbNet.CMyOptions._m.UI.m_ScaleF);
+        TimeScaleHeight = (int)(40 * MeldaTraNet.CMyOptions._m.UI.m_ScaleF);
       }
       } catch {
       }

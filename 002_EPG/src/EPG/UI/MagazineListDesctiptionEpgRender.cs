@@ -1,8 +1,4 @@
 using System.Windows.Forms;
-using IPDev.Skins.Utils;
-using ProgGuide.Core;
-using IPDev.EPG;
-using ProgGuide.Core.Controls;
 
 namespace EPG.UI
 {

@@ -9,7 +9,7 @@ using IPDev.Skins;
 using EPG.Data;
 using EPG.UIForms;
 using BaseTypes;
-using EPG.Tools;
+using Tools;
 using CrossPlatformCpp;
 
 namespace EPG.UI

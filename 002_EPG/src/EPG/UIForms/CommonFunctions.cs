@@ -39,7 +39,7 @@ namespace EPG.UIForms
 			DateTime dtStart = DateTime.MinValue;
 			DateTime dtEnd = DateTime.MinValue;
 			// When no bounds are returned, the event is treated as not archived.
-			if (!api.IEpgRenderBackAPI_GetArchiveBounds(id, out dtStart, out dtEnd))
+			if (!api.IEpgRenderBackAPI_GetArchiveBounds(id, ref dtStart, ref dtEnd))
 				return false;
 
 			// Only the end time is tested, so an event still counts when it started before the

@@ -1,4 +1,3 @@
-using TvCore.Objects;
 using Providers.Satellite.TranspondersBase;
 
 namespace Providers.Satellite.Objects

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Providers.Satellite;
 using Tools;
-using ChList.Import.M3uFormat;
 using NoPCL;
 
 namespace Providers.Satellite.TranspondersBase

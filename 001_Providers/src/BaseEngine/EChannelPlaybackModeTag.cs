@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseEngine
+{
+    public enum EChannelPlaybackModeTag
+    {
+        None,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseEngine
+{
+    public enum ESetChildChannelMode
+    {
+        Normal,
+        ApplyDynamicUrlValue,
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseEngine
+{
+    public enum EVideoRenderCaps
+    {
+        VRC_Supported,
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseEngine
+{
+    public class Mosaic
+    {
+        public enum EResult
+        {
+        }
+    }
+}

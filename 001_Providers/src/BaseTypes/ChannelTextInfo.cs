@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseTypes
+{
+    public class ChannelTextInfo
+    {
+        public Channel m_Channel;
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseTypes
+{
+    public struct DvbModulationPack
+    {
+        public EModulationValues Modulation;
+        public EFecValues FEC;
+        public ERollOffValues RollOff;
+        public EPilotValues Pilot;
+    }
+}

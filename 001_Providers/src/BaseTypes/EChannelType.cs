@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseTypes
+{
+    public enum EChannelType
+    {
+        Other = 2,
+    }
+}

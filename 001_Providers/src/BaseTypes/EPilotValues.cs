@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseTypes
+{
+    public enum EPilotValues
+    {
+        NotDefined,
+        On,
+        Off,
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseTypes
+{
+    public enum ERollOffValues
+    {
+        NotDefined,
+        r20,
+        r25,
+        r35,
+    }
+}

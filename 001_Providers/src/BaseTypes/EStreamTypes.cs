@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace BaseTypes
+{
+    public enum EStreamTypes
+    {
+        Audio,
+        Subtitle,
+    }
+}

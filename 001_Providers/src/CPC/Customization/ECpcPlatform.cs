@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace CPC.Customization
+{
+    public enum ECpcPlatform
+    {
+        Windows_UWP_Win,
+        Windows_UWP_XBOX,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace CPC.Customization
+{
+    public static class GlobalCPC
+    {
+        public static bool IsWinCodecsMode;
+        public static ECpcPlatform CpcPlatform;
+    }
+}

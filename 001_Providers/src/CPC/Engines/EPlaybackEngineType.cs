@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace CPC.Engines
+{
+    public enum EPlaybackEngineType
+    {
+        MeldaTraEngine,
+        ChromecastPlus,
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+using System.Collections.Generic;
+using NoPCL;
+
+namespace CPC.Helpers
+{
+    public delegate PclFolder GetAppDataFolderHandler(string appFolderName);
+}

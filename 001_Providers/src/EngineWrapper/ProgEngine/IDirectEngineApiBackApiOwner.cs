@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace EngineWrapper.ProgEngine
+{
+    public interface IDirectEngineApiBackApiOwner
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace EngineWrapper
+{
+    public static class ProgEngineWrapper
+    {
+        public static CPC.Engines.ProgEngineWrapperManager Owner;
+    }
+}

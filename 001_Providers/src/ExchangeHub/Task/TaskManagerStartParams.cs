@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace ExchangeHub.Task
+{
+    public class TaskManagerStartParams
+    {
+        public TaskManagerStartParams() { }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace NetSchedulerService
+{
+    static class Program
+    {
+        static void Main(string[] args) { throw new NotImplementedException(); }
+    }
+}

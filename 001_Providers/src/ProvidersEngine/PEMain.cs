@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+using ProvidersEngine;
+
+public class PEMain
+{
+    public static PEMain st;
+    public ProvidersEngine.InitParameters InitParameters;
+}

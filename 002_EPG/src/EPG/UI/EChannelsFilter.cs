@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace EPG.UI
+{
+    public enum EChannelsFilter
+    {
+        AllFromFromMgazine,
+        CurrentFolder,
+        CurrentChannelList,
+    }
+}

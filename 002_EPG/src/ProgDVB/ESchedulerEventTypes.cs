@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace ProgDVB
+{
+    public enum ESchedulerEventTypes
+    {
+        Record,
+        Reminder,
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ProgGuide
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main(string[] args) { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Example
+{
+    static class TranspondersExample
+    {
+        public static void Run(string folder) { throw new NotImplementedException(); }
+    }
+}
