@@ -1,7 +1,7 @@
-using System;
-using System.Collections.Generic;
-
 namespace ProvidersEngine
 {
+    /// <summary>
+    /// Run by an options dialog once the user has accepted it.
+    /// </summary>
     public delegate void DialogResultAction();
 }

@@ -1,8 +1,11 @@
 using System;
-using System.Collections.Generic;
 
 namespace ProvidersEngine
 {
+    /// <summary>
+    /// Runs calls on the host's main thread. The args are params so a call may pass the delegate
+    /// alone.
+    /// </summary>
     public interface ISyncController
     {
         void SyncController_BeginInvoke(Delegate method, params object[] args);

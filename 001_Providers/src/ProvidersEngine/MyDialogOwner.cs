@@ -1,10 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace ProvidersEngine
 {
+    /// <summary>
+    /// The window a providers-engine dialog is shown over; the service has none, so it carries
+    /// nothing.
+    /// </summary>
     public class MyDialogOwner
     {
-        public MyDialogOwner() { }
     }
 }

@@ -1,9 +1,27 @@
 using System;
-using System.Collections.Generic;
 using ProvidersEngine;
 
+/// <summary>
+/// The providers engine's state: set by ProvidersEngineInterface.Init and kept until the next Init.
+/// </summary>
 public class PEMain
 {
     public static PEMain st;
     public ProvidersEngine.InitParameters InitParameters;
+
+    public PEMain(InitParameters initParameters)
+    {
+        InitParameters = initParameters;
+    }
+
+    /// <summary>
+    /// Logs through the host's back API; without one the line goes to the console.
+    /// </summary>
+    internal void Log(string s)
+    {
+        if (InitParameters.BackApi != null)
+            InitParameters.BackApi.BackApi_Log(s);
+        else
+            Console.WriteLine(s);
+    }
 }

@@ -1,12 +1,50 @@
 using System;
-using System.Collections.Generic;
+using Providers;
+using ProvidersEngine.Scheduler;
 
 namespace ProvidersEngine
 {
+    /// <summary>
+    /// Start and end of the providers engine: the host's channel list, the providers and tuner
+    /// sources, and the scheduler table.
+    /// </summary>
     public static class ProvidersEngineInterface
     {
-        public static void Init(InitParameters prms, object param2) { throw new NotImplementedException(); }
-        public static void Done() { throw new NotImplementedException(); }
-        public static void AfterInitOfUI() { throw new NotImplementedException(); }
+        /// <summary>
+        /// Loads the channel list the host gives (an old single-file list is converted and saved
+        /// at once) and creates the providers and tuner-source managers. ip may be null.
+        /// </summary>
+        public static void Init(InitParameters prms, IInitProgress ip)
+        {
+            PEMain.st = new PEMain(prms);
+
+            ChList.ChannelList._m = prms.ChannelList;
+            bool needSaveAfterOldFormat;
+            prms.ChannelList.LoadAll(out needSaveAfterOldFormat, ip);
+            if (needSaveAfterOldFormat)
+                prms.ChannelList.Save(new ChList.SaveParameters() { bIncludeExt = true });
+            PEMain.st.Log(String.Format("Channel list loaded: {0} channels", prms.ChannelList.GetChannelsCount()));
+
+            ProvidersManager._m = new ProvidersManager();
+            TvSourcesManager._m = new TvSourcesManager();
+        }
+
+        /// <summary>
+        /// Runs once the host is ready to act on scheduled tasks: loads the scheduler table.
+        /// </summary>
+        public static void AfterInitOfUI()
+        {
+            SchedulerProcessor.Load(PEMain.st.InitParameters.ApplicationDataPath);
+        }
+
+        /// <summary>
+        /// Undoes Init and AfterInitOfUI, except the channel list, which the host unloads itself.
+        /// </summary>
+        public static void Done()
+        {
+            SchedulerProcessor.Unload();
+            TvSourcesManager._m = null;
+            ProvidersManager._m = null;
+        }
     }
 }
