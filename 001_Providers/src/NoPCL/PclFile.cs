@@ -9,8 +9,17 @@ namespace NoPCL
         public abstract bool IsExists();
         public abstract void DeleteFile();
         public abstract Stream OpenExistsStreamForRead();
+        /// <summary>
+        /// Creates the file, or empties it when it exists.
+        /// </summary>
+        public abstract Stream OpenStreamForWrite();
+        /// <summary>
+        /// Called after the last stream of the file is closed, for platforms that hold the file open.
+        /// </summary>
         public abstract void AfterCloseLastStream();
         public abstract DateTime GetWriteDateTime();
         public abstract void WriteAllLinesDef(string[] lines);
+        public abstract string GetPath();
+        public override string ToString() { return GetPath(); }
     }
 }

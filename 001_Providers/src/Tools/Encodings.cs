@@ -1,10 +1,23 @@
 using System;
-using System.Collections.Generic;
+using System.Text;
 
 namespace Tools
 {
     public static class Encodings
     {
-        public static System.Text.Encoding GetEncoding(int codepage) { throw new NotImplementedException(); }
+        /// <summary>
+        /// A code page the platform does not have gives UTF-8.
+        /// </summary>
+        public static Encoding GetEncoding(int codepage)
+        {
+            try
+            {
+                return Encoding.GetEncoding(codepage);
+            }
+            catch (Exception)
+            {
+                return Encoding.UTF8;
+            }
+        }
     }
 }

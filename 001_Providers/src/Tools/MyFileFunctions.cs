@@ -1,11 +1,24 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 
 namespace Tools
 {
     public static class MyFileFunctions
     {
-        public static System.Xml.XmlReader CreateXmlReader(TextReader reader) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Reader for documents from outside: a DOCTYPE is skipped without loading its DTD, and
+        /// comments and processing instructions are left out.
+        /// </summary>
+        public static XmlReader CreateXmlReader(TextReader reader)
+        {
+            XmlReaderSettings settings = new XmlReaderSettings();
+            settings.DtdProcessing = DtdProcessing.Ignore;
+            settings.XmlResolver = null;
+            settings.IgnoreComments = true;
+            settings.IgnoreProcessingInstructions = true;
+            settings.CheckCharacters = false;
+            return XmlReader.Create(reader, settings);
+        }
     }
 }

@@ -1,10 +1,15 @@
 using System;
-using System.Collections.Generic;
 
 namespace Tools
 {
     public class TimeFormat
     {
-        public static string ShortTimeStringUtc(DateTime utc) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The local time of a UTC moment in the user's short time format, e.g. 20:15.
+        /// </summary>
+        public static string ShortTimeStringUtc(DateTime utc)
+        {
+            return DateTime.SpecifyKind(utc, DateTimeKind.Utc).ToLocalTime().ToString("t");
+        }
     }
 }
