@@ -1,10 +1,20 @@
-using System;
-using System.Collections.Generic;
-
 namespace NetSchedulerService
 {
+    /// <summary>
+    /// The service's side of the providers engine's back API.
+    /// </summary>
     public class ServiceBackApiImplementation : ProvidersEngine.IBackApi
     {
-        internal ServiceBackApiImplementation(EngineAndProvidersManager owner) { }
+        EngineAndProvidersManager m_Owner;
+
+        internal ServiceBackApiImplementation(EngineAndProvidersManager owner)
+        {
+            m_Owner = owner;
+        }
+
+        public void BackApi_Log(string s)
+        {
+            ServiceTools.Log(s);
+        }
     }
 }

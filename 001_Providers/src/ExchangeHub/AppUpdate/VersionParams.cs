@@ -1,8 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace ExchangeHub.AppUpdate
 {
+    /// <summary>
+    /// A newer version of the program, as shown by the new-version notification.
+    /// </summary>
     public class VersionParams
     {
     }

@@ -1,10 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace ExchangeHub.Task
 {
+    /// <summary>
+    /// What TaskManager.Start is given; the service starts it with the defaults.
+    /// </summary>
     public class TaskManagerStartParams
     {
-        public TaskManagerStartParams() { }
     }
 }
