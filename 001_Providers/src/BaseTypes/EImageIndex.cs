@@ -6,5 +6,9 @@ namespace BaseTypes
     public enum EImageIndex
     {
         VideoFree,
+        VideoCrypted,
+        RadioFree,
+        RadioCrypted,
+        Data,
     }
 }
