@@ -3,11 +3,16 @@ using System.Collections.Generic;
 
 namespace ChList
 {
+    /// <summary>
+    /// What ChannelList.Save writes.
+    /// </summary>
     public class SaveParameters
     {
-        public SaveParameters() { }
+        /// <summary>Also save the channel trees that hold channels of the saved devices.</summary>
         public bool bIncludeTrees;
+        /// <summary>Also save the channels' extended data (addition links).</summary>
         public bool bIncludeExt;
-        public List<uint> DevIDList;
+        /// <summary>Devices whose groups are saved; null saves every group.</summary>
+        public List<uint> DevIDList = new List<uint>();
     }
 }
