@@ -22,9 +22,9 @@ namespace Tests.Channels
             Assert.Equal(7, list.GetChannelsCount());
             Assert.All(Fx.All(list), c => Assert.Equal(Channel.EScannerTag.New, c.m_ScannerTag));
 
+            ChannelTree tree = Fx.Tree(list);
             Channel news = list.FindBy(0, "News");
-            news.m_Caption = "My News";
-            news.m_UserChangedFlags |= EUserChangedFlags.Caption;
+            tree.OnRename(tree.FindChannel(news), "My News");
 
             List<Channel> rescan = Fx.SatScan();
             rescan.RemoveAll(c => c.m_Caption == "Sport");
@@ -40,6 +40,7 @@ namespace Tests.Channels
             Assert.Equal(Channel.EScannerTag.New, list.FindBy(0, "Kids").m_ScannerTag);
             Assert.Equal(Channel.EScannerTag.New, list.FindBy(0, "Web").m_ScannerTag);
             Assert.Equal(8, list.GetChannelsCount());
+            Assert.Equal("Kids", tree.FindBy(0, "Kids").Text);
         }
 
         [Fact]
@@ -80,6 +81,20 @@ namespace Tests.Channels
             ChannelID other = movies.m_ID;
             other.m_DevID = new DeviceID(7);
             Assert.Null(list.FindChannel(other));
+        }
+
+        [Fact]
+        public void CurrentChannelList_IsTheShownTreeOrEveryChannel()
+        {
+            string dir;
+            ChannelList list = Fx.Filled(out dir);
+            var current = BaseTypes.ChannelsTreeFormat.ESubListType.CurrentChannelList;
+            Assert.Equal(7, list.GetSubChannelListProc(current, null, null).Count);
+            ChannelTree tree = Fx.Tree(list, new UiTree());
+            tree.DeleteSelectedOrList(new List<Node>() { tree.FindBy(0, "News") });
+            List<Channel> shown = list.GetSubChannelListProc(current, null, null);
+            Assert.Equal(6, shown.Count);
+            Assert.DoesNotContain(list.FindBy(0, "News"), shown);
         }
 
         [Fact]

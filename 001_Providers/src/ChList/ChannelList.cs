@@ -141,6 +141,26 @@ namespace ChList
         }
 
         /// <summary>
+        /// The current channel list is the tree a UI shows, without one the first tree, and
+        /// without trees every channel.
+        /// </summary>
+        public override List<Channel> GetSubChannelListProc(BaseTypes.ChannelsTreeFormat.ESubListType type, Channel transponder_current, List<string> folders)
+        {
+            if (type != BaseTypes.ChannelsTreeFormat.ESubListType.CurrentChannelList)
+                return base.GetSubChannelListProc(type, transponder_current, folders);
+            ChannelTree tree = m_UiShownTree != null ? m_UiShownTree : (m_Trees.Count > 0 ? m_Trees[0] : null);
+            if (tree == null)
+                return base.GetSubChannelListProc(BaseTypes.ChannelsTreeFormat.ESubListType.All, transponder_current, folders);
+            List<Channel> result = new List<Channel>();
+            foreach (Node n in tree)
+            {
+                if (n.Type == Node.EType.Channel)
+                    result.Add(n.Channel);
+            }
+            return result;
+        }
+
+        /// <summary>
         /// A UI tells which tree its control shows (null control: none).
         /// </summary>
         public void SetUiChannelTree(IUIChannelTree ui, ChannelTree shownTree)
