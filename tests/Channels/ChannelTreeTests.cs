@@ -176,7 +176,7 @@ namespace Tests.Channels
             Assert.True(tree.m_History.Undo());
             Assert.True(tree.m_History.Undo());
             Assert.Equal(before, Fx.Show(tree));
-            Assert.Equal(0, tree.GetDeletedChannels().Count);
+            Assert.Empty(tree.GetDeletedChannels());
             Assert.True(tree.m_History.Redo());
             Assert.Equal("[Alpha: Sport, Radio] [Web: Web, Web Radio]", Fx.Show(tree));
         }
