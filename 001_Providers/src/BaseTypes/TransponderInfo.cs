@@ -1,11 +1,11 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseTypes
 {
+    /// <summary>
+    /// One entry of a transponder list: frequency in kHz, symbol rate in symbols/s (bandwidth in Hz
+    /// for DVB-T/ISDB-T), polarisation and modulation for DVB-S; name and address for IPTV.
+    /// </summary>
     public class TransponderInfo
     {
-        public TransponderInfo() { }
         public int m_Frequency;
         public int m_SymbolRate;
         public bool m_IsVertPol;

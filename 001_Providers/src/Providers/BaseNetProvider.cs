@@ -1,9 +1,13 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers
 {
-    public class BaseNetProvider
+    /// <summary>
+    /// A provider whose channels come over the network rather than from a tuner.
+    /// </summary>
+    public class BaseNetProvider : Provider
     {
+        public BaseNetProvider()
+        {
+            m_TunerType = BaseTypes.ETunerTypes.IPTV;
+        }
     }
 }

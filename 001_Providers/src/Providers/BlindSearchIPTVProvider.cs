@@ -1,9 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers
 {
-    public class BlindSearchIPTVProvider
+    /// <summary>
+    /// IPTV channels found by searching a range of network addresses.
+    /// </summary>
+    public class BlindSearchIPTVProvider : BaseNetProvider
     {
     }
 }

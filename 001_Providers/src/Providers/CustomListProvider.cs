@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers
 {
-    public class CustomListProvider : Providers.Provider
+    /// <summary>
+    /// IPTV channels from an M3U list; m_TransponderListID names the list (a list of the IPTV
+    /// transponder folders, or its address).
+    /// </summary>
+    public class CustomListProvider : BaseNetProvider
     {
     }
 }

@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers
 {
-    public class DvbTunerProvider
+    /// <summary>
+    /// Channels from a DVB-C, DVB-T/ISDB-T or ATSC tuner; m_TransponderListID names the region
+    /// list it scans.
+    /// </summary>
+    public class DvbTunerProvider : Provider
     {
     }
 }

@@ -1,9 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers
 {
-    public class ProgMediaClientProvider
+    /// <summary>
+    /// Channels served by a media server on the network.
+    /// </summary>
+    public class ProgMediaClientProvider : BaseNetProvider
     {
     }
 }

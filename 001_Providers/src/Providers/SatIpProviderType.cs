@@ -1,9 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers
 {
-    public class SatIpProviderType
+    /// <summary>
+    /// A satellite tuner reached over the network (SAT>IP server).
+    /// </summary>
+    public class SatIpProviderType : SatelliteTunerProvider
     {
     }
 }

@@ -1,11 +1,33 @@
 using System;
-using System.Collections.Generic;
 
 namespace Providers
 {
-    public class SatelliteTunerProvider
+    /// <summary>
+    /// Channels from a satellite tuner; m_TransponderListID holds the satellite position in tenths
+    /// of a degree, east positive.
+    /// </summary>
+    public class SatelliteTunerProvider : DvbTunerProvider
     {
-        public static string GetPositionTextFixed(int pos) { throw new NotImplementedException(); }
-        public static string GetPositionText(int pos) { throw new NotImplementedException(); }
+        public SatelliteTunerProvider()
+        {
+            m_TunerType = BaseTypes.ETunerTypes.DVB_S;
+        }
+
+        /// <summary>
+        /// Position in tenths of a degree as text: 192 gives "19.2E", -300 gives "30.0W".
+        /// </summary>
+        public static string GetPositionText(int pos)
+        {
+            int a = Math.Abs(pos);
+            return string.Format("{0}.{1}{2}", a / 10, a % 10, pos < 0 ? "W" : "E");
+        }
+
+        /// <summary>
+        /// Same text right-aligned to six characters so lists line up: 192 gives " 19.2E".
+        /// </summary>
+        public static string GetPositionTextFixed(int pos)
+        {
+            return GetPositionText(pos).PadLeft(6);
+        }
     }
 }

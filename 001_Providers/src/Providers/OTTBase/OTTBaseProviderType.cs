@@ -1,9 +1,13 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers.OTTBase
 {
-    public class OTTBaseProviderType
+    /// <summary>
+    /// Channels from an online TV service reached through its web API.
+    /// </summary>
+    public class OTTBaseProviderType : BaseNetProvider
     {
+        public OTTBaseProviderType()
+        {
+            m_TunerType = BaseTypes.ETunerTypes.OnlineTV;
+        }
     }
 }

@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers.Satellite.Objects
 {
-    public class Lnb
+    /// <summary>
+    /// LNB of a satellite source tree.
+    /// </summary>
+    public class Lnb : TvSourceItem
     {
+        public Lnb(TvSourceItem parent) : base(parent) { }
     }
 }

@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers.Satellite.Objects
 {
-    public class Positioner
+    /// <summary>
+    /// DiSEqC positioner (motor) of a satellite source tree.
+    /// </summary>
+    public class Positioner : TvSourceItem
     {
+        public Positioner(TvSourceItem parent) : base(parent) { }
     }
 }

@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers.Satellite.Objects
 {
-    public class Switch
+    /// <summary>
+    /// DiSEqC switch of a satellite source tree.
+    /// </summary>
+    public class Switch : TvSourceItem
     {
+        public Switch(TvSourceItem parent) : base(parent) { }
     }
 }

@@ -512,9 +512,7 @@ namespace Providers.Satellite.TranspondersBase
         /// </summary>
         private bool SaveIPTVPlayList(List<TransponderInfo> list, string current_id)
         {
-            // The path is built by concatenating the folder object with a string, with no
-            // separator added.
-            string filename = GetTranspondersPath2(ETunerTypes.IPTV, true) + current_id + ".m3u";
+            string filename = Path.Combine(GetTranspondersPath2(ETunerTypes.IPTV, true).GetPath(), current_id + ".m3u");
             try
             {
                 List<string> lines = new List<string>();
