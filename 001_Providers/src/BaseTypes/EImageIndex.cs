@@ -3,8 +3,11 @@ using System.Collections.Generic;
 
 namespace BaseTypes
 {
-    public enum EImageIndex
-    {
-        VideoFree,
-    }
+	/// <summary>
+	/// Index of a channel's type icon in the channel-type image list.
+	/// </summary>
+	public enum EImageIndex
+	{
+		VideoFree,
+	}
 }

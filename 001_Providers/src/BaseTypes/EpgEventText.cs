@@ -3,11 +3,28 @@ using System.Collections.Generic;
 
 namespace BaseTypes
 {
-    public class EpgEventText
-    {
-        public EpgEventText(string caption, string description) { }
-        public EpgEventText(string caption, string description, string additionDescription) { }
-        public string Caption;
-        public string Description;
-    }
+	/// <summary>
+	/// Texts of a guide event in one language.
+	/// </summary>
+	public class EpgEventText
+	{
+		public string Caption;
+		public string Description;
+		/// <summary>
+		/// Extra details (category, credits, ...), empty when the source has none.
+		/// </summary>
+		public string AdditionDescription;
+
+		public EpgEventText(string caption, string description)
+			: this(caption, description, string.Empty)
+		{
+		}
+
+		public EpgEventText(string caption, string description, string additionDescription)
+		{
+			Caption = caption;
+			Description = description;
+			AdditionDescription = additionDescription;
+		}
+	}
 }

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 
 namespace BaseTypes
 {
-    public class NewEpgEventParams
-    {
-        public ChannelID ChannelID;
-    }
+	/// <summary>
+	/// Raw address of a guide event from the stream: the channel ID the engine read it for.
+	/// </summary>
+	public class NewEpgEventParams
+	{
+		public ChannelID ChannelID;
+	}
 }

@@ -3,9 +3,15 @@ using System.Collections.Generic;
 
 namespace EPG.Data
 {
-    public class XmlInfo
-    {
-        public XmlInfo() { }
-        public Dictionary<string, string> m_DocAttrs;
-    }
+	/// <summary>
+	/// Attributes of the root "tv" element of the last XMLTV file read.
+	/// </summary>
+	public class XmlInfo
+	{
+		public Dictionary<string, string> m_DocAttrs = new Dictionary<string, string>();
+
+		public XmlInfo()
+		{
+		}
+	}
 }
