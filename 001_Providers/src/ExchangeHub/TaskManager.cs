@@ -1,12 +1,26 @@
 using System;
 using System.Collections.Generic;
+using ExchangeHub.Task;
 
 namespace ExchangeHub
 {
-    public class TaskManager
-    {
-        public static TaskManager _m;
-        public Tools.LogFile m_Log;
-        public void Start(ExchangeHub.Task.TaskManagerStartParams startParams) { throw new NotImplementedException(); }
-    }
+	/// <summary>
+	/// Runs the background exchange tasks of the program. Nothing here reaches the network, so
+	/// starting only keeps the parameters.
+	/// </summary>
+	public class TaskManager
+	{
+		public static TaskManager _m = new TaskManager();
+		/// <summary>
+		/// Written to the trace output.
+		/// </summary>
+		public Tools.LogFile m_Log = new Tools.LogFile(null);
+		TaskManagerStartParams m_StartParams;
+
+		public void Start(TaskManagerStartParams startParams)
+		{
+			m_StartParams = startParams;
+			m_Log.WriteLine("TaskManager started");
+		}
+	}
 }
