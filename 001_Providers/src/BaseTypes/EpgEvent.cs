@@ -25,6 +25,7 @@ namespace BaseTypes
 		public byte Content;
 		public Dictionary<uint, EpgEventText> Strings = new Dictionary<uint, EpgEventText>();
 		bool m_bAdditionDescriptor;
+		static readonly LanguageID g_English = LanguageID.From2Chars("en");
 
 		public EpgEvent()
 		{
@@ -62,10 +63,9 @@ namespace BaseTypes
 				foundLanguage = id;
 				return t;
 			}
-			LanguageID en = LanguageID.From2Chars("en");
-			if (Strings.TryGetValue(en.UIntValue, out t))
+			if (Strings.TryGetValue(g_English.UIntValue, out t))
 			{
-				foundLanguage = en;
+				foundLanguage = g_English;
 				return t;
 			}
 			foreach (KeyValuePair<uint, EpgEventText> kv in Strings)
