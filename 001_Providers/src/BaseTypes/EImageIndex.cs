@@ -3,11 +3,8 @@ using System.Collections.Generic;
 
 namespace BaseTypes
 {
-	/// <summary>
-	/// Index of a channel's type icon in the channel-type image list.
-	/// </summary>
-	public enum EImageIndex
-	{
-		VideoFree,
-	}
+    public enum EImageIndex
+    {
+        VideoFree,
+    }
 }
