@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
+    /// <summary>
+    /// Customised engine build the pre-init runs in; None is the standard engine.
+    /// </summary>
     public enum ECustomMode
     {
+        None,
     }
 }

@@ -1,9 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
     public enum EEnginePlayBackMode
     {
+        Live,
+        TimeShift,
+        File,
     }
 }

@@ -1,9 +1,15 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
+    /// <summary>
+    /// Tuner or stream state of a graph; the engine reports it as an int (OnChangeTunerState).
+    /// </summary>
     public enum ENetworkConnectionStatus
     {
+        Unknown,
+        Connecting,
+        Buffering,
+        Connected,
+        NoSignal,
+        Error,
     }
 }

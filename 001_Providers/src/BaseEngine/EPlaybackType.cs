@@ -1,10 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
     public enum EPlaybackType
     {
         PT_Channel,
+        PT_File,
+        PT_Archive,
     }
 }

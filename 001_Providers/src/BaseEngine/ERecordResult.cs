@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
     public enum ERecordResult
     {
+        OK,
+        NotPossible,
+        FileError,
+        NoSpace,
     }
 }

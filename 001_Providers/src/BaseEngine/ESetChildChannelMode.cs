@@ -1,8 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
+    /// <summary>
+    /// Normal opens the channel; ApplyDynamicUrlValue re-applies a resolved address to the channel
+    /// already open on the graph.
+    /// </summary>
     public enum ESetChildChannelMode
     {
         Normal,

@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
     public enum EVideoFormatType
     {
+        Unknown,
+        MPEG2,
+        H264,
+        H265,
     }
 }

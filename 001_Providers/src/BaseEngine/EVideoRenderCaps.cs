@@ -1,10 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
     public enum EVideoRenderCaps
     {
+        VRC_NotSupported,
         VRC_Supported,
     }
 }

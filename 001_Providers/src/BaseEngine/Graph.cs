@@ -1,12 +1,36 @@
 using System;
-using System.Collections.Generic;
+using BaseEngineCP;
 
 namespace BaseEngine
 {
+    /// <summary>
+    /// Host-side handle of an engine graph; every question goes to the engine.
+    /// </summary>
     public class Graph
     {
-        public Graph(GraphID id) { }
-        public object IsAnyRecordingInGraph() { throw new NotImplementedException(); }
-        public void Close() { throw new NotImplementedException(); }
+        public GraphID m_ID;
+
+        public Graph(GraphID id)
+        {
+            m_ID = id;
+        }
+
+        /// <summary>
+        /// A recording running in this graph, or null when the graph records nothing.
+        /// </summary>
+        public RecordProcessID? IsAnyRecordingInGraph()
+        {
+            IntPtr rec = IEnginePlatformApi.g_EnginePlatformApi.EnAPI_Graph_GetObject(m_ID, IEnginePlatformApi.EObjectType.AnyRecordID);
+            if (rec == IntPtr.Zero)
+                return null;
+            return new RecordProcessID(m_ID, (int)rec);
+        }
+
+        public void Close()
+        {
+            IEnginePlatformApi.g_EnginePlatformApi.EnAPI_Graph_Close(m_ID);
+            if (EngineWrapper.ProgEngineWrapper.Owner != null)
+                EngineWrapper.ProgEngineWrapper.Owner.RemoveGraph(m_ID);
+        }
     }
 }

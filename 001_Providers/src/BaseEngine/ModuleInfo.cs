@@ -1,9 +1,12 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
+    /// <summary>
+    /// One entry of a module list (device, codec or CA module) and whether it is enabled.
+    /// </summary>
     public class ModuleInfo
     {
+        public string m_ID;
+        public string m_Name;
+        public bool m_Enabled;
     }
 }

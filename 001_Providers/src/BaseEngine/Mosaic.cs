@@ -1,12 +1,15 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
+    /// <summary>
+    /// Mosaic (several channels in one picture) request results.
+    /// </summary>
     public class Mosaic
     {
         public enum EResult
         {
+            OK,
+            NoSignal,
+            Error,
         }
     }
 }

@@ -1,11 +1,32 @@
 using System;
-using System.Collections.Generic;
+using BaseEngineCP;
 
 namespace BaseEngine
 {
     public static class StaticEngine
     {
-        public static void Start() { throw new NotImplementedException(); }
-        public static void Stop() { throw new NotImplementedException(); }
+        /// <summary>
+        /// Starts the engine set by EnginePlatformApiCPCImp; a refusal throws, as the service's
+        /// Start expects.
+        /// </summary>
+        public static void Start()
+        {
+            if (!IEnginePlatformApi.g_EnginePlatformApi.EnAPI_Start())
+                throw new Exception("Engine start failed");
+        }
+
+        /// <summary>
+        /// Detaches the back API first so the stopping engine calls nothing back, then stops it.
+        /// The playback engine made for it goes too, so a later start makes a new one.
+        /// </summary>
+        public static void Stop()
+        {
+            IEnginePlatformApi api = IEnginePlatformApi.g_EnginePlatformApi;
+            if (api == null)
+                return;
+            api.EnAPI_UnregistrationBackApi();
+            api.EnAPI_Stop();
+            CPC.Engines.Main.Engines.Current = null;
+        }
     }
 }

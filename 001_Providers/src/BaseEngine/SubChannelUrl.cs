@@ -1,9 +1,11 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine
 {
+    /// <summary>
+    /// A sub-channel of a stream (another audio or video variant) reached by its own address.
+    /// </summary>
     public class SubChannelUrl
     {
+        public string m_Caption;
+        public string m_Url;
     }
 }

@@ -1,11 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseTypes
 {
     public enum EStreamTypes
     {
+        Video,
         Audio,
         Subtitle,
+        Teletext,
     }
 }

@@ -1,10 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace EngineWrapper
 {
     public static class ProgEngineWrapper
     {
+        /// <summary>
+        /// Set by CPC.Engines.ProgEngineWrapperManager.Init.
+        /// </summary>
         public static CPC.Engines.ProgEngineWrapperManager Owner;
     }
 }

@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace BaseEngine.DeviceInfo
 {
     public enum EState
     {
+        NotStarted,
+        Started,
+        Busy,
+        Error,
     }
 }

@@ -1,9 +1,10 @@
-using System;
-using System.Collections.Generic;
 using BaseEngine;
 
 namespace CPC.Customization
 {
+    /// <summary>
+    /// Customised engine mode handed to the engine's pre-init.
+    /// </summary>
     public static class CpcEnginesCustomManager
     {
         public static ECustomMode EngineCustomMode;

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-
 namespace CPC.Engines
 {
     public enum EPlaybackEngineType

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using BaseEngine;
 using BaseEngineCP;
 using BaseTypes;
@@ -7,6 +6,10 @@ using NoPCL;
 
 namespace CPC.Engines
 {
+    /// <summary>
+    /// The host of the engines (the service's CDCPCOwner): dialogs, UI threads, players and
+    /// defaults.
+    /// </summary>
     public interface ICpcEnginesManagerOwner
     {
         EnginesSettings.EAc3PlaybackWay GetDefaultAc3Way();
@@ -17,6 +20,7 @@ namespace CPC.Engines
         void Threads_AlwaysAsyncUIRun(SimpleEventHandler action);
         bool Threads_IsAppNotStoped();
         void IAppMainWindow_SetAppCaption(Channel ch, string fname);
+        bool CheckAndShowLimitMessage();
         void Dlg_OnRecordErrorMessag(ERecordResult rr, string fname);
         void Dlg_SpeedResult(int frames, int durationMS, int scale100ms);
         void Dlg_ImpossibleInRecord();
@@ -36,8 +40,10 @@ namespace CPC.Engines
         ChList.Node FindNodeInTrees(Channel ch);
         void CloseApp();
         void Sleep();
+        MeldaTraCommon.EngineFunctions.IChannelInformationFromStreamOwner GetIChannelInformationFromStreamOwner();
         void SendRemoteControlKey(string key);
         void System_TryRunAceStreamEngine();
         IntPtr GetMainWinHandleForEngineStart();
+        IUIPlayerForProgEngineManager CreatePlayerForProgEngineManager(EngineWrapper.ProgEngine.ProgDvbGraph en, IEnginePlatformApi api);
     }
 }

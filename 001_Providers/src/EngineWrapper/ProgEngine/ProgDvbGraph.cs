@@ -1,13 +1,17 @@
-using System;
-using System.Collections.Generic;
 using BaseEngine;
 using BaseEngineCP;
 
 namespace EngineWrapper.ProgEngine
 {
+    /// <summary>
+    /// A graph the playback engine opened, with the host's player that shows it.
+    /// </summary>
     public class ProgDvbGraph : BaseEngine.Graph
     {
         public IUIPlayerForProgEngineManager _UIPlayerForProgEngineManager;
-        public ProgDvbGraph(GraphID id) : base(id) { }
+
+        public ProgDvbGraph(GraphID id) : base(id)
+        {
+        }
     }
 }
