@@ -72,8 +72,16 @@ namespace EngineWrapper.ProgEngine
 
         void Log(string s)
         {
-            if (m_LogLevel > 0 && !string.IsNullOrEmpty(m_LogPath))
+            if (m_LogLevel <= 0 || string.IsNullOrEmpty(m_LogPath))
+                return;
+            try
+            {
                 File.AppendAllText(Path.Combine(m_LogPath, "engine.log"), DateTime.Now.ToString("s") + " " + s + Environment.NewLine);
+            }
+            catch (IOException)
+            {
+                // A log that cannot be written is skipped; the engine goes on.
+            }
         }
 
         public override bool IsPossible() { return true; }

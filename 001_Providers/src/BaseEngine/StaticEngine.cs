@@ -17,7 +17,7 @@ namespace BaseEngine
 
         /// <summary>
         /// Detaches the back API first so the stopping engine calls nothing back, then stops it.
-        /// The playback engine made for it goes too, so a later start makes a new one.
+        /// The playback engine made for it and its current graph go too, so a later start begins anew.
         /// </summary>
         public static void Stop()
         {
@@ -27,6 +27,7 @@ namespace BaseEngine
             api.EnAPI_UnregistrationBackApi();
             api.EnAPI_Stop();
             CPC.Engines.Main.Engines.Current = null;
+            EngineWrapper.ProgEngine.CurrentGraph.m_ID = new GraphID();
         }
     }
 }
