@@ -42,7 +42,7 @@ namespace Tests.Transponders
         [MethodImpl(MethodImplOptions.NoInlining)]
         MuxTablesManager Manager()
         {
-            CPC.Customization.GlobalCPC.CpcPlatform = CPC.Customization.ECpcPlatform.Windows_Desktop;
+            CPC.Customization.GlobalCPC.CpcPlatform = CPC.Customization.ECpcPlatform.Windows;
             SetFolders(m_Root);
             return MuxTablesManager._m = new MuxTablesManager();
         }
