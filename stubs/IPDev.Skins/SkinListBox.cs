@@ -1,10 +1,12 @@
-using System;
-using System.Collections.Generic;
+// Stand-in for the skinned-controls library: a plain ListBox.
+using System.Windows.Forms;
 
 namespace IPDev.Skins
 {
-    public class SkinListBox : System.Windows.Forms.ListBox
+    public class SkinListBox : ListBox
     {
-        public SkinListBox() { }
+        public SkinListBox()
+        {
+        }
     }
 }

@@ -1,10 +1,16 @@
+// Stand-in for the skinned-controls library: marks whether a property is offered to skin editing.
 using System;
-using System.Collections.Generic;
 
 namespace IPDev.Skins
 {
-    public class SkinPropertyAttribute : System.Attribute
+    [AttributeUsage(AttributeTargets.Property)]
+    public class SkinPropertyAttribute : Attribute
     {
-        public SkinPropertyAttribute(bool visible) { }
+        private readonly bool m_Visible;
+
+        public SkinPropertyAttribute(bool visible)
+        {
+            m_Visible = visible;
+        }
     }
 }

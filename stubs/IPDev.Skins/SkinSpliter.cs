@@ -1,11 +1,20 @@
-using System;
-using System.Collections.Generic;
+// Stand-in for the skinned-controls library: a plain Splitter that keeps the skin regions it is given.
+using System.Windows.Forms;
 
 namespace IPDev.Skins
 {
-    public class SkinSpliter : System.Windows.Forms.Splitter
+    public class SkinSpliter : Splitter
     {
-        public SkinSpliter() { }
-        public SkinRegionCollection SkinRegions;
+        private SkinRegionCollection m_SkinRegions;
+
+        public SkinSpliter()
+        {
+        }
+
+        public SkinRegionCollection SkinRegions
+        {
+            get { return m_SkinRegions; }
+            set { m_SkinRegions = value; }
+        }
     }
 }

@@ -1,10 +1,12 @@
-using System;
-using System.Collections.Generic;
+// Stand-in for the skinned-controls library: a plain TextBox.
+using System.Windows.Forms;
 
 namespace IPDev.Skins
 {
-    public class SkinTextBox : System.Windows.Forms.TextBox
+    public class SkinTextBox : TextBox
     {
-        public SkinTextBox() { }
+        public SkinTextBox()
+        {
+        }
     }
 }

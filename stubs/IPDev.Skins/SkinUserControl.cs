@@ -1,10 +1,12 @@
-using System;
-using System.Collections.Generic;
+// Stand-in for the skinned-controls library: a plain UserControl, drawn by WinForms itself.
+using System.Windows.Forms;
 
 namespace IPDev.Skins
 {
-    public class SkinUserControl : System.Windows.Forms.UserControl
+    public class SkinUserControl : UserControl
     {
-        public SkinUserControl() { }
+        public SkinUserControl()
+        {
+        }
     }
 }

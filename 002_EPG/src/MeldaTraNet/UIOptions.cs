@@ -1,10 +1,10 @@
-using System;
-using System.Collections.Generic;
-
 namespace MeldaTraNet
 {
     public class UIOptions
     {
-        public float m_ScaleF;
+        /// <summary>
+        /// Scale of the user interface: fonts and fixed pixel sizes are multiplied by it (1 = 100 %).
+        /// </summary>
+        public float m_ScaleF = 1f;
     }
 }
