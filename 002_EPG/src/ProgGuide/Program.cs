@@ -23,8 +23,6 @@ namespace ProgGuide
 
             string startupFile = args.Length > 0 ? Path.GetFullPath(args[0]) : null;
             Application.Run(new ProgGuideForm(startupFile));
-            // The form writes its settings into the ini when it closes; they reach the disk here.
-            ini.Save();
         }
 
         /// <summary>
