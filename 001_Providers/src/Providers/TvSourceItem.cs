@@ -1,14 +1,24 @@
-using System;
-using System.Collections.Generic;
-
 namespace Providers
 {
+    /// <summary>
+    /// A node of the tree of TV sources (a source, the satellites under it, ...).
+    /// </summary>
     public class TvSourceItem
     {
-        public TvSourceItem(TvSourceItem parent) { }
+        /// <summary>
+        /// How far a search for a channel's source may reach. Full2: the source of the channel's
+        /// device, else any started source of the channel's tuner type.
+        /// </summary>
         public enum EObjectFindMode
         {
             Full2,
+        }
+
+        public readonly TvSourceItem m_Parent;
+
+        public TvSourceItem(TvSourceItem parent)
+        {
+            m_Parent = parent;
         }
     }
 }

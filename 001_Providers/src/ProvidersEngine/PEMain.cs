@@ -9,17 +9,12 @@ public class PEMain
     public static PEMain st;
     public ProvidersEngine.InitParameters InitParameters;
 
-    public PEMain(InitParameters initParameters)
-    {
-        InitParameters = initParameters;
-    }
-
     /// <summary>
     /// Logs through the host's back API; without one the line goes to the console.
     /// </summary>
     internal void Log(string s)
     {
-        if (InitParameters.BackApi != null)
+        if (InitParameters != null && InitParameters.BackApi != null)
             InitParameters.BackApi.BackApi_Log(s);
         else
             Console.WriteLine(s);

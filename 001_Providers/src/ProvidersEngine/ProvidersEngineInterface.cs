@@ -16,7 +16,7 @@ namespace ProvidersEngine
         /// </summary>
         public static void Init(InitParameters prms, IInitProgress ip)
         {
-            PEMain.st = new PEMain(prms);
+            PEMain.st = new PEMain() { InitParameters = prms };
 
             ChList.ChannelList._m = prms.ChannelList;
             bool needSaveAfterOldFormat;
@@ -44,7 +44,7 @@ namespace ProvidersEngine
         {
             SchedulerProcessor.Unload();
             TvSourcesManager._m = null;
-            ProvidersManager._m = null;
+            ProvidersManager._m = new ProvidersManager();
         }
     }
 }
