@@ -50,7 +50,8 @@ namespace NetSchedulerService
             }
 
             string fname = MakeFileName(task);
-            int seconds = (int)Math.Ceiling((task.UtcEnd - ChannelTime.UtcNow()).TotalSeconds);
+            // At least one second: a duration of 0 or less would record without end.
+            int seconds = Math.Max(1, (int)Math.Ceiling((task.UtcEnd - ChannelTime.UtcNow()).TotalSeconds));
             string answer = EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi.OsWrapper.EnAPI_Record_ThStart(graphID, fname, false, seconds, (int)task.m_FinishCommand);
             RecordProcessID id;
             if (!RecordProcessID.TryParse(graphID, answer, out id))
