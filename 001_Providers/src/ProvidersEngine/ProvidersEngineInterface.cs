@@ -11,18 +11,15 @@ namespace ProvidersEngine
     public static class ProvidersEngineInterface
     {
         /// <summary>
-        /// Loads the channel list the host gives (an old single-file list is converted and saved
-        /// at once) and creates the providers and tuner-source managers. ip may be null.
+        /// Loads the channel list the host gives (an old single-file list is converted) and creates
+        /// the providers and tuner-source managers. ip may be null.
         /// </summary>
         public static void Init(InitParameters prms, IInitProgress ip)
         {
             PEMain.st = new PEMain() { InitParameters = prms };
 
             ChList.ChannelList._m = prms.ChannelList;
-            bool needSaveAfterOldFormat;
-            prms.ChannelList.LoadAll(out needSaveAfterOldFormat, ip);
-            if (needSaveAfterOldFormat)
-                prms.ChannelList.Save(new ChList.SaveParameters() { bIncludeExt = true });
+            prms.ChannelList.Load(ip);
             PEMain.st.Log(String.Format("Channel list loaded: {0} channels", prms.ChannelList.GetChannelsCount()));
 
             ProvidersManager._m = new ProvidersManager();
