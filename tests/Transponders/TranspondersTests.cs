@@ -198,7 +198,7 @@ namespace Tests.Transponders
                 l.RemoveAt(1);
                 m.SaveTranspondersList(l, id);
                 back = Load(m, id);
-                Assert.Equal(1, back.Count);
+                Assert.Single(back);
                 Assert.Equal(new object[] { l[0].m_Frequency, l[0].m_SymbolRate, l[0].m_DvbModulationPack.Modulation, l[0].m_ChName }, new object[] { back[0].m_Frequency, back[0].m_SymbolRate, back[0].m_DvbModulationPack.Modulation, back[0].m_ChName });
                 Assert.Equal(2, Load(m, id, true).Count);
             }
@@ -296,6 +296,29 @@ namespace Tests.Transponders
             TransponderInfo t = new TransponderInfo { m_Frequency = freq, m_SymbolRate = sr, m_ChName = name };
             t.m_DvbModulationPack.Modulation = mod;
             Assert.Equal(caption, ListInfo.GetTransponderCaption(t, true, type));
+        }
+
+        [Fact]
+        public void NewTreeTakesTheProvidersScanPointAndKind()
+        {
+            ProvidersManager._m = new ProvidersManager();
+            ProvidersManager._m.AddProvider(new SatelliteTunerProvider { m_DeviceID = new DeviceID(3), m_Lnb = 1, m_Caption = "Astra", m_TransponderListID = new CTransponderListID(ETunerTypes.DVB_S, 192) });
+            YouTubeProvider yt = new YouTubeProvider { m_DeviceID = new DeviceID(DeviceID.NetDeviceFlag | 5) };
+            ProvidersManager._m.AddProvider(yt);
+
+            ChList.ChannelTree sat = new ChList.ChannelTree();
+            sat.New("Sat", null, "sat.tree");
+            Channel ch = new Channel { m_TunerType = ETunerTypes.DVB_S, m_Lnb = 1, m_Position = 192 };
+            ch.m_ID.m_DevID = new DeviceID(3);
+            Assert.True(sat.IsScanPointPressent(new ShortProviderID(ch)));
+            Assert.Equal(ChList.ChannelTree.ETypeOfTree.Satellite, sat.GetTypeOfTree());
+            Assert.Equal("Astra", ProvidersManager.stGetProviderCaptionByShortProviderID(new ShortProviderID(ch)));
+            ch.m_Position = 130;
+            Assert.Equal("DVB_S 0x3", ProvidersManager.stGetProviderCaptionByShortProviderID(new ShortProviderID(ch)));
+
+            ChList.ChannelTree tube = new ChList.ChannelTree();
+            tube.New("Clips", yt, "yt.tree");
+            Assert.Equal(ChList.ChannelTree.ETypeOfTree.YouTube, tube.GetTypeOfTree());
         }
 
         [Theory]

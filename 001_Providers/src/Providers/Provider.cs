@@ -17,7 +17,7 @@ namespace Providers
         public string m_Caption = "";
         public Providers.Satellite.CTransponderListID m_TransponderListID;
 
-        public ShortProviderID GetShortProviderID()
+        public virtual ShortProviderID GetShortProviderID()
         {
             ShortProviderID id = new ShortProviderID();
             id.m_TunerType = m_TunerType;

@@ -8,9 +8,25 @@ namespace Providers
     /// </summary>
     public class SatelliteTunerProvider : DvbTunerProvider
     {
+        /// <summary>
+        /// The LNB of the device the satellite is received through.
+        /// </summary>
+        public int m_Lnb;
+
         public SatelliteTunerProvider()
         {
             m_TunerType = BaseTypes.ETunerTypes.DVB_S;
+        }
+
+        /// <summary>
+        /// Satellite channels carry their LNB and position, so the scan point does too.
+        /// </summary>
+        public override BaseTypes.ShortProviderID GetShortProviderID()
+        {
+            BaseTypes.ShortProviderID id = base.GetShortProviderID();
+            id.m_Lnb = m_Lnb;
+            id.m_Position = GetTranponderListID().SatPosition;
+            return id;
         }
 
         /// <summary>
