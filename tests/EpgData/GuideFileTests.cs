@@ -216,8 +216,10 @@ namespace Tests.EpgData
 			EpgExport.ExportToHTML(file, st, Channels(st), De);
 
 			string html = File.ReadAllText(file);
+			System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.GetCultureInfo("de");
+			DateTime start = new DateTime(2024, 1, 15, 9, 30, 0, DateTimeKind.Utc).ToLocalTime();
 			foreach (string s in new[] { "<h2>Alpha</h2>", "<h2>Beta</h2>", "Nachrichten", "Weltnachrichten", "Film", "Late show",
-				Tools.TimeFormat.ShortTimeStringUtc(new DateTime(2024, 1, 15, 9, 30, 0)) })
+				start.ToString("D", ci), start.ToString("t", ci) + " - " + start.AddHours(1).ToString("t", ci) })
 				Assert.Contains(s, html);
 			Assert.DoesNotContain("World news", html);
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -71,11 +72,21 @@ namespace EPG.Data
 		}
 
 		/// <summary>
-		/// A page with a section per channel: its programmes by day, each with start and end time
-		/// and its texts in lngID (or the nearest language the programme has).
+		/// A page with a section per channel: its programmes by local day, each with start and end
+		/// time, dates and times written as lngID's culture writes them, and its texts in lngID (or
+		/// the nearest language the programme has).
 		/// </summary>
 		public static void ExportToHTML(string fileName, EpgDataStorage storage, List<EpgChannel> channels, LanguageID lngID)
 		{
+			CultureInfo ci;
+			try
+			{
+				ci = CultureInfo.GetCultureInfo(lngID.Get2Chars());
+			}
+			catch (ArgumentException)
+			{
+				ci = CultureInfo.CurrentCulture;
+			}
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("<!DOCTYPE html>");
 			sb.AppendFormat("<html lang=\"{0}\"><head><meta charset=\"utf-8\"><title>TV Guide</title></head><body>\r\n", lngID.Get2Chars());
@@ -91,11 +102,11 @@ namespace EPG.Data
 						if (local.Date != day)
 						{
 							day = local.Date;
-							sb.AppendFormat("<tr><th colspan=\"2\">{0}</th></tr>\r\n", WebUtility.HtmlEncode(day.ToLongDateString()));
+							sb.AppendFormat("<tr><th colspan=\"2\">{0}</th></tr>\r\n", WebUtility.HtmlEncode(day.ToString("D", ci)));
 						}
 						EpgEventText t = ev.GetDefaultEpgText(lngID);
 						sb.AppendFormat("<tr><td>{0} - {1}</td><td><b>{2}</b>",
-							Tools.TimeFormat.ShortTimeStringUtc(ev.UtcTime), Tools.TimeFormat.ShortTimeStringUtc(ev.UtcEndTime), WebUtility.HtmlEncode(t.Caption));
+							local.ToString("t", ci), local.Add(ev.Duration).ToString("t", ci), WebUtility.HtmlEncode(t.Caption));
 						if (!string.IsNullOrEmpty(t.Description))
 							sb.AppendFormat("<br>{0}", WebUtility.HtmlEncode(t.Description));
 						if (!string.IsNullOrEmpty(t.AdditionDescription))
