@@ -329,6 +329,48 @@ namespace Tests.Engine
         }
 
         [Fact]
+        public void GuideEventFromTheStream_LandsInTheMainEpgStorage()
+        {
+            ChList.ChannelList oldList = ChList.ChannelList._m;
+            EPG.Data.EpgDataStorage oldStorage = EPG.EpgInstance.MainStorage;
+            string dir = Path.Combine(Path.GetTempPath(), "enginetest-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                if (Providers.ProvidersManager._m == null)
+                    Providers.ProvidersManager._m = new Providers.ProvidersManager();
+                Channel ch = Ch(0x10001, 11727000, 101, "News");
+                ch.m_TunerType = ETunerTypes.DVB_S;
+                new ChList.ChannelList(NoPCL.API.Owner.Folder_FromPath(dir)).Load(null);
+                ChList.ImportChannelsParams p = new ChList.ImportChannelsParams();
+                p.Channels.Add(ch);
+                ChList.ChannelList._m.ImportChannels(p);
+                EPG.EpgInstance.MainStorage = new EPG.Data.EpgDataStorage();
+                StaticProgEngineEvents.OnAddNewEvent = EPG.EpgInstance.MainStorage.AddNewEventFromEngine;   // as the service's start does
+
+                long start = JniTextConvertor.UtcToJniTime(new DateTime(2026, 8, 1, 20, 0, 0, DateTimeKind.Utc));
+                m_Owner.OnAddEpgEvent(101, 11727000, 0x10001, 0x50, 1, 0x23, start, 3600, "ger\nNachrichten\nDer Tag||||eng\nNews\nThe day\nin short");
+                m_Owner.OnAddEpgEvent(102, 11727000, 0x10001, 0x50, 1, 0, start, 60, "eng\nNot in the list\n");
+
+                Assert.Equal(1, EPG.EpgInstance.MainStorage.GetTotalChannelsCount());
+                EpgEvent ev = Assert.Single(EPG.EpgInstance.MainStorage.FindGlobal(ch.m_ID).Events);
+                Assert.Equal(new DateTime(2026, 8, 1, 21, 0, 0), ev.UtcEndTime);
+                Assert.Equal(0x23, ev.Content);
+                EpgEventText en = ev.GetDefaultEpgText(LanguageID.From2Chars("en"));
+                Assert.Equal("News", en.Caption);
+                Assert.Equal("The day\nin short", en.Description);
+                Assert.Equal("Nachrichten", ev.GetDefaultEpgText(LanguageID.From2Chars("de")).Caption);
+            }
+            finally
+            {
+                StaticProgEngineEvents.OnAddNewEvent = null;
+                ChList.ChannelList._m = oldList;
+                EPG.EpgInstance.MainStorage = oldStorage;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void TextSubtitles_AreSplitIntoLinesAndNullClears()
         {
             var got = new List<Tuple<int, string, List<string>>>();

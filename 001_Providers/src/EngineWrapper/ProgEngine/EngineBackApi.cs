@@ -121,8 +121,9 @@ namespace EngineWrapper.ProgEngine
         /// <summary>
         /// A guide event read from the stream. The text holds one block per language, blocks
         /// joined with "||||": the language code (ISO 639-2) on the first line, the caption on the
-        /// second, the description on the rest. The event goes to StaticProgEngineEvents.OnAddNewEvent
-        /// (the main EPG storage's receiver) under the channel devID/transponderID/sid.
+        /// second, the description on the rest; content is the DVB content byte. The event goes to
+        /// StaticProgEngineEvents.OnAddNewEvent (the main EPG storage's receiver) under the channel
+        /// devID/transponderID/sid.
         /// </summary>
         public void OnAddEpgEvent(int sid, ulong transponderID, uint devID, int tid, int nid, int content, long utcTime, int duration, string text)
         {
@@ -136,6 +137,7 @@ namespace EngineWrapper.ProgEngine
             EpgEvent ev = new EpgEvent();
             ev.UtcTime = JniTextConvertor.JniTimeToUtc(utcTime);
             ev.Duration = TimeSpan.FromSeconds(duration);
+            ev.Content = (byte)content;
             foreach (string block in JniTextConvertor.MySplit(text, JniTextConvertor.ListSeparator))
             {
                 List<string> lines = JniTextConvertor.MySplit(block.Trim('\r', '\n'));
