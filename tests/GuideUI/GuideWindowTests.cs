@@ -1,0 +1,272 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Windows.Forms;
+using EPG.UI;
+using EPG.UIForms;
+using Xunit;
+
+namespace Tests.GuideUI
+{
+    /// <summary>
+    /// The jobs of the guide window, run on the window as the program starts it.
+    /// </summary>
+    public class GuideWindowTests
+    {
+        static string Gzip(string file)
+        {
+            string gz = file + ".gz";
+            using (FileStream o = File.Create(gz))
+            using (GZipStream z = new GZipStream(o, CompressionMode.Compress))
+            using (FileStream i = File.OpenRead(file))
+                i.CopyTo(z);
+            return gz;
+        }
+
+        static TestGuideForm Opened(GuideFixture fx)
+        {
+            TestGuideForm form = new TestGuideForm(fx.WriteXmlTv("guide.xml"));
+            TestGuideForm.Pump(() => form.Render.GetEpgChannelList().Count == 2);
+            return form;
+        }
+
+        [Fact]
+        public void G1_OpensCommandLineDroppedAndRecentFiles()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                string xml = form.FileName;
+                Assert.Equal(new[] { "Alpha", "Beta" }, form.ChannelCaptions());
+
+                string gz = Gzip(xml);
+                form.Drop(gz);
+                Assert.Equal(gz, form.FileName);
+                Assert.Equal(new[] { "Alpha", "Beta" }, form.ChannelCaptions());
+
+                form.Call("fileToolStripMenuItem_DropDownOpening");
+                ToolStripMenuItem recent = form.Field<ToolStripMenuItem>("recentFilesToolStripMenuItem");
+                Assert.Equal(new[] { gz, xml }, recent.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                recent.DropDownItems[1].PerformClick();
+                Assert.Equal(xml, form.FileName);
+                Assert.Equal(12, form.Render.EpgStorage.GetTotalEventsCount());
+            }
+        }
+
+        [Fact]
+        public void G1_BrokenFileShowsImportError()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                Form shown = null;
+                Timer closer = new Timer() { Interval = 100 };
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f != form && shown == null)
+                        {
+                            shown = f;
+                            f.Close();
+                        }
+                };
+                closer.Start();
+                form.Drop(fx.WriteFile("broken.xml", "not a guide"));
+                closer.Stop();
+
+                Assert.NotNull(shown);
+                Assert.Empty(form.Render.GetEpgChannelList());
+            }
+        }
+
+        [Fact]
+        public void G2_SwitchingViewsKeepsChannelAndTime_NowGoesToNow()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                BaseTypes.ChannelID beta = form.ChannelID("Beta");
+                form.Render.Goto(beta, fx.Start.AddHours(3).AddMinutes(10));
+                foreach (ERender r in new[] { ERender.Grid, ERender.EpgCaptionsList, ERender.EpgMagazineList })
+                {
+                    form.Switch(r);
+                    Assert.Equal(r, form.Render.GetRenderType());
+                    Assert.Equal(0, beta.CompareIDes(form.Render.CurrentChannelID));
+                    Assert.Equal(fx.Start.AddHours(3), form.Render.CurrentEpgEventTime);
+                }
+
+                form.Field<ToolStripButton>("NowToolStripButton2").PerformClick();
+                Assert.Equal(0, beta.CompareIDes(form.Render.CurrentChannelID));
+                Assert.Equal(fx.Start.AddHours(2), form.Render.CurrentEpgEventTime);
+            }
+        }
+
+        [Theory]
+        [InlineData("abc", null, 100)]
+        [InlineData("20", null, 100)]
+        [InlineData("1300", null, 100)]
+        [InlineData("120 %", null, 120)]
+        [InlineData("1190", "ZoomInToolStripButton7", 1200)]
+        [InlineData("60", "ZoomOutToolStripButton6", 50)]
+        public void G2_ZoomBoxAndButtonsKeepTo50To1200(string typed, string button, int zoom)
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = new TestGuideForm(null))
+            {
+                form.Field<ToolStripComboBox>("ZoomToolStripComboBox1").Text = typed;
+                if (button != null)
+                    form.Field<ToolStripButton>(button).PerformClick();
+                Assert.Equal(zoom, form.Settings.GetZoom(form.Render.GetRenderType()));
+            }
+        }
+
+        [Fact]
+        public void G2_ViewStylePresetZoomAndPanelRestoredOnNextStart()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            {
+                using (TestGuideForm form = new TestGuideForm(null))
+                {
+                    form.Switch(ERender.Grid);
+                    ((GridEpgRender)form.Render).DescriptionPanel.Height = 77;
+                    form.Settings.m_ListStyle = "m0";
+                    form.Switch(ERender.EpgCaptionsList);
+                    form.Field<ToolStripComboBox>("ZoomToolStripComboBox1").Text = "150%";
+                    form.Close();
+                }
+
+                fx.InitStrings();
+                using (TestGuideForm form = new TestGuideForm(null))
+                {
+                    Assert.Equal(ERender.EpgCaptionsList, form.Render.GetRenderType());
+                    Assert.Equal("150%", form.Field<ToolStripComboBox>("ZoomToolStripComboBox1").Text);
+                    // m0 has bold captions, the list's own l0 has not.
+                    RParams.Parameter caption = new RParams(form.Render).List.First(p => p.ID == RParams.EID.CaptionFont);
+                    Assert.True(((System.Drawing.Font)caption.Value).Bold);
+
+                    form.Switch(ERender.Grid);
+                    Assert.Equal(77, ((GridEpgRender)form.Render).DescriptionPanel.Height);
+                }
+            }
+        }
+
+        [Fact]
+        public void G3_SelectedProgrammeShowsDescription_ContextMenu_CopiesText()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                form.Switch(ERender.Grid);
+                form.Render.Goto(form.ChannelID("Alpha"), fx.Start.AddHours(2).AddMinutes(5));
+                Assert.Contains("Alpha Sport and weather 2", ((GridEpgRender)form.Render).DescriptionTextBox.Text);
+
+                form.Call("EventContextMenuStrip1_Opening", new CancelEventArgs());
+                ToolStripMenuItem copy = form.Field<ToolStripMenuItem>("EventCopyToClipboardToolStripMenuItem1");
+                Assert.True(copy.Enabled);
+                copy.PerformClick();
+                Assert.Equal(CommonFunctions.GetEventAsText(form.Render.GetCurrentEpgEvent(), form.Render.GetDefaultLanguageID()), Clipboard.GetText());
+                Assert.Contains("Alpha show 2", Clipboard.GetText());
+            }
+        }
+
+        [Fact]
+        public void G4_FindMatchCaseFirstNextHistory_EmptyDoesNothing()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                BaseTypes.ChannelID alpha = form.ChannelID("Alpha"), beta = form.ChannelID("Beta");
+                form.Render.Goto(alpha, fx.Start);
+                ToolStripComboBox box = form.Field<ToolStripComboBox>("FindComboBox1");
+                ToolStripSplitButton find = form.Field<ToolStripSplitButton>("FindSplitButton1");
+                ToolStripMenuItem matchCase = form.Field<ToolStripMenuItem>("matchCaseToolStripMenuItem");
+
+                matchCase.PerformClick();
+                box.Text = "sport and weather 3";
+                find.PerformButtonClick();
+                Assert.Equal(fx.Start, form.Render.CurrentEpgEventTime);
+
+                matchCase.PerformClick();
+                find.PerformButtonClick();
+                Assert.Equal(0, alpha.CompareIDes(form.Render.CurrentChannelID));
+                Assert.Equal(fx.Start.AddHours(3), form.Render.CurrentEpgEventTime);
+                find.PerformButtonClick();
+                Assert.Equal(0, beta.CompareIDes(form.Render.CurrentChannelID));
+                form.Call("findFirstToolStripMenuItem_Click");
+                Assert.Equal(0, alpha.CompareIDes(form.Render.CurrentChannelID));
+                Assert.Equal(new object[] { "sport and weather 3" }, box.Items.Cast<object>());
+
+                box.Text = "";
+                form.Call("FindSplitButton1_ButtonClick");
+                Assert.Equal(0, alpha.CompareIDes(form.Render.CurrentChannelID));
+                Assert.Single(form.Settings.m_FindHistory);
+            }
+        }
+
+        [Fact]
+        public void G5_ExportedXmlTvReopens_HtmlHoldsProgrammes()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                string xml = Path.Combine(fx.Dir, "out.xml"), html = Path.Combine(fx.Dir, "out.html");
+                EPG.Data.EpgExport.ExportXmlTV(xml, form.Render.EpgStorage, form.Render.GetEpgChannelList());
+                EPG.Data.EpgExport.ExportToHTML(html, form.Render.EpgStorage, form.Render.GetEpgChannelList(), form.Render.GetDefaultLanguageID());
+                Assert.Contains("Beta show 5", File.ReadAllText(html));
+
+                form.Drop(xml);
+                Assert.Equal(new[] { "Alpha", "Beta" }, form.ChannelCaptions());
+                Assert.Equal(12, form.Render.EpgStorage.GetTotalEventsCount());
+            }
+        }
+
+        [Fact]
+        public void G6_LanguageMenuListsGuideLanguagesAndSwitchesTexts()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                form.Switch(ERender.Grid);
+                form.Render.Goto(form.ChannelID("Alpha"), fx.Start.AddHours(2));
+                ToolStripDropDownButton menu = form.Field<ToolStripDropDownButton>("languageDropDownButton");
+                Assert.Equal(new[] { "English", "German" }, menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+
+                menu.DropDownItems[1].PerformClick();
+                Assert.Equal("German", menu.Text);
+                Assert.Contains("Alpha Sendung 2", ((GridEpgRender)form.Render).DescriptionTextBox.Text);
+            }
+        }
+
+        [Fact]
+        public void G7_SettingsDialogWritesBackOnOk_InformationShowsFigures()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                EpgFormSettings settings = new EpgFormSettings() { m_bShowStatusBar = true, m_bShowToolbar = true };
+                using (EpgSettingsForm dlg = new EpgSettingsForm() { Settings = settings })
+                {
+                    dlg.Show();
+                    dlg.Controls.OfType<CheckBox>().First(c => c.Text == "Show status bar").Checked = false;
+                    ComboBox magazine = dlg.Controls.OfType<ComboBox>().First(c => c.Name == "MagazineStyleComboBox");
+                    Assert.Equal(new[] { "Standard list", "Standard magazine" }, magazine.Items.Cast<object>().Select(o => o.ToString()));
+                    magazine.SelectedIndex = 0;
+                    dlg.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                }
+                Assert.False(settings.m_bShowStatusBar);
+                Assert.True(settings.m_bShowToolbar);
+                Assert.Equal("l0", settings.m_MagazineStyle);
+
+                using (InfoForm info = new InfoForm() { m_EpgStorage = form.Render.EpgStorage, m_FileName = form.FileName, m_XmlInfo = form.XmlInfo })
+                {
+                    info.Show();
+                    ListView lines = info.Controls.OfType<ListView>().Single();
+                    Assert.Equal(new[] { "File=" + form.FileName, "Channels=2", "Programmes=12", "generator-info-name=fixture" },
+                        lines.Items.Cast<ListViewItem>().Select(i => i.Text + "=" + i.SubItems[1].Text));
+                }
+            }
+        }
+    }
+}
