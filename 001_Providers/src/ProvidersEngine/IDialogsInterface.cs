@@ -1,9 +1,11 @@
-using System;
 using System.Collections.Generic;
 using BaseTypes;
 
 namespace ProvidersEngine
 {
+    /// <summary>
+    /// The dialogs the providers engine asks its host to show.
+    /// </summary>
     public interface IDialogsInterface
     {
         bool ScannerReportDlg(MyDialogOwner parent, List<Channel> new_channel_list, List<Channel> old_channel_list);

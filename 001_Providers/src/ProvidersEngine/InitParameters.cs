@@ -1,13 +1,13 @@
-using System;
-using System.Collections.Generic;
-using ChList;
 using NoPCL;
 
 namespace ProvidersEngine
 {
+    /// <summary>
+    /// What the host hands the providers engine at Init: its channel list, dialogs, back API and
+    /// main-thread calls, its folders and who it is.
+    /// </summary>
     public class InitParameters
     {
-        public InitParameters() { }
         public ChList.ChannelList ChannelList;
         public IDialogsInterface DialogsApi;
         public IBackApi BackApi;
