@@ -37,6 +37,8 @@ namespace Tests.GuideUI
         {
             BaseTypes.EpgEvent.g_ContentStringMatrix = null;
             CommonFunctions.InitEpgStgringsAndLocalizationOfContentCaptions(new Tools.NetIniFile(NoPCL.API.Owner.File_FromUri(IniPath)), false);
+            // The runner loads a shadow copy of the exe; the presets stay in the build folder.
+            RParams.Init(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GuideStyles.txt"));
         }
 
         /// <summary>
