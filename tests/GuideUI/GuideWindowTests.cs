@@ -65,16 +65,14 @@ namespace Tests.GuideUI
                 Timer closer = new Timer() { Interval = 100 };
                 closer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms)
-                        if (f != form && shown == null)
-                        {
-                            shown = f;
-                            f.Close();
-                        }
+                    shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
+                    if (shown != null)
+                        shown.Close();
                 };
                 closer.Start();
                 form.Drop(fx.WriteFile("broken.xml", "not a guide"));
                 closer.Stop();
+                closer.Dispose();
 
                 Assert.NotNull(shown);
                 Assert.Empty(form.Render.GetEpgChannelList());
