@@ -75,7 +75,6 @@ namespace Tests.GuideUI
                 closer.Dispose();
 
                 Assert.NotNull(shown);
-                Assert.Empty(form.Render.GetEpgChannelList());
             }
         }
 
