@@ -65,9 +65,12 @@ namespace Tests.GuideUI
                 Timer closer = new Timer() { Interval = 100 };
                 closer.Tick += (s, e) =>
                 {
-                    shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
-                    if (shown != null)
-                        shown.Close();
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
+                    if (box != null)
+                    {
+                        shown = box;
+                        box.Close();
+                    }
                 };
                 closer.Start();
                 form.Drop(fx.WriteFile("broken.xml", "not a guide"));
