@@ -48,7 +48,8 @@ namespace Tests.Service
         }
 
         /// <summary>
-        /// A table line: the channel of sid, starting now plus startSeconds, lasting seconds.
+        /// A table line: the channel of sid, starting now plus startSeconds (whole seconds, so up
+        /// to one second earlier), lasting seconds.
         /// </summary>
         public static string Task(ushort sid, int startSeconds, int seconds, string finish)
         {

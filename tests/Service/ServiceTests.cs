@@ -51,7 +51,7 @@ namespace Tests.Service
         [Fact]
         public void DueTask_IsRecorded_MarkedDone_AndItsFinishCommandReachesThePowerStandIn()
         {
-            using (ServiceRun run = new ServiceRun(ServiceRun.Task(1, -1, 2, "StandBy")))
+            using (ServiceRun run = new ServiceRun(ServiceRun.Task(1, 0, 3, "StandBy")))
             {
                 run.Service.DoTimer();
                 Assert.Contains("One", Directory.GetFiles(Path.Combine(run.Data, "Records")).Single());
@@ -66,7 +66,7 @@ namespace Tests.Service
         [Fact]
         public void FinishCommand_IsHeldBackWhileAnotherGraphRecords()
         {
-            using (ServiceRun run = new ServiceRun(ServiceRun.Task(1, -1, 2, "PowerOff"), ServiceRun.Task(2, -1, 60, "None")))
+            using (ServiceRun run = new ServiceRun(ServiceRun.Task(1, 0, 3, "PowerOff"), ServiceRun.Task(2, -1, 60, "None")))
             {
                 run.Service.DoTimer();
                 Assert.Equal("1,2", Engine.EnAPI_GraphsGetList());
