@@ -116,19 +116,22 @@ namespace Tests.Service
         [Fact]
         public void TryAsycList_RunsOneItemPerCall_AndAFailingItemIsDropped()
         {
-            EngineAndProvidersManager m = new EngineAndProvidersManager();
-            int runs = 0;
-            m.SyncController_BeginInvoke(new Action(() => { throw new InvalidOperationException(); }), null);
-            m.SyncController_BeginInvoke(new Action(() => runs++), null);
-            m.SyncController_BeginInvoke(new Action<int>(n => runs += n), new object[] { 10 });
+            using (new ServiceRun())     // the failure is logged in its data folder
+            {
+                EngineAndProvidersManager m = new EngineAndProvidersManager();
+                int runs = 0;
+                m.SyncController_BeginInvoke(new Action(() => { throw new InvalidOperationException(); }), null);
+                m.SyncController_BeginInvoke(new Action(() => runs++), null);
+                m.SyncController_BeginInvoke(new Action<int>(n => runs += n), new object[] { 10 });
 
-            Assert.True(m.TryAsycList());
-            Assert.Equal(0, runs);
-            Assert.True(m.TryAsycList());
-            Assert.Equal(1, runs);
-            Assert.True(m.TryAsycList());
-            Assert.Equal(11, runs);
-            Assert.False(m.TryAsycList());
+                Assert.True(m.TryAsycList());
+                Assert.Equal(0, runs);
+                Assert.True(m.TryAsycList());
+                Assert.Equal(1, runs);
+                Assert.True(m.TryAsycList());
+                Assert.Equal(11, runs);
+                Assert.False(m.TryAsycList());
+            }
         }
 
         [Theory]
