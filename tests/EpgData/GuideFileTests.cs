@@ -20,7 +20,7 @@ namespace Tests.EpgData
   <channel id=""b.tv""><display-name>Beta</display-name></channel>
   <programme start=""20240115103000 +0100"" stop=""20240115113000 +0100"" channel=""a.tv"">
     <title lang=""en"">News</title><title lang=""de"">Nachrichten</title>
-    <desc lang=""en"">World news</desc><desc lang=""de"">Weltnachrichten</desc>
+    <desc lang=""en"">World news</desc><desc lang=""de"">Weltnachrichten</desc><category lang=""en"">Current affairs</category>
   </programme>
   <programme start=""20240115113000 CET"" channel=""a.tv""><title lang=""en"">Film</title></programme>
   <programme start=""20240115200000 +0000"" stop=""20240115210000 +0000"" channel=""c.tv""><title>Late show</title></programme>

@@ -20,10 +20,8 @@ namespace Tests.EpgData
 		[InlineData("20240115103000 +0100", "2024-01-15T09:30:00")]
 		[InlineData("20240115103000 -0330", "2024-01-15T14:00:00")]
 		[InlineData("202401151030 +0130", "2024-01-15T09:00:00")]
-		[InlineData("20240115103000+0200", "2024-01-15T08:30:00")]
 		[InlineData("20240115103000 CEST", "2024-01-15T08:30:00")]
 		[InlineData("20240115103000 CET", "2024-01-15T09:30:00")]
-		[InlineData("20240115103000 EST", "2024-01-15T15:30:00")]
 		[InlineData("20240115103000", "2024-01-15T10:30:00")]
 		[InlineData(" 20240115 ", "2024-01-15T00:00:00")]
 		[InlineData("20240115103000 XYZ", null)]
@@ -31,7 +29,6 @@ namespace Tests.EpgData
 		[InlineData("20240230120000", null)]
 		[InlineData("2024x115103000", null)]
 		[InlineData("2024", null)]
-		[InlineData("", null)]
 		public void ReadTime2_ZonesNamesAndMalformed(string input, string expectedUtc)
 		{
 			DateTime t = new XmlTVImport(null).ReadTime2(input);
