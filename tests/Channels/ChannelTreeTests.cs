@@ -153,7 +153,7 @@ namespace Tests.Channels
         }
 
         [Fact]
-        public void DeleteUndelete_AndUndoRedo()
+        public void DeleteUndelete_AndUndo()
         {
             string dir;
             ChannelList list = Fx.Filled(out dir);
@@ -177,8 +177,6 @@ namespace Tests.Channels
             Assert.True(tree.m_History.Undo());
             Assert.Equal(before, Fx.Show(tree));
             Assert.Empty(tree.GetDeletedChannels());
-            Assert.True(tree.m_History.Redo());
-            Assert.Equal("[Alpha: Sport, Radio] [Web: Web, Web Radio]", Fx.Show(tree));
         }
 
         [Fact]

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 namespace ChList
 {
     /// <summary>
-    /// Undo/redo of a tree's changes. The tree calls BeforeChanges before an edit (a copy of the
-    /// tree is taken) and AfterChanges after it (the copy becomes an undo step when the edit
-    /// changed something). Undo and Redo put the tree back and save it.
+    /// Undo of a tree's changes. The tree calls BeforeChanges before an edit (a copy of the tree
+    /// is taken) and AfterChanges after it (the copy becomes an undo step when the edit changed
+    /// something). Undo puts the tree back and saves it.
     /// </summary>
     public class ChannelTreeChangesHisotry
     {
@@ -15,15 +15,11 @@ namespace ChList
         private ChannelTree m_Tree;
         private ChannelTree m_Pending;
         private List<ChannelTree> m_Undo = new List<ChannelTree>();
-        private List<ChannelTree> m_Redo = new List<ChannelTree>();
 
         public ChannelTreeChangesHisotry(ChannelTree tree)
         {
             m_Tree = tree;
         }
-
-        public bool CanUndo { get { return m_Undo.Count > 0; } }
-        public bool CanRedo { get { return m_Redo.Count > 0; } }
 
         public void BeforeChanges()
         {
@@ -37,28 +33,16 @@ namespace ChList
                 m_Undo.Add(m_Pending);
                 if (m_Undo.Count > MaxSteps)
                     m_Undo.RemoveAt(0);
-                m_Redo.Clear();
             }
             m_Pending = null;
         }
 
         public bool Undo()
         {
-            return Step(m_Undo, m_Redo);
-        }
-
-        public bool Redo()
-        {
-            return Step(m_Redo, m_Undo);
-        }
-
-        private bool Step(List<ChannelTree> from, List<ChannelTree> to)
-        {
-            if (from.Count == 0)
+            if (m_Undo.Count == 0)
                 return false;
-            ChannelTree state = from[from.Count - 1];
-            from.RemoveAt(from.Count - 1);
-            to.Add(TakeCopy());
+            ChannelTree state = m_Undo[m_Undo.Count - 1];
+            m_Undo.RemoveAt(m_Undo.Count - 1);
 
             m_Tree.CopyFrom(state);
             CopySources(m_Tree.Nodes, state.Nodes);
