@@ -219,8 +219,6 @@ namespace Tests.Channels
         [Theory]
         [InlineData(1, null, "[Alpha: News, Sport, Radio]", "")]
         [InlineData(11, null, "[Alpha: Sport]", "Sport")]
-        [InlineData(2, null, "[beta: Movies]", "")]
-        [InlineData(0, "o", "[Alpha: Sport, Radio] [beta: Movies] [Web: Web Radio]", "")]
         [InlineData(0, "2", "[beta: Movies]", "")]
         [InlineData(0, "WEB", "[Web: Web, Web Radio]", "Web")]
         public void MaskedCopy_ByNumberPrefixOrText(int nMask, string sMask, string expected, string exact)

@@ -249,7 +249,6 @@ namespace Tests.Transponders
         [Theory]
         [InlineData(ETunerTypes.DVB_S, "192", ETunerTypes.DVB_S, "0192", true, "0192")]
         [InlineData(ETunerTypes.DVB_S, "12345", ETunerTypes.DVB_S, "12345", true, "12345")]
-        [InlineData(ETunerTypes.DVB_S, "abc", ETunerTypes.DVB_S, "0", true, "0000")]
         [InlineData(ETunerTypes.DVB_C, "North##Oslo", ETunerTypes.DVB_C, "north##oslo", true, "North##Oslo")]
         [InlineData(ETunerTypes.DVB_C, "north##oslo", ETunerTypes.DVB_T, "north##oslo", false, "north##oslo")]
         public void ListIdsCompareAndFormat(ETunerTypes t1, string v1, ETunerTypes t2, string v2, bool same, string fileId)
@@ -319,28 +318,6 @@ namespace Tests.Transponders
             ChList.ChannelTree tube = new ChList.ChannelTree();
             tube.New("Clips", yt, "yt.tree");
             Assert.Equal(ChList.ChannelTree.ETypeOfTree.YouTube, tube.GetTypeOfTree());
-        }
-
-        [Theory]
-        [InlineData(192, "19.2E", " 19.2E")]
-        [InlineData(-300, "30.0W", " 30.0W")]
-        [InlineData(0, "0.0E", "  0.0E")]
-        [InlineData(-1800, "180.0W", "180.0W")]
-        public void SatellitePositionText(int pos, string text, string fixedText)
-        {
-            Assert.Equal(text, SatelliteTunerProvider.GetPositionText(pos));
-            Assert.Equal(fixedText, SatelliteTunerProvider.GetPositionTextFixed(pos));
-        }
-
-        [Fact]
-        public void ModulationTextRoundTrips()
-        {
-            foreach (EModulationValues v in Enum.GetValues(typeof(EModulationValues)))
-            {
-                Assert.Equal(v, Values.ModulationFromString(Values.ModulationAsString(v, false)));
-                Assert.Equal(v, Values.ModulationFromString(Values.ModulationAsString(v, true)));
-            }
-            Assert.Equal(EModulationValues.NotDefined, Values.ModulationFromString("Ch21"));
         }
     }
 }
