@@ -8,22 +8,21 @@ namespace Tools
     /// <summary>
     /// INI file: "[Section]" lines, "key=value" lines, full-line comments starting with ';'.
     /// Section and key names ignore case. The file is read once when the object is made; each write
-    /// goes to disk at once, as profile writes do, unless the file was opened read-only. Text after
-    /// the first '=' is the value, so a ';' inside a value is kept.
+    /// goes to disk at once, as profile writes do. Text after the first '=' is the value, so a ';'
+    /// inside a value is kept.
     /// </summary>
     public class NetIniFile
     {
         readonly NoPCL.PclFile m_File;
-        readonly bool m_bReadOnly;
         readonly Encoding m_Encoding;
         readonly Dictionary<string, Dictionary<string, string>> m_Sections = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
 
         public NetIniFile(NoPCL.PclFile file) : this(file, false, new UTF8Encoding(false)) { }
 
+        /// <param name="readOnly">Every caller passes false; no read-only mode is kept.</param>
         public NetIniFile(NoPCL.PclFile file, bool readOnly, Encoding encoding)
         {
             m_File = file;
-            m_bReadOnly = readOnly;
             m_Encoding = encoding;
             if (!file.IsExists())
                 return;
@@ -111,8 +110,6 @@ namespace Tools
 
         public void Save()
         {
-            if (m_bReadOnly)
-                return;
             using (StreamWriter w = new StreamWriter(m_File.OpenStreamForWrite(), m_Encoding))
             {
                 foreach (KeyValuePair<string, Dictionary<string, string>> s in m_Sections)
