@@ -14,11 +14,8 @@ namespace Providers
             Full2,
         }
 
-        public readonly TvSourceItem m_Parent;
-
         public TvSourceItem(TvSourceItem parent)
         {
-            m_Parent = parent;
         }
     }
 }

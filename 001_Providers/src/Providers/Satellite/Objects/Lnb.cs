@@ -3,8 +3,7 @@ namespace Providers.Satellite.Objects
     /// <summary>
     /// LNB of a satellite source tree.
     /// </summary>
-    public class Lnb : TvSourceItem
+    public class Lnb
     {
-        public Lnb(TvSourceItem parent) : base(parent) { }
     }
 }

@@ -3,8 +3,7 @@ namespace Providers.Satellite.Objects
     /// <summary>
     /// DiSEqC positioner (motor) of a satellite source tree.
     /// </summary>
-    public class Positioner : TvSourceItem
+    public class Positioner
     {
-        public Positioner(TvSourceItem parent) : base(parent) { }
     }
 }

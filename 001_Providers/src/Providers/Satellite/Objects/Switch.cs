@@ -3,8 +3,7 @@ namespace Providers.Satellite.Objects
     /// <summary>
     /// DiSEqC switch of a satellite source tree.
     /// </summary>
-    public class Switch : TvSourceItem
+    public class Switch
     {
-        public Switch(TvSourceItem parent) : base(parent) { }
     }
 }
