@@ -41,7 +41,6 @@ namespace Tools
                 case "ara":
                 case "heb":
                 case "fas":
-                case "per":
                 case "urd":
                 case "yid":
                     return true;
