@@ -6,8 +6,8 @@ namespace BaseTypes
     {
         // Indexed by EModulationValues. The long form is what transponder files hold (upper case,
         // e.g. "64QAM", "NBC_8PSK"); the short form is for captions.
-        static readonly string[] s_Long = { "AUTO", "QPSK", "16QAM", "32QAM", "64QAM", "128QAM", "256QAM", "NBC_QPSK", "NBC_8PSK", "16APSK", "32APSK" };
-        static readonly string[] s_Short = { "Auto", "QPSK", "QAM16", "QAM32", "QAM64", "QAM128", "QAM256", "QPSK S2", "8PSK", "16APSK", "32APSK" };
+        static readonly string[] g_Long = { "AUTO", "QPSK", "16QAM", "32QAM", "64QAM", "128QAM", "256QAM", "NBC_QPSK", "NBC_8PSK", "16APSK", "32APSK" };
+        static readonly string[] g_Short = { "Auto", "QPSK", "QAM16", "QAM32", "QAM64", "QAM128", "QAM256", "QPSK S2", "8PSK", "16APSK", "32APSK" };
 
         public static bool IsDvbS2(EModulationValues m)
         {
@@ -17,9 +17,9 @@ namespace BaseTypes
         public static string ModulationAsString(EModulationValues m, bool shortForm)
         {
             int i = (int)m;
-            if (i < 0 || i >= s_Long.Length)
+            if (i < 0 || i >= g_Long.Length)
                 return "";
-            return shortForm ? s_Short[i] : s_Long[i];
+            return shortForm ? g_Short[i] : g_Long[i];
         }
 
         /// <summary>
@@ -28,9 +28,9 @@ namespace BaseTypes
         public static EModulationValues ModulationFromString(string s)
         {
             s = (s ?? "").Trim();
-            for (int i = 0; i < s_Long.Length; i++)
+            for (int i = 0; i < g_Long.Length; i++)
             {
-                if (string.Equals(s, s_Long[i], StringComparison.OrdinalIgnoreCase) || string.Equals(s, s_Short[i], StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(s, g_Long[i], StringComparison.OrdinalIgnoreCase) || string.Equals(s, g_Short[i], StringComparison.OrdinalIgnoreCase))
                     return (EModulationValues)i;
             }
             return EModulationValues.NotDefined;

@@ -8,8 +8,8 @@ namespace CrossPlatformCpp
     /// </summary>
     public static class ChannelTime
     {
-        static DateTime s_ChannelUtc = DateTime.MinValue;
-        static DateTime s_SetAtUtc;
+        static DateTime g_ChannelUtc = DateTime.MinValue;
+        static DateTime g_SetAtUtc;
 
         public static DateTime UtcNow() { return DateTime.UtcNow; }
 
@@ -19,15 +19,15 @@ namespace CrossPlatformCpp
         /// </summary>
         public static DateTime GetTimeForOtt()
         {
-            if (s_ChannelUtc == DateTime.MinValue)
+            if (g_ChannelUtc == DateTime.MinValue)
                 return DateTime.MinValue;
-            return s_ChannelUtc + (DateTime.UtcNow - s_SetAtUtc);
+            return g_ChannelUtc + (DateTime.UtcNow - g_SetAtUtc);
         }
 
         public static void OnChangeChannel(DateTime utc)
         {
-            s_ChannelUtc = utc;
-            s_SetAtUtc = DateTime.UtcNow;
+            g_ChannelUtc = utc;
+            g_SetAtUtc = DateTime.UtcNow;
         }
     }
 }

@@ -17,14 +17,14 @@ namespace Providers.Devices
     {
         public const string FileName = "EnabledOtherDevices.txt";
 
-        static PclFolder s_Folder;
+        static PclFolder g_Folder;
 
         /// <summary>
         /// Keeps the list in this folder.
         /// </summary>
         public static void IsNewStoreMode(PclFolder appDataFolder)
         {
-            s_Folder = appDataFolder;
+            g_Folder = appDataFolder;
         }
 
         /// <summary>
@@ -33,10 +33,10 @@ namespace Providers.Devices
         public static Dictionary<uint, ETunerTypes> GetDevices()
         {
             Dictionary<uint, ETunerTypes> devices = new Dictionary<uint, ETunerTypes>();
-            if (s_Folder == null || !s_Folder.FileExists(FileName))
+            if (g_Folder == null || !g_Folder.FileExists(FileName))
                 return devices;
 
-            PclFile file = s_Folder.OpenFileInfo(FileName);
+            PclFile file = g_Folder.OpenFileInfo(FileName);
             using (StreamReader r = new StreamReader(file.OpenExistsStreamForRead()))
             {
                 string line;
