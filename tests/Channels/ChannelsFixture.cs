@@ -118,8 +118,7 @@ namespace Tests.Channels
     class UiTree : IUIChannelTree
     {
         public List<Node> Selected = new List<Node>();
-        public int Recreated;
-        public void TotalRecreate() { Recreated++; }
+        public void TotalRecreate() { }
         public void BeginUpdate() { }
         public void EndUpdate() { }
         public List<Node> GetSelectedNodes() { return Selected; }
