@@ -20,6 +20,5 @@ namespace NoPCL
         public abstract DateTime GetWriteDateTime();
         public abstract void WriteAllLinesDef(string[] lines);
         public abstract string GetPath();
-        public override string ToString() { return GetPath(); }
     }
 }

@@ -12,6 +12,5 @@ namespace NoPCL
         public abstract string GetPath();
         public abstract bool DirectoryExists();
         public abstract bool FileExists(string shortName);
-        public override string ToString() { return GetPath(); }
     }
 }
