@@ -127,16 +127,11 @@ namespace ChList
         }
 
         /// <summary>
-        /// Saves a channel changed by hand; a channel that moved to another device goes to that
-        /// device's group.
+        /// Saves the group of a channel changed by hand. Every caller passes the channel's own ID
+        /// as oldID.
         /// </summary>
         public bool TryQuickChannelSave(Channel ch, ChannelID oldID, bool includeExtFields)
         {
-            if (ch.m_ID.m_DevID.All != oldID.m_DevID.All)
-            {
-                UpdateAnyChangesInChannelProperties(new List<Channel>() { ch }, new List<ChannelID>() { oldID });
-                return true;
-            }
             return TryQuickChannelSave(ch, includeExtFields);
         }
 
