@@ -15,7 +15,7 @@ namespace Providers.IPTV
 
         public static bool IsLocalCopy(string path)
         {
-            return path.EndsWith(c_Suffix, StringComparison.OrdinalIgnoreCase) || path.EndsWith(c_Suffix + "8", StringComparison.OrdinalIgnoreCase);
+            return path.EndsWith(c_Suffix, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
