@@ -3,8 +3,8 @@
 // It keeps plain books: pre-init, start/stop, started devices, graphs and the channel set on each,
 // settings. A recording writes the file it is given and, when stopped or when its duration ends,
 // reports through OnUpdateRecordState with its finish action. Setting a channel sends the graph
-// events a real engine sends. No video, no tuner, no network: scans find no signal, and what only a
-// stream gives (scanned channels, CI, guide events) is not produced here.
+// events a real engine sends. No video, no tuner, no network: what only a stream or a tuner gives
+// (scans, scanned channels, CI, guide events) is not produced here.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,10 +23,6 @@ namespace EngineWrapper.ProgEngine
             public int m_ID;
             public string m_Channel;
             public DeviceID m_DevID;
-            public string m_Providers;
-            public long m_UtcStartTime;
-            public bool m_bPaused;
-            public IntPtr m_Tag;
         }
 
         class Recording
@@ -34,7 +30,6 @@ namespace EngineWrapper.ProgEngine
             public int m_ID;
             public int m_GraphID;
             public string m_FileName;
-            public bool m_bManual;
             public int m_FinishAction;
             public Timer m_Timer;
         }
@@ -47,16 +42,12 @@ namespace EngineWrapper.ProgEngine
         int m_LogLevel;
         bool m_bPreinitDone;
         bool m_bStarted;
-        string m_ConfigPath;
         int m_LastGraphID;
         int m_LastRecordID;
-        int m_SelectedGraph;
-        int m_Volume;
         Dictionary<int, GraphState> m_Graphs = new Dictionary<int, GraphState>();
         Dictionary<int, Recording> m_Records = new Dictionary<int, Recording>();
         HashSet<uint> m_StartedDevices = new HashSet<uint>();
         Dictionary<string, string> m_Settings = new Dictionary<string, string>();
-        List<int> m_UiThreadCalls = new List<int>();
 
         /// <summary>
         /// The last answer of the host per UI command (EnAPI_UiCommandResult).
@@ -94,7 +85,6 @@ namespace EngineWrapper.ProgEngine
 
         public override bool EnAPI_Preinit(bool bNoGraphMode, string configPath, bool bRestartApplication, bool bEnableCrashReport, bool bServiceMode, int customMode, string customParams)
         {
-            m_ConfigPath = configPath;
             m_bPreinitDone = true;
             Log("Preinit config=" + configPath + " noGraph=" + bNoGraphMode + " custom=" + customMode);
             return true;
@@ -141,13 +131,8 @@ namespace EngineWrapper.ProgEngine
             Log("Stop");
         }
 
-        public override void EnAPI_Engine_OnAppState(EApplicationState state) { Log("AppState " + state); }
-
-        public override void EnAPI_UIThreadCall(int param)
-        {
-            lock (m_Lock)
-                m_UiThreadCalls.Add(param);
-        }
+        public override void EnAPI_Engine_OnAppState(EApplicationState state) { }
+        public override void EnAPI_UIThreadCall(int param) { }
 
         // No video: there is no surface or window to place.
         public override void EnAPI_Graph_SetSurfaceOrParentWnd(GraphID id, MySurfaceWrapper v, string debugStr) { }
@@ -179,9 +164,6 @@ namespace EngineWrapper.ProgEngine
                 isChannelChanged = g.m_Channel != chParams || setmode == ESetChildChannelMode.ApplyDynamicUrlValue;
                 g.m_Channel = chParams;
                 g.m_DevID = ch.m_ID.m_DevID;
-                g.m_Providers = provParams;
-                g.m_UtcStartTime = utcStartTime;
-                g.m_bPaused = false;
                 owner = m_Owner;
             }
             Log("SetChannel graph=" + g.m_ID + " " + ch.m_Caption);
@@ -197,7 +179,7 @@ namespace EngineWrapper.ProgEngine
             return new GraphID(g.m_ID);
         }
 
-        public override bool EnAPI_PlaybackFile(string fname, bool isTest) { return File.Exists(fname); }
+        public override bool EnAPI_PlaybackFile(string fname, bool isTest) { return false; }
         public override TimeSpan EnAPI_SetTransponder(string trInfo, string provParams, string EpgChannel) { return TimeSpan.Zero; }
         public override bool EnAPI_SetSubtitles(bool en, int pid, bool isTeletext) { return false; }
         public override bool EnAPI_SetAudioPid(GraphID graphID, int type, int pid) { return false; }
@@ -219,78 +201,25 @@ namespace EngineWrapper.ProgEngine
 
         public override String EnAPI_Graph_GetSubChannels(int graphID) { return ""; }
 
-        /// <summary>
-        /// Stops playback on the graph; its recordings end with it.
-        /// </summary>
-        public override void EnAPI_StopChannel(GraphID graphID)
-        {
-            StopRecords(graphID.m_ID);
-            lock (m_Lock)
-            {
-                GraphState g = Find(graphID);
-                if (g != null)
-                    g.m_Channel = null;
-            }
-        }
-
-        public override bool EnAPI_Graph_Pause(GraphID graphID)
-        {
-            lock (m_Lock)
-            {
-                GraphState g = Find(graphID);
-                if (g == null)
-                    return false;
-                g.m_bPaused = !g.m_bPaused;
-                return true;
-            }
-        }
-
-        public override bool EnAPI_Graph_IsPaused(GraphID graphID)
-        {
-            lock (m_Lock)
-            {
-                GraphState g = Find(graphID);
-                return g != null && g.m_bPaused;
-            }
-        }
-
+        public override void EnAPI_StopChannel(GraphID graphID) { }
+        public override bool EnAPI_Graph_Pause(GraphID graphID) { return false; }
+        public override bool EnAPI_Graph_IsPaused(GraphID graphID) { return false; }
         public override string EnAPI_Graph_CreateScreenShot(GraphID graphID, string fname) { return null; }
-
-        public override string EnAPI_GetMemoryReport()
-        {
-            lock (m_Lock)
-                return "graphs=" + m_Graphs.Count + " records=" + m_Records.Count;
-        }
-
-        public override string EnAPI_ThGetAllState(ref string criticalMessage)
-        {
-            criticalMessage = "";
-            return EnAPI_ThGetState(0, EStateMode.TunerStateForDevice);
-        }
+        public override string EnAPI_GetMemoryReport() { return ""; }
+        public override string EnAPI_ThGetAllState(ref string criticalMessage) { return ""; }
 
         /// <summary>
-        /// Tuner state: one line "graphID,state,bufferLevel,peers" per graph with a channel, of the
-        /// given device (0 = all) or graph.
+        /// Tuner state for a device (0 = all): one line "graphID,state,bufferLevel,peers" per graph
+        /// with a channel. Other state modes are not kept.
         /// </summary>
         public override string EnAPI_ThGetState(uint graphOfDevID, EStateMode sm)
         {
+            if (sm != EStateMode.TunerStateForDevice)
+                return "";
             lock (m_Lock)
             {
-                switch (sm)
-                {
-                    case EStateMode.TunerStateForDevice:
-                    case EStateMode.TunerStateForGraph:
-                        IEnumerable<GraphState> gs = m_Graphs.Values.Where(g => g.m_Channel != null && (sm == EStateMode.TunerStateForGraph
-                            ? g.m_ID == graphOfDevID : graphOfDevID == 0 || g.m_DevID.All == graphOfDevID));
-                        return string.Join("\n", gs.Select(g => g.m_ID + "," + (int)ENetworkConnectionStatus.Connected + ",0,0"));
-                    case EStateMode.IsSyncRecording:
-                        return "0";
-                    case EStateMode.UtcStartTime:
-                        GraphState gr = Find(new GraphID((int)graphOfDevID));
-                        return gr == null ? "" : gr.m_UtcStartTime.ToString();
-                    default:
-                        return "";
-                }
+                IEnumerable<GraphState> gs = m_Graphs.Values.Where(g => g.m_Channel != null && (graphOfDevID == 0 || g.m_DevID.All == graphOfDevID));
+                return string.Join("\n", gs.Select(g => g.m_ID + "," + (int)ENetworkConnectionStatus.Connected + ",0,0"));
             }
         }
 
@@ -320,7 +249,7 @@ namespace EngineWrapper.ProgEngine
                     Log("Record " + filename + ": " + e.Message);
                     return null;
                 }
-                Recording r = new Recording() { m_ID = ++m_LastRecordID, m_GraphID = g.m_ID, m_FileName = filename, m_bManual = isManual, m_FinishAction = finishAction };
+                Recording r = new Recording() { m_ID = ++m_LastRecordID, m_GraphID = g.m_ID, m_FileName = filename, m_FinishAction = finishAction };
                 m_Records[r.m_ID] = r;
                 if (durationSecondsOrMinus > 0)
                     r.m_Timer = new Timer(o => StopRecord((Recording)o, ERecordUpdateType.RecordStopedFromEngine), r, durationSecondsOrMinus * 1000L, Timeout.Infinite);
@@ -365,63 +294,22 @@ namespace EngineWrapper.ProgEngine
             StopRecord(r, ERecordUpdateType.Finished);
         }
 
-        /// <summary>
-        /// Null when the graph can record, else the reason.
-        /// </summary>
-        public override string EnAPI_Record_GetPossibility(GraphID graphID)
-        {
-            lock (m_Lock)
-            {
-                GraphState g = Find(graphID);
-                return g != null && g.m_Channel != null ? null : "No channel on the graph";
-            }
-        }
-
-        /// <summary>
-        /// The file of a running recording, or "" when it does not run.
-        /// </summary>
-        public override string EnAPI_Record_GetState(GraphID graphID, int recordID)
-        {
-            lock (m_Lock)
-            {
-                Recording r;
-                return m_Records.TryGetValue(recordID, out r) && r.m_GraphID == graphID.m_ID ? r.m_FileName : "";
-            }
-        }
-
-        // Clip parameters belong to clip downloads, which the stand-in does not make.
+        public override string EnAPI_Record_GetPossibility(GraphID graphID) { return null; }
+        public override string EnAPI_Record_GetState(GraphID graphID, int recordID) { return ""; }
         public override bool EnAPI_Record_SetClipParameters(RecordProcessID id, string fname, DateTime endTime, int finishaction) { return false; }
+        public override void EnAPI_Graph_SetObject(GraphID graphid, EObjectType objectType, IntPtr v) { }
 
-        public override void EnAPI_Graph_SetObject(GraphID graphid, EObjectType objectType, IntPtr v)
-        {
-            lock (m_Lock)
-            {
-                GraphState g = Find(graphid);
-                if (g != null && objectType == EObjectType.Tag)
-                    g.m_Tag = v;
-            }
-        }
-
+        /// <summary>
+        /// AnyRecordID: the id of a recording running in the graph, or zero. Other objects are not kept.
+        /// </summary>
         public override IntPtr EnAPI_Graph_GetObject(GraphID graphid, EObjectType objectType)
         {
+            if (objectType != EObjectType.AnyRecordID)
+                return IntPtr.Zero;
             lock (m_Lock)
             {
-                GraphState g = Find(graphid);
-                if (g == null)
-                    return IntPtr.Zero;
-                switch (objectType)
-                {
-                    case EObjectType.AnyRecordID:
-                    case EObjectType.ManualRecordID:
-                        Recording r = m_Records.Values.FirstOrDefault(x => x.m_GraphID == g.m_ID && (objectType == EObjectType.AnyRecordID || x.m_bManual));
-                        return r == null ? IntPtr.Zero : new IntPtr(r.m_ID);
-                    case EObjectType.Tag:
-                        return g.m_Tag;
-                    case EObjectType.DeviceID:
-                        return new IntPtr((long)g.m_DevID.All);
-                    default:
-                        return IntPtr.Zero;
-                }
+                Recording r = m_Records.Values.FirstOrDefault(x => x.m_GraphID == graphid.m_ID);
+                return r == null ? IntPtr.Zero : new IntPtr(r.m_ID);
             }
         }
 
@@ -454,7 +342,7 @@ namespace EngineWrapper.ProgEngine
 
         public override int EnApi_Device_StaticCheckAttributes(DeviceID dev, BaseEngine.DeviceInfo.EAttributes attr) { return 0; }
 
-        public override void EnAPI_SetVolume_loc(int v) { m_Volume = v; }
+        public override void EnAPI_SetVolume_loc(int v) { }
 
         public override string EnAPI_ThMediaProperties(GraphID graphID) { return ""; }
 
@@ -489,16 +377,7 @@ namespace EngineWrapper.ProgEngine
         public override bool EnAPI_ShowCodecProperties(IntPtr wndHandleOrNull, bool graph, string caption, string id) { return false; }
         public override EEngineCodecsCaps EnAPI_GetEngineCodecsCaps() { return EEngineCodecsCaps.None; }
 
-        public override bool EnAPI_Graph_Select(GraphID graphID)
-        {
-            lock (m_Lock)
-            {
-                if (Find(graphID) == null)
-                    return false;
-                m_SelectedGraph = graphID.m_ID;
-                return true;
-            }
-        }
+        public override bool EnAPI_Graph_Select(GraphID graphID) { return false; }
 
         /// <summary>
         /// Recordings of the graph end (Finished) and the graph goes.
@@ -519,17 +398,10 @@ namespace EngineWrapper.ProgEngine
                 return string.Join(",", m_Graphs.Keys);
         }
 
-        // Scanner: without a tuner no transponder ever gives a signal, so nothing is found.
-        public override bool EnAPI_Scanner_Create(string providerParams, bool blindSearchMode) { return true; }
+        // Scanner: without a tuner nothing is scanned or found.
+        public override bool EnAPI_Scanner_Create(string providerParams, bool blindSearchMode) { return false; }
         public override void EnAPI_Scanner_Destroy() { }
-
-        public override bool EnAPI_Scanner_ScanTransponder(BaseTypes.TransponderInfo tr)
-        {
-            IDirectEngineApiBackApiOwner owner = m_Owner;
-            if (owner != null)
-                owner.OnAfterScanTransponder(false);
-            return true;
-        }
+        public override bool EnAPI_Scanner_ScanTransponder(BaseTypes.TransponderInfo tr) { return false; }
 
         public override string EnAPI_Scanner_GetChannels(int fromIndex) { return ""; }
         public override string EnAPI_Scanner_GetDeliverySystemInfo() { return ""; }
@@ -543,23 +415,7 @@ namespace EngineWrapper.ProgEngine
         public override string EnAPI_Teletext_GetSubPagesAccessMask(int pagenum) { return ""; }
         public override string EnAPI_Teletext_GetState(Int64 numberofupdate) { return ""; }
 
-        public override string CPP_GetMAC()
-        {
-            foreach (System.Net.NetworkInformation.NetworkInterface ni in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
-            {
-                string mac = ni.GetPhysicalAddress().ToString();
-                if (mac.Length > 0 && mac.Trim('0').Length > 0)
-                    return mac;
-            }
-            return "";
-        }
-
-        public override void CPP_SaveText(string fname, string text, bool isAppnedOrNew)
-        {
-            if (isAppnedOrNew)
-                File.AppendAllText(fname, text);
-            else
-                File.WriteAllText(fname, text);
-        }
+        public override string CPP_GetMAC() { return ""; }
+        public override void CPP_SaveText(string fname, string text, bool isAppnedOrNew) { }
     }
 }

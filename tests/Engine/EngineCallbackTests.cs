@@ -206,7 +206,7 @@ namespace Tests.Engine
                 m_Owner.OnOnUiCommand(5, 90, null);
                 m_Owner.OnOnUiCommand(130, 12, "realm");
                 m_Owner.OnOnUiCommand(131, 0, "1,2,33");
-                m_Engine.EnAPI_Scanner_ScanTransponder(new TransponderInfo());   // no tuner: no signal
+                m_Owner.OnAfterScanTransponder(false);
                 Assert.Equal(new object[] { "OK", 3, TimeSpan.FromSeconds(90), "12realm", (ushort)33, false }, got);
             }
             finally
