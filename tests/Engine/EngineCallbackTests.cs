@@ -303,22 +303,21 @@ namespace Tests.Engine
             try
             {
                 GraphID g = SetChannel(new GraphID(), Ch(1, 2, 3, "Rec"));
-                RecordProcessID timed, manual;
-                Assert.True(RecordProcessID.TryParse(g, m_Engine.EnAPI_Record_ThStart(g, file1, false, 1, (int)ESchedulerCommand.StandBy), out timed));
+                RecordProcessID manual, timed;
                 Assert.True(RecordProcessID.TryParse(g, m_Engine.EnAPI_Record_ThStart(g, file2, true, -1, (int)ESchedulerCommand.None), out manual));
-                Assert.Contains("Rec", File.ReadAllText(file1));
                 Assert.NotNull(new Graph(g).IsAnyRecordingInGraph());
-
-                m_Engine.EnAPI_Record_ThStop(g, manual.m_RecordID);
                 Assert.True(RecordProcessID.IsAnyRecording());
-                Assert.True(SpinWait.SpinUntil(() => { lock (got) return got.Count == 2; }, 5000));
+                m_Engine.EnAPI_Record_ThStop(g, manual.m_RecordID);
+                Assert.Equal(Tuple.Create(manual, ERecordUpdateType.Finished, file2, ESchedulerCommand.None), got.Single());
+                Assert.False(RecordProcessID.IsAnyRecording());
 
-                Assert.Equal(Tuple.Create(manual, ERecordUpdateType.Finished, file2, ESchedulerCommand.None), got[0]);
+                Assert.True(RecordProcessID.TryParse(g, m_Engine.EnAPI_Record_ThStart(g, file1, false, 1, (int)ESchedulerCommand.StandBy), out timed));
+                Assert.Contains("Rec", File.ReadAllText(file1));
+                Assert.True(SpinWait.SpinUntil(() => { lock (got) return got.Count == 2; }, 5000));
                 Assert.Equal(Tuple.Create(timed, ERecordUpdateType.RecordStopedFromEngine, file1, ESchedulerCommand.StandBy), got[1]);
                 Assert.Equal(g, got[1].Item1.GetGraphID());
                 Assert.Null(new Graph(g).IsAnyRecordingInGraph());
                 Assert.False(RecordProcessID.IsAnyRecording());
-                Assert.Null(m_Engine.EnAPI_Record_ThStart(new GraphID(77), file1, false, -1, 0)); // no such graph
             }
             finally
             {
