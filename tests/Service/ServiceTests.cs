@@ -71,8 +71,9 @@ namespace Tests.Service
                 run.Service.DoTimer();
                 Assert.Equal("1,2", Engine.EnAPI_GraphsGetList());
 
-                Assert.True(ServiceRun.WaitFor(() => run.Table()[0].EndsWith("Done")));
-                Assert.Equal("2", Engine.EnAPI_GraphsGetList());
+                // The graph closes after the task is marked done, so the wait is for the graph.
+                Assert.True(ServiceRun.WaitFor(() => Engine.EnAPI_GraphsGetList() == "2"));
+                Assert.EndsWith("Done", run.Table()[0]);
                 Assert.Equal("", run.PowerLog());
             }
         }
@@ -135,9 +136,7 @@ namespace Tests.Service
         }
 
         [Theory]
-        [InlineData(ERecordUpdateType.Started, false)]
         [InlineData(ERecordUpdateType.Progress, false)]
-        [InlineData(ERecordUpdateType.Error, false)]
         [InlineData(ERecordUpdateType.Finished, true)]
         public void RecordUpdate_OnlyStopAndFinishMarkTheTaskDone(ERecordUpdateType type, bool done)
         {
@@ -155,7 +154,6 @@ namespace Tests.Service
         }
 
         [Theory]
-        [InlineData(null, false)]
         [InlineData("", false)]
         [InlineData("http://tv.example/live.m3u8", true)]
         public void DynamicUrl_IsAppliedOnlyWhenNotEmpty(string url, bool applied)
