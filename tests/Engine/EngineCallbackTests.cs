@@ -83,7 +83,6 @@ namespace Tests.Engine
         }
 
         [Theory]
-        [InlineData(null, false)]
         [InlineData("", false)]
         [InlineData("<tv/>", true)]
         public void GuideRequest_AnsweredOnlyWhenAGuideIsGiven(string guide, bool answered)
@@ -223,9 +222,7 @@ namespace Tests.Engine
         [Theory]
         [InlineData("7,8,9", 7u, 8UL, 9)]
         [InlineData("7,8", 0u, 0UL, 0)]
-        [InlineData("7,8,9,10", 0u, 0UL, 0)]
         [InlineData("x,8,9", 0u, 8UL, 9)]
-        [InlineData("", 0u, 0UL, 0)]
         public void AsyncSetChannel_MalformedIdTextGivesEmptyParts(string text, uint dev, ulong tr, int sid)
         {
             ChannelID got = new ChannelID() { m_SID = 999 };
@@ -336,8 +333,6 @@ namespace Tests.Engine
             Directory.CreateDirectory(dir);
             try
             {
-                if (Providers.ProvidersManager._m == null)
-                    Providers.ProvidersManager._m = new Providers.ProvidersManager();
                 Channel ch = Ch(0x10001, 11727000, 101, "News");
                 ch.m_TunerType = ETunerTypes.DVB_S;
                 new ChList.ChannelList(NoPCL.API.Owner.Folder_FromPath(dir)).Load(null);

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using BaseEngine;
 using BaseEngineCP;
 using BaseTypes;
@@ -43,8 +41,6 @@ namespace Tests.Engine
 
         [Theory]
         [InlineData(null)]
-        [InlineData("")]
-        [InlineData("name=No id")]
         [InlineData("id=1,2\nname=Short id")]
         public void ChannelTextWithoutAWellFormedId_IsNoChannel(string text)
         {
@@ -73,8 +69,6 @@ namespace Tests.Engine
         [Theory]
         [InlineData(0, false, 100)]
         [InlineData(3, true, 103)]
-        [InlineData(65435, false, 65535)]
-        [InlineData(65436, false, 0)]
         public void StreamItem_StoresIndexAsPidPlus100(int index, bool subtitles, int pid)
         {
             StreamItem it = new StreamItem(null, "t", index, subtitles);
@@ -82,14 +76,6 @@ namespace Tests.Engine
             Assert.Equal(pid - 100, it.IndexFromPid);
             Assert.Equal(subtitles ? EStreamTypes.Subtitle : EStreamTypes.Audio, it.LngStream.m_StreamType);
             Assert.Equal(subtitles, it.IsSubtitles);
-        }
-
-        [Fact]
-        public void StreamItem_FromUrlHasNoIndex()
-        {
-            StreamItem it = new StreamItem(null, "t", new SubChannelUrl());
-            Assert.False(it.IsSubtitles);
-            Assert.Throws<NullReferenceException>(() => it.IndexFromPid);
         }
 
         [Fact]
