@@ -25,7 +25,6 @@ namespace Tests.Engine
         {
             m_Engine = new DirectEngineAPI(m_Owner, "", false);
             EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi = new EnginePlatformApiCPCImp(m_Engine);
-            EngineWrapper.ProgEngineWrapper.Owner = null;
             EngineWrapper.ProgEngine.CurrentGraph.m_ID = new GraphID();
             StaticEngine.Start();
         }

@@ -29,8 +29,6 @@ namespace BaseEngine
         public void Close()
         {
             IEnginePlatformApi.g_EnginePlatformApi.EnAPI_Graph_Close(m_ID);
-            if (EngineWrapper.ProgEngineWrapper.Owner != null)
-                EngineWrapper.ProgEngineWrapper.Owner.RemoveGraph(m_ID);
         }
     }
 }

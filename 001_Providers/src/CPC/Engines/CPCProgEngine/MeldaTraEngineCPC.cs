@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BaseEngine;
 using BaseEngineCP;
 using BaseTypes;
-using EngineWrapper;
 using EngineWrapper.ProgEngine;
 
 namespace CPC.Engines.CPCProgEngine
@@ -19,31 +18,22 @@ namespace CPC.Engines.CPCProgEngine
         public MeldaTraEngineCPC(GraphID graphID, out bool isOk, ref string error, bool chromecastPlus, EnginePlatformApiCPCImp api)
         {
             m_Api = api;
-            isOk = api != null && api.OsWrapper != null && api.OsWrapper.IsPossible();
+            isOk = api.OsWrapper.IsPossible();
             if (!isOk)
                 error = "The engine is not available";
         }
 
         /// <summary>
         /// Sends the channel and its providers to the engine and returns the graph it plays on
-        /// (empty when the engine refused). On an empty graphID the engine opens a new graph; a graph
-        /// new to the host gets its player from the owner.
+        /// (empty when the engine refused). On an empty graphID the engine opens a new graph.
         /// </summary>
         public GraphID Engine_SetChannel(GraphID graphID, Channel ch, List<ProviderParams> providers, DateTime utcStartTime, ESetChildChannelMode mode, EChannelPlaybackModeTag tag)
         {
             bool changed;
             GraphID id = m_Api.OsWrapper.EnAPI_SetChannel(graphID, JniTextConvertor.JniFromChannel(ch), JniTextConvertor.JniFromProviderParams(providers),
                 "", JniTextConvertor.UtcToJniTime(utcStartTime), mode, (int)tag, ++m_SetChannelCounter, out changed);
-            if (id.IsEmpty())
-                return id;
-            CurrentGraph.m_ID = id;
-            ProgEngineWrapperManager wm = ProgEngineWrapper.Owner;
-            if (wm != null && !(wm.FindGraphByID(id) is ProgDvbGraph))
-            {
-                ProgDvbGraph gr = new ProgDvbGraph(id);
-                gr._UIPlayerForProgEngineManager = CpcEnginesManager.Owner.CreatePlayerForProgEngineManager(gr, m_Api.OsWrapper);
-                wm.AddGraph(gr);
-            }
+            if (!id.IsEmpty())
+                CurrentGraph.m_ID = id;
             return id;
         }
     }
