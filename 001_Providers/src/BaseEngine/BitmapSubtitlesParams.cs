@@ -1,5 +1,3 @@
-using System;
-
 namespace BaseEngine
 {
     /// <summary>
@@ -7,10 +5,5 @@ namespace BaseEngine
     /// </summary>
     public class BitmapSubtitlesParams
     {
-        public IntPtr m_Bitmap;
-        public int m_X;
-        public int m_Y;
-        public int m_Width;
-        public int m_Height;
     }
 }

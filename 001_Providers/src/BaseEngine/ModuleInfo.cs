@@ -5,8 +5,5 @@ namespace BaseEngine
     /// </summary>
     public class ModuleInfo
     {
-        public string m_ID;
-        public string m_Name;
-        public bool m_Enabled;
     }
 }

@@ -5,7 +5,5 @@ namespace BaseEngine
     /// </summary>
     public class SubChannelUrl
     {
-        public string m_Caption;
-        public string m_Url;
     }
 }
