@@ -17,7 +17,6 @@ namespace NetSchedulerService
         class Session
         {
             internal RecordProcessID m_ID;
-            internal SchedulerTask m_Task;
             internal string m_FileName;
         }
 
@@ -64,7 +63,7 @@ namespace NetSchedulerService
 
             lock (m_Sessions)
             {
-                m_Sessions.Add(new Session() { m_ID = id, m_Task = task, m_FileName = fname });
+                m_Sessions.Add(new Session() { m_ID = id, m_FileName = fname });
             }
             SchedulerProcessor.OnRecordStarted(task, id);
             ServiceTools.Log(String.Format("Recording {0} s on graph {1} to {2}", seconds, graphID, fname));

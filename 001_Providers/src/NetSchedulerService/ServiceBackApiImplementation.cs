@@ -5,11 +5,8 @@ namespace NetSchedulerService
     /// </summary>
     public class ServiceBackApiImplementation : ProvidersEngine.IBackApi
     {
-        EngineAndProvidersManager m_Owner;
-
         internal ServiceBackApiImplementation(EngineAndProvidersManager owner)
         {
-            m_Owner = owner;
         }
 
         public void BackApi_Log(string s)
