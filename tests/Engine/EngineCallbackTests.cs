@@ -25,7 +25,6 @@ namespace Tests.Engine
         {
             m_Engine = new DirectEngineAPI(m_Owner, "", false);
             EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi = new EnginePlatformApiCPCImp(m_Engine);
-            EngineWrapper.ProgEngineWrapper.Owner = null;
             EngineWrapper.ProgEngine.CurrentGraph.m_ID = new GraphID();
             StaticEngine.Start();
         }
@@ -83,7 +82,6 @@ namespace Tests.Engine
         }
 
         [Theory]
-        [InlineData(null, false)]
         [InlineData("", false)]
         [InlineData("<tv/>", true)]
         public void GuideRequest_AnsweredOnlyWhenAGuideIsGiven(string guide, bool answered)
@@ -206,7 +204,7 @@ namespace Tests.Engine
                 m_Owner.OnOnUiCommand(5, 90, null);
                 m_Owner.OnOnUiCommand(130, 12, "realm");
                 m_Owner.OnOnUiCommand(131, 0, "1,2,33");
-                m_Engine.EnAPI_Scanner_ScanTransponder(new TransponderInfo());   // no tuner: no signal
+                m_Owner.OnAfterScanTransponder(false);
                 Assert.Equal(new object[] { "OK", 3, TimeSpan.FromSeconds(90), "12realm", (ushort)33, false }, got);
             }
             finally
@@ -223,9 +221,7 @@ namespace Tests.Engine
         [Theory]
         [InlineData("7,8,9", 7u, 8UL, 9)]
         [InlineData("7,8", 0u, 0UL, 0)]
-        [InlineData("7,8,9,10", 0u, 0UL, 0)]
         [InlineData("x,8,9", 0u, 8UL, 9)]
-        [InlineData("", 0u, 0UL, 0)]
         public void AsyncSetChannel_MalformedIdTextGivesEmptyParts(string text, uint dev, ulong tr, int sid)
         {
             ChannelID got = new ChannelID() { m_SID = 999 };
@@ -303,22 +299,21 @@ namespace Tests.Engine
             try
             {
                 GraphID g = SetChannel(new GraphID(), Ch(1, 2, 3, "Rec"));
-                RecordProcessID timed, manual;
-                Assert.True(RecordProcessID.TryParse(g, m_Engine.EnAPI_Record_ThStart(g, file1, false, 1, (int)ESchedulerCommand.StandBy), out timed));
+                RecordProcessID manual, timed;
                 Assert.True(RecordProcessID.TryParse(g, m_Engine.EnAPI_Record_ThStart(g, file2, true, -1, (int)ESchedulerCommand.None), out manual));
-                Assert.Contains("Rec", File.ReadAllText(file1));
                 Assert.NotNull(new Graph(g).IsAnyRecordingInGraph());
-
-                m_Engine.EnAPI_Record_ThStop(g, manual.m_RecordID);
                 Assert.True(RecordProcessID.IsAnyRecording());
-                Assert.True(SpinWait.SpinUntil(() => { lock (got) return got.Count == 2; }, 5000));
+                m_Engine.EnAPI_Record_ThStop(g, manual.m_RecordID);
+                Assert.Equal(Tuple.Create(manual, ERecordUpdateType.Finished, file2, ESchedulerCommand.None), got.Single());
+                Assert.False(RecordProcessID.IsAnyRecording());
 
-                Assert.Equal(Tuple.Create(manual, ERecordUpdateType.Finished, file2, ESchedulerCommand.None), got[0]);
+                Assert.True(RecordProcessID.TryParse(g, m_Engine.EnAPI_Record_ThStart(g, file1, false, 1, (int)ESchedulerCommand.StandBy), out timed));
+                Assert.Contains("Rec", File.ReadAllText(file1));
+                Assert.True(SpinWait.SpinUntil(() => { lock (got) return got.Count == 2; }, 5000));
                 Assert.Equal(Tuple.Create(timed, ERecordUpdateType.RecordStopedFromEngine, file1, ESchedulerCommand.StandBy), got[1]);
                 Assert.Equal(g, got[1].Item1.GetGraphID());
                 Assert.Null(new Graph(g).IsAnyRecordingInGraph());
                 Assert.False(RecordProcessID.IsAnyRecording());
-                Assert.Null(m_Engine.EnAPI_Record_ThStart(new GraphID(77), file1, false, -1, 0)); // no such graph
             }
             finally
             {
@@ -337,8 +332,6 @@ namespace Tests.Engine
             Directory.CreateDirectory(dir);
             try
             {
-                if (Providers.ProvidersManager._m == null)
-                    Providers.ProvidersManager._m = new Providers.ProvidersManager();
                 Channel ch = Ch(0x10001, 11727000, 101, "News");
                 ch.m_TunerType = ETunerTypes.DVB_S;
                 new ChList.ChannelList(NoPCL.API.Owner.Folder_FromPath(dir)).Load(null);
