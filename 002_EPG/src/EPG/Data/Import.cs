@@ -23,8 +23,8 @@ namespace EPG.Data
 		const string JTV_HEADER = "JTV 3.x TV Program Data";
 
 		/// <summary>
-		/// Chooses the format by extension: ".gz" is packed XMLTV, ".zip" holds an XMLTV file or
-		/// JTV pairs, ".ndx"/".pdt" is a JTV pair (both files are read), anything else is XMLTV.
+		/// Chooses the format by extension: ".gz" and ".zip" are packed XMLTV, ".ndx"/".pdt" is a
+		/// JTV pair (both files are read), anything else is XMLTV.
 		/// A file that holds no guide of its format throws. xmlTitle gets the XMLTV source or
 		/// generator name when the file gives one.
 		/// </summary>
@@ -37,7 +37,7 @@ namespace EPG.Data
 			{
 				byte[] ndx = ReadAll(NoPCL.API.Owner.File_FromUri(Path.ChangeExtension(path, ".ndx")));
 				byte[] pdt = ReadAll(NoPCL.API.Owner.File_FromUri(Path.ChangeExtension(path, ".pdt")));
-				return new List<ImportEpgChannel>() { ReadJtv(Path.GetFileNameWithoutExtension(path), ndx, pdt, 1) };
+				return new List<ImportEpgChannel>() { ReadJtv(Path.GetFileNameWithoutExtension(path), ndx, pdt) };
 			}
 			List<ImportEpgChannel> res;
 			using (Stream s = file.OpenExistsStreamForRead())
@@ -84,55 +84,22 @@ namespace EPG.Data
 		}
 
 		/// <summary>
-		/// All JTV pairs of the archive when it has any, otherwise its first XMLTV file.
+		/// The first XMLTV file of the archive.
 		/// </summary>
 		static List<ImportEpgChannel> ReadZip(Stream s, IProgressDisplay progress, ref string xmlTitle)
 		{
 			using (ZipArchive zip = new ZipArchive(s, ZipArchiveMode.Read))
 			{
-				Dictionary<string, ZipArchiveEntry> pdts = new Dictionary<string, ZipArchiveEntry>(StringComparer.OrdinalIgnoreCase);
-				List<ZipArchiveEntry> ndxs = new List<ZipArchiveEntry>();
-				ZipArchiveEntry xml = null;
 				foreach (ZipArchiveEntry e in zip.Entries)
 				{
 					string ext = Path.GetExtension(e.FullName).ToLowerInvariant();
-					if (ext == ".ndx")
-						ndxs.Add(e);
-					else if (ext == ".pdt")
-						pdts[Path.ChangeExtension(e.FullName, null)] = e;
-					else if (xml == null && (ext == ".xml" || ext == ".xmltv"))
-						xml = e;
-				}
-				if (ndxs.Count > 0)
-				{
-					List<ImportEpgChannel> res = new List<ImportEpgChannel>();
-					if (progress != null)
-						progress.IProgressDisplay_Init(ndxs.Count + 1);
-					foreach (ZipArchiveEntry e in ndxs)
+					if (ext == ".xml" || ext == ".xmltv")
 					{
-						ZipArchiveEntry pdt;
-						if (!pdts.TryGetValue(Path.ChangeExtension(e.FullName, null), out pdt))
-							continue;
-						res.Add(ReadJtv(Path.GetFileNameWithoutExtension(e.Name), ReadAll(e), ReadAll(pdt), (ulong)res.Count + 1));
-						if (progress != null)
-							progress.IProgressDisplay_Inc();
+						using (Stream es = e.Open())
+							return ReadXmlTV(es, progress, ref xmlTitle);
 					}
-					return res;
 				}
-				if (xml == null)
-					throw new InvalidDataException("No guide file in the archive");
-				using (Stream es = xml.Open())
-					return ReadXmlTV(es, progress, ref xmlTitle);
-			}
-		}
-
-		static byte[] ReadAll(ZipArchiveEntry e)
-		{
-			using (Stream s = e.Open())
-			using (MemoryStream ms = new MemoryStream())
-			{
-				s.CopyTo(ms);
-				return ms.ToArray();
+				throw new InvalidDataException("No guide file in the archive");
 			}
 		}
 
@@ -144,7 +111,7 @@ namespace EPG.Data
 		/// the last one until midnight (UTC) of its day. Titles have no language and are stored as
 		/// English, as XMLTV texts without "lang" are.
 		/// </summary>
-		static ImportEpgChannel ReadJtv(string name, byte[] ndx, byte[] pdt, ulong number)
+		static ImportEpgChannel ReadJtv(string name, byte[] ndx, byte[] pdt)
 		{
 			if (pdt.Length < JTV_HEADER.Length || Encoding.ASCII.GetString(pdt, 0, JTV_HEADER.Length) != JTV_HEADER)
 				throw new InvalidDataException("Not a JTV programme file");
@@ -154,7 +121,7 @@ namespace EPG.Data
 			ch.Caption = name;
 			ch.Xmltv_TvgID = name;
 			ch.ChannelTypeImage = EImageIndex.VideoFree;
-			ch.ChannelID.m_TransponderID = number;
+			ch.ChannelID.m_TransponderID = 1;
 			int count = BitConverter.ToUInt16(ndx, 0);
 			for (int i = 0; i < count; i++)
 			{
