@@ -12,12 +12,6 @@ namespace EPG.Data
 	{
 		public Channel OrigenalChannel;
 		public EpgEventList Events = new EpgEventList();
-		EpgEventList m_ArchiveTimeline;
-
-		/// <summary>
-		/// Hours of archive shown for an archive channel that has no guide.
-		/// </summary>
-		const int ARCHIVE_HOURS = 24;
 
 		public EpgChannel(Channel ch, object param)
 		{
@@ -33,29 +27,11 @@ namespace EPG.Data
 		}
 
 		/// <summary>
-		/// The programmes; for an archive channel without any, hour-long slots named after the
-		/// channel that cover the archive up to the end of the current hour.
+		/// The programmes. No back end of this program has an archive to fill a timeline with.
 		/// </summary>
 		public EpgEventList GetEventsOrArchiveTimeline()
 		{
-			if (Events.Count > 0 || !IsGoodForArchiveTimeLine(OrigenalChannel))
-				return Events;
-			DateTime now = CrossPlatformCpp.ChannelTime.UtcNow();
-			DateTime end = new DateTime(now.Year, now.Month, now.Day, now.Hour, 0, 0, DateTimeKind.Utc).AddHours(1);
-			if (m_ArchiveTimeline == null || m_ArchiveTimeline[m_ArchiveTimeline.Count - 1].UtcEndTime != end)
-			{
-				m_ArchiveTimeline = new EpgEventList();
-				LanguageID lng = LanguageID.Default();
-				for (DateTime t = end.AddHours(-ARCHIVE_HOURS); t < end; t = t.AddHours(1))
-				{
-					EpgEvent ev = new EpgEvent();
-					ev.UtcTime = t;
-					ev.Duration = TimeSpan.FromHours(1);
-					ev.Strings[lng.UIntValue] = new EpgEventText(OrigenalChannel.m_Caption, string.Empty);
-					m_ArchiveTimeline.Add(ev);
-				}
-			}
-			return m_ArchiveTimeline;
+			return Events;
 		}
 
 		/// <summary>
