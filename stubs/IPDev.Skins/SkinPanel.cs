@@ -5,16 +5,10 @@ namespace IPDev.Skins
 {
     public class SkinPanel : Panel
     {
-        private SkinRegionCollection m_SkinRegions;
-
         public SkinPanel()
         {
         }
 
-        public SkinRegionCollection SkinRegions
-        {
-            get { return m_SkinRegions; }
-            set { m_SkinRegions = value; }
-        }
+        public SkinRegionCollection SkinRegions { get; set; }
     }
 }

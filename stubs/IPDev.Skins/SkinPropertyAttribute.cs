@@ -6,11 +6,8 @@ namespace IPDev.Skins
     [AttributeUsage(AttributeTargets.Property)]
     public class SkinPropertyAttribute : Attribute
     {
-        private readonly bool m_Visible;
-
         public SkinPropertyAttribute(bool visible)
         {
-            m_Visible = visible;
         }
     }
 }

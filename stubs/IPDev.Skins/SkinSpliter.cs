@@ -5,16 +5,10 @@ namespace IPDev.Skins
 {
     public class SkinSpliter : Splitter
     {
-        private SkinRegionCollection m_SkinRegions;
-
         public SkinSpliter()
         {
         }
 
-        public SkinRegionCollection SkinRegions
-        {
-            get { return m_SkinRegions; }
-            set { m_SkinRegions = value; }
-        }
+        public SkinRegionCollection SkinRegions { get; set; }
     }
 }
