@@ -6,7 +6,7 @@ namespace ExchangeHub
 {
 	/// <summary>
 	/// Runs the background exchange tasks of the program. Nothing here reaches the network, so
-	/// starting only keeps the parameters.
+	/// starting only logs.
 	/// </summary>
 	public class TaskManager
 	{
@@ -15,11 +15,9 @@ namespace ExchangeHub
 		/// Written to the trace output.
 		/// </summary>
 		public Tools.LogFile m_Log = new Tools.LogFile(null);
-		TaskManagerStartParams m_StartParams;
 
 		public void Start(TaskManagerStartParams startParams)
 		{
-			m_StartParams = startParams;
 			m_Log.WriteLine("TaskManager started");
 		}
 	}
