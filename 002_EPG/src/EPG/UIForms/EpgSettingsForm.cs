@@ -12,13 +12,7 @@ namespace EPG.UIForms
     /// </summary>
     public class EpgSettingsForm : Form
     {
-        private EpgFormSettings m_Settings;
-
-        public EpgFormSettings Settings
-        {
-            get { return m_Settings; }
-            set { m_Settings = value; }
-        }
+        public EpgFormSettings Settings;
 
         /// <summary>
         /// A preset as shown in a style box: its caption, and its id for the settings.
@@ -47,16 +41,16 @@ namespace EPG.UIForms
 
         private void EpgSettingsForm_Load(object sender, EventArgs e)
         {
-            ShowMainMenuCheckBox.Checked = m_Settings.m_bShowMainMenu;
-            ShowToolbarCheckBox.Checked = m_Settings.m_bShowToolbar;
-            ShowStatusBarCheckBox.Checked = m_Settings.m_bShowStatusBar;
+            ShowMainMenuCheckBox.Checked = Settings.m_bShowMainMenu;
+            ShowToolbarCheckBox.Checked = Settings.m_bShowToolbar;
+            ShowStatusBarCheckBox.Checked = Settings.m_bShowStatusBar;
 
             StringDictionary gridPresets = new StringDictionary();
             StringDictionary listPresets = new StringDictionary();
             RParams.EnumPresets(gridPresets, listPresets);
-            FillStyleBox(ListStyleComboBox, listPresets, m_Settings.m_ListStyle);
-            FillStyleBox(MagazineStyleComboBox, listPresets, m_Settings.m_MagazineStyle);
-            FillStyleBox(GridStyleComboBox, gridPresets, m_Settings.m_GridStyle);
+            FillStyleBox(ListStyleComboBox, listPresets, Settings.m_ListStyle);
+            FillStyleBox(MagazineStyleComboBox, listPresets, Settings.m_MagazineStyle);
+            FillStyleBox(GridStyleComboBox, gridPresets, Settings.m_GridStyle);
         }
 
         private static void FillStyleBox(ComboBox box, StringDictionary presets, string currentID)
@@ -79,12 +73,12 @@ namespace EPG.UIForms
 
         private void OkButton_Click(object sender, EventArgs e)
         {
-            m_Settings.m_bShowMainMenu = ShowMainMenuCheckBox.Checked;
-            m_Settings.m_bShowToolbar = ShowToolbarCheckBox.Checked;
-            m_Settings.m_bShowStatusBar = ShowStatusBarCheckBox.Checked;
-            m_Settings.m_ListStyle = ((PresetItem)ListStyleComboBox.SelectedItem).ID;
-            m_Settings.m_MagazineStyle = ((PresetItem)MagazineStyleComboBox.SelectedItem).ID;
-            m_Settings.m_GridStyle = ((PresetItem)GridStyleComboBox.SelectedItem).ID;
+            Settings.m_bShowMainMenu = ShowMainMenuCheckBox.Checked;
+            Settings.m_bShowToolbar = ShowToolbarCheckBox.Checked;
+            Settings.m_bShowStatusBar = ShowStatusBarCheckBox.Checked;
+            Settings.m_ListStyle = ((PresetItem)ListStyleComboBox.SelectedItem).ID;
+            Settings.m_MagazineStyle = ((PresetItem)MagazineStyleComboBox.SelectedItem).ID;
+            Settings.m_GridStyle = ((PresetItem)GridStyleComboBox.SelectedItem).ID;
             DialogResult = DialogResult.OK;
         }
 

@@ -25,12 +25,9 @@ namespace EPG.UIForms
         private void InfoForm_Load(object sender, EventArgs e)
         {
             AddLine("File", m_FileName);
-            if (m_EpgStorage != null)
-            {
-                AddLine("Channels", m_EpgStorage.GetTotalChannelsCount().ToString());
-                AddLine("Programmes", m_EpgStorage.GetTotalEventsCount().ToString());
-            }
-            if (m_XmlInfo != null && m_XmlInfo.m_DocAttrs != null)
+            AddLine("Channels", m_EpgStorage.GetTotalChannelsCount().ToString());
+            AddLine("Programmes", m_EpgStorage.GetTotalEventsCount().ToString());
+            if (m_XmlInfo != null)
             {
                 foreach (KeyValuePair<string, string> attr in m_XmlInfo.m_DocAttrs)
                     AddLine(attr.Key, attr.Value);
@@ -40,7 +37,7 @@ namespace EPG.UIForms
         private void AddLine(string name, string value)
         {
             ListViewItem item = new ListViewItem(name);
-            item.SubItems.Add(value ?? "");
+            item.SubItems.Add(value);
             InfoListView.Items.Add(item);
         }
 
