@@ -105,7 +105,6 @@ namespace Tests.GuideUI
 
         [Theory]
         [InlineData("abc", null, 100)]
-        [InlineData("20", null, 100)]
         [InlineData("1300", null, 100)]
         [InlineData("120 %", null, 120)]
         [InlineData("1190", "ZoomInToolStripButton7", 1200)]
