@@ -30,8 +30,8 @@ namespace Tests.GuideUI
         public string IniPath { get { return Path.Combine(Dir, "ProgGuide.ini"); } }
 
         /// <summary>
-        /// The start's ini and string set-up; the content captions start over from the storage's
-        /// own list each time.
+        /// The start's ini and string set-up; the content captions start over from EpgEvent's
+        /// own names each time.
         /// </summary>
         public void InitStrings()
         {

@@ -25,7 +25,7 @@ namespace Tests.GuideUI
                 foreach (string key in new[] { "EpgForm_File", "EpgForm_MatchCase", "EPG_Zoom", "FileDialogMaskAllSupported",
                     "FileDialogMaskHTML", "ExportDialogTitle", "EPG_Import_Error_during|_importing_file", "EPG_Total" })
                     Assert.False(string.IsNullOrEmpty(CommonFunctions.GetString(key)), key);
-                // Every genre caption the storage knows was found as an "EPG_Content_" entry.
+                // Every genre name EpgEvent knows was found as an "EPG_Content_" entry.
                 Assert.Equal(12, BaseTypes.EpgEvent.g_ContentStringMatrix.Count(s => !string.IsNullOrEmpty(s)));
 
                 using (TestGuideForm form = new TestGuideForm(null))
