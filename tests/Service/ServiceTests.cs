@@ -34,6 +34,10 @@ namespace Tests.Service
                 new DirectEngineApiBackApiOwner().OnAddEpgEvent(1, 1, ServiceRun.Dev, 0, 0, 0, 1700000000, 600, "eng\nNews\nToday");
                 Assert.Equal(1, EPG.EpgInstance.MainStorage.GetTotalEventsCount());
 
+                // The engine's request for the current channel list is answered from the loaded list.
+                new DirectEngineApiBackApiOwner().OnOnUiCommand(3, 0, null);
+                Assert.Equal(2, JniTextConvertor.MySplit(((DirectEngineAPI)Engine).UiCommandResults[3], "||||").Count);
+
                 // The table made on the first start holds no task: a tick records nothing.
                 run.Service.DoTimer();
                 Assert.All(run.Table(), l => Assert.StartsWith("#", l));
@@ -44,6 +48,7 @@ namespace Tests.Service
                 Assert.Equal(0, ChList.ChannelList._m.GetChannelsCount());
                 Assert.Equal(0, EPG.EpgInstance.MainStorage.GetTotalEventsCount());
                 Assert.Null(StaticProgEngineEvents.OnAddNewEvent);
+                Assert.Null(StaticProgEngineEvents.OnGetChannelList);
                 Assert.Equal("", engine.EnAPI_Devices_GetList(EModuleListType.Devices));
             }
         }

@@ -14,7 +14,7 @@ namespace ChList
     public class ChannelList : ChList.Storage.ChannelsStorage
     {
         public static ChannelList _m;
-        public static Tools.LogFile g_Log = new Tools.LogFile(null);
+        public static Tools.LogFile g_Log = new Tools.LogFile();
 
         /// <summary>The loaded trees.</summary>
         public readonly List<ChannelTree> m_Trees = new List<ChannelTree>();

@@ -12,7 +12,7 @@ namespace ExchangeHub
 		/// <summary>
 		/// Written to the trace output.
 		/// </summary>
-		public Tools.LogFile m_Log = new Tools.LogFile(null);
+		public Tools.LogFile m_Log = new Tools.LogFile();
 
 		public void Start(TaskManagerStartParams startParams)
 		{

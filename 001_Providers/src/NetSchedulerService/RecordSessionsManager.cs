@@ -86,14 +86,12 @@ namespace NetSchedulerService
         }
 
         /// <summary>
-        /// Records folder ([Service] RecordsFolder of Service.ini, else Records in the data
-        /// folder), file "caption_yyyy-MM-dd_HH-mm.ts" with the task's UTC start.
+        /// Records folder in the data folder, file "caption_yyyy-MM-dd_HH-mm.ts" with the task's UTC
+        /// start.
         /// </summary>
         static string MakeFileName(SchedulerTask task)
         {
-            string folder = ServiceTools.UI_ini.ReadString(ServiceTools.SettingsSection, "RecordsFolder", "");
-            if (folder.Length == 0)
-                folder = Path.Combine(ServiceTools.GetApplicationDataPath(), "Records");
+            string folder = Path.Combine(ServiceTools.GetApplicationDataPath(), "Records");
             Directory.CreateDirectory(folder);
 
             Channel ch = ChList.ChannelList._m.FindChannel(task.m_ChannelID);

@@ -23,7 +23,7 @@ namespace NetSchedulerService
         static object m_LogLock = new object();
 
         /// <summary>
-        /// The data folder: "--data folder" (or "--data=folder") among the arguments, else the
+        /// The data folder: "--data folder" among the arguments, else the
         /// NETSCHEDULER_DATA variable, else NetSchedulerService in the user's local data folder.
         /// </summary>
         internal static string ChooseDataPath(string[] args)
@@ -32,8 +32,6 @@ namespace NetSchedulerService
             {
                 if (args[ii] == DataFolderArgument && ii + 1 < args.Length)
                     return args[ii + 1];
-                if (args[ii].StartsWith(DataFolderArgument + "="))
-                    return args[ii].Substring(DataFolderArgument.Length + 1);
             }
 
             string s = Environment.GetEnvironmentVariable(DataFolderVariable);

@@ -11,8 +11,9 @@ namespace ProvidersEngine
     public static class ProvidersEngineInterface
     {
         /// <summary>
-        /// Loads the channel list the host gives (an old single-file list is converted) and creates
-        /// the providers and tuner-source managers. ip may be null.
+        /// Loads the channel list the host gives (an old single-file list is converted), hands it to
+        /// the engine's channel-list requests and creates the providers and tuner-source managers.
+        /// ip may be null.
         /// </summary>
         public static void Init(InitParameters prms, IInitProgress ip)
         {
@@ -21,6 +22,7 @@ namespace ProvidersEngine
             ChList.ChannelList._m = prms.ChannelList;
             prms.ChannelList.Load(ip);
             PEMain.st.Log(String.Format("Channel list loaded: {0} channels", prms.ChannelList.GetChannelsCount()));
+            BaseEngineCP.StaticProgEngineEvents.OnGetChannelList = prms.ChannelList.GetSubChannelListProc;
 
             ProvidersManager._m = new ProvidersManager();
             TvSourcesManager._m = new TvSourcesManager();
@@ -40,6 +42,7 @@ namespace ProvidersEngine
         public static void Done()
         {
             SchedulerProcessor.Unload();
+            BaseEngineCP.StaticProgEngineEvents.OnGetChannelList = null;
             TvSourcesManager._m = null;
             ProvidersManager._m = new ProvidersManager();
         }
