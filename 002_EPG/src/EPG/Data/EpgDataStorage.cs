@@ -170,18 +170,27 @@ namespace EPG.Data
 					Channel ch = group.FindChannel(id);
 					if (ch == null)
 						continue;
-					EpgChannel ech;
-					if (!m_Channels.TryGetValue(ch.m_ID, out ech))
-					{
-						ech = new EpgChannel(ch, null);
-						m_Channels[ch.m_ID] = ech;
-					}
+					EpgChannel ech = GetOrAddChannel(ch);
 					bool merge = ech.Events.Count > 0;
 					ech.Events.AddRange(ich.EpgEvents);
 					if (merge)
 						ech.Events.Sort(g_ByTime);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The guide channel of ch, made empty when there is none yet. Called under the lock.
+		/// </summary>
+		EpgChannel GetOrAddChannel(Channel ch)
+		{
+			EpgChannel ech;
+			if (!m_Channels.TryGetValue(ch.m_ID, out ech))
+			{
+				ech = new EpgChannel(ch, null);
+				m_Channels[ch.m_ID] = ech;
+			}
+			return ech;
 		}
 
 		static readonly Comparer<EpgEvent> g_ByTime = Comparer<EpgEvent>.Create((x, y) => x.UtcTime.CompareTo(y.UtcTime));
@@ -203,12 +212,7 @@ namespace EPG.Data
 			bool bNew;
 			lock (this)
 			{
-				EpgChannel ech;
-				if (!m_Channels.TryGetValue(ch.m_ID, out ech))
-				{
-					ech = new EpgChannel(ch, null);
-					m_Channels[ch.m_ID] = ech;
-				}
+				EpgChannel ech = GetOrAddChannel(ch);
 				int index = ech.Events.BinarySearch(ev, g_ByTime);
 				bNew = index < 0;
 				if (bNew)
