@@ -97,19 +97,51 @@ namespace Tests.Channels
             Assert.DoesNotContain(list.FindBy(0, "News"), shown);
         }
 
+        static List<Channel> TwoPointScan()
+        {
+            List<Channel> scan = Fx.SatScan();
+            scan[2].m_Position = scan[3].m_Position = 130;
+            return scan;
+        }
+
         [Fact]
-        public void DeleteLostChannels_RemovesThemFromGroupsAndTrees()
+        public void DeleteLostChannels_RemovesThemFromGroupsAndTrees_ForEveryScanPointOfADevice()
         {
             string dir;
-            ChannelList list = Fx.Filled(out dir);
+            ChannelList list = Fx.NewList(out dir);
+            Fx.Import(list, TwoPointScan());
+            Fx.Import(list, new[] { Fx.Net("Web", 1, "http://tv.example/web") });
             ChannelTree tree = Fx.Tree(list);
-            Fx.Import(list, Fx.SatScan().Where(c => c.m_Caption != "Sport" && c.m_Caption != "Radio"));
+            Fx.Import(list, TwoPointScan().Where(c => c.m_Caption != "Sport" && c.m_Caption != "Radio"));
 
             Assert.Equal(2, list.DeleteLostChannels(new List<uint>() { Fx.SatDev, Fx.NetDev }));
-            Assert.Equal(5, list.GetChannelsCount());
+            Assert.Equal(4, list.GetChannelsCount());
             Assert.Null(list.FindBy(0, "Sport"));
             Assert.Null(tree.FindBy(0, "Sport"));
             Assert.NotNull(tree.FindBy(0, "News"));
+
+            list.RemoveScanPointsFromBase(new List<ShortProviderID>() { new ShortProviderID(Fx.Sat("", 0, 0)), new ShortProviderID(list.FindBy(0, "Movies")) });
+            Assert.Equal(3, list.DeleteLostChannels(new List<uint>() { Fx.SatDev }));
+            Assert.Equal("Web", Fx.All(list).Single().m_Caption);
+        }
+
+        [Fact]
+        public void ChannelsWithSameName_FollowTheList()
+        {
+            string dir;
+            ChannelList list = Fx.Filled(out dir);
+            Fx.Import(list, new[] { Fx.Net("News", 3, "http://tv.example/news") });
+            Channel news = list.FindBy(0, "News");
+            List<Channel> same = new List<Channel>();
+            list.GetAllChannelsWithSameName(news, same);
+            same.Clear();
+            list.GetAllChannelsWithSameName(news, same);
+            Assert.Equal("http://tv.example/news", same.Single().m_Url);
+
+            Fx.Import(list, new[] { Fx.Net("NEWS", 4, "http://tv.example/news2") });
+            same.Clear();
+            list.GetAllChannelsWithSameName(news, same);
+            Assert.Equal(2, same.Count);
         }
 
         [Theory]

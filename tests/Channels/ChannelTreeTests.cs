@@ -35,6 +35,7 @@ namespace Tests.Channels
         [InlineData(EGroupType.Tramsponder, "[1.2.3.4: Web] [11727 - H - 27500: News, Sport, Radio] [12188 - H - 27500: Movies, Data]")]
         [InlineData(EGroupType.ProviderName, "[Alpha: News, Sport, Web, Radio] [beta: Movies, Data]")]
         [InlineData(EGroupType.NetworkName, "Movies News Sport Web Radio Data")]
+        [InlineData(EGroupType.Provider, "[DVB_S 0x10001: Movies, News, Sport, Radio, Data] [IPTV 0x80000002: Web]")]
         public void Regroup_ByTransponderProviderAndNetworkName(EGroupType group, string expected)
         {
             string dir;

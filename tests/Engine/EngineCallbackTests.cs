@@ -190,6 +190,7 @@ namespace Tests.Engine
         public void Notifications_ReachTheirHooks()
         {
             var got = new List<object>();
+            m_Owner.OnRemoteControlKey("no hook yet");
             StaticProgEngineEvents.OnRemoteControl = k => got.Add(k);
             StaticProgEngineEvents.OnTimeshiftOverfill = g => got.Add(g.m_ID);
             StaticProgEngineEvents.OnRequestPositionerDelay = d => got.Add(d);

@@ -182,11 +182,13 @@ namespace Tests.Transponders
             l.RemoveAt(3);
             l.RemoveAt(2);
             l[1].m_DvbModulationPack.Modulation = EModulationValues.mQPSK;
+            l[0].m_S2Ext.MultiInputStreamIDCtl = true;
             m.SaveTranspondersList(l, sat);
             Assert.True(File.Exists(Path.Combine(User, "0192.UserList")));
             List<TransponderInfo> back = Load(m, sat);
             Assert.Equal(2, back.Count);
             Assert.Equal(Row(l[0]), Row(back[0]));
+            Assert.True(back[0].m_S2Ext.MultiInputStreamIDCtl);
             Assert.Equal(new object[] { 11778000, false, 27500000, EFecValues.FEC_9_10, EModulationValues.mQPSK, EPilotValues.NotDefined, ERollOffValues.NotDefined }, Row(back[1]));
             Assert.Equal(4, Load(m, sat, true).Count);
 
@@ -265,6 +267,8 @@ namespace Tests.Transponders
             Assert.True(new CTransponderListID(ETunerTypes.DVB_S, -300).CompareTo(new CTransponderListID(ETunerTypes.DVB_S, 130)) < 0);
             Assert.True(new CTransponderListID(ETunerTypes.DVB_C, "b").CompareTo(new CTransponderListID(ETunerTypes.DVB_C, "A")) > 0);
             Assert.True(CTransponderListID.Empty.IsEmpty());
+            Assert.True(CTransponderListID.Empty.IsSame(CTransponderListID.Empty));
+            Assert.Equal("", CTransponderListID.Empty.GetShortName());
             Assert.True(new CTransponderListID(ETunerTypes.DVB_S, 0).IsEmpty());
             Assert.False(new CTransponderListID(ETunerTypes.ATSC, "usa##").IsEmpty());
             Assert.Equal("http://x", new CTransponderListID(ETunerTypes.IPTV, "http://x").Url);

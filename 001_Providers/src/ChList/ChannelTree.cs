@@ -514,17 +514,14 @@ namespace ChList
                         i += j - 1;
                     }
                 }
+            }
 
-                {
-                    // The deleted record is written only when the tree has nodes, so saving an
-                    // empty tree leaves out the deleted set.
-                    TreeNode s = new TreeNode();
-                    s.m_Caption = "@deleted@";
-                    s.m_IDs = m_DeletedChannels.ToArray();
-                    nodes.Add(s);
-                }
-
-
+            {
+                // The deleted record is written also for an empty tree.
+                TreeNode s = new TreeNode();
+                s.m_Caption = "@deleted@";
+                s.m_IDs = m_DeletedChannels.ToArray();
+                nodes.Add(s);
             }
 
             ChannelsReader.SaveTree(GetCurrentPath().OpenFileInfo(m_NameForSave3), m_Parameters, nodes);
@@ -792,8 +789,8 @@ namespace ChList
             {
                 case EGroupType.Tramsponder:
                 case EGroupType.SatName:
-                    // The grouping key is a string for every group type, so the cast holds. For
-                    // Provider grouping this method returns "".
+                case EGroupType.Provider:
+                    // The grouping key is a string for every group type, so the cast holds.
                     return (string)obj;
                 case EGroupType.ProviderName:
                     if (n.Type == EType.Channel)
@@ -1580,9 +1577,8 @@ namespace ChList
 
                 if (IsFolder(s))
                 {
-                    // The folder name is taken from the untrimmed line, so it keeps the text after
-                    // ">", including a trailing '\r'.
-                    string str = sr.Substring(1);
+                    // The folder name is the trimmed line after ">".
+                    string str = s.Substring(1);
 
                     int pos = this.Nodes.Count;
                     if (node != null)

@@ -75,6 +75,7 @@ namespace NetSchedulerService
                 EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.UpdateDynamicUrl_RemoveEvent(OnUpdateDynamicUrlProc);
                 EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.RequestDownloadClipInPlaceOfRecord_RemoveEvent(OnRequestDownloadClipInPlaceOfRecord);
                 BaseEngineCP.StaticProgEngineEvents.UpdateRecordState_RemoveEvent(FromEngine_Record_UpdateStatus);
+                CPC.Helpers.MyFolders.uiGetAppDataFolder -= MyFolders_uiGetAppDataFolder;
 
                 ChList.ChannelList._m.Unload();
                 EPG.EpgInstance.MainStorage.Unload();

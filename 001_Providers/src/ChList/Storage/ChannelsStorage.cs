@@ -253,9 +253,8 @@ namespace ChList.Storage
 		}
 
 		/// <summary>
-		/// Single-entry cache keyed by the last queried channel ID. The cached list is the caller's
-		/// result list itself, so later changes the caller makes to that list show up in the next
-		/// cached answer.
+		/// Single-entry cache keyed by the last queried channel ID. It keeps a copy of the channels
+		/// found, and loading, unloading and saving the list empty it.
 		/// </summary>
 		private List<Channel> m_AllChannelsWithSameName_Result = null;
 		private ChannelID m_AllChannelsWithSameName_LastChannelID;
@@ -266,8 +265,8 @@ namespace ChList.Storage
 			if (result == null)
 				return;
 
-			// A repeat query for the same strict ID copies the cached result, even if channels
-			// have changed since. An empty last ID means nothing is cached.
+			// A repeat query for the same strict ID copies the cached result. An empty last ID
+			// means nothing is cached.
 			if (!m_AllChannelsWithSameName_LastChannelID.IsEmpty()
 				&& originalChannel.m_ID.CompareIDstrict(m_AllChannelsWithSameName_LastChannelID) == 0)
 			{
@@ -277,6 +276,7 @@ namespace ChList.Storage
 
 			string callsign = originalChannel.m_Caption.ToLower();
 			ChannelID id = originalChannel.m_ID;
+			int first = result.Count;
 
 			List<DevChannelsGroup> gList = new List<DevChannelsGroup>();
 			lock (this)
@@ -300,7 +300,7 @@ namespace ChList.Storage
 			}
 
 			m_AllChannelsWithSameName_LastChannelID = id;
-			m_AllChannelsWithSameName_Result = result;
+			m_AllChannelsWithSameName_Result = result.GetRange(first, result.Count - first);
 		}
 
 		public virtual List<Channel> GetSubChannelListProc(ChannelsTreeFormat.ESubListType type, Channel transponder_current, List<string> folders)
@@ -384,6 +384,7 @@ namespace ChList.Storage
 		{
 			lock (this)
 			{
+				m_AllChannelsWithSameName_LastChannelID = new ChannelID();
 				// Each group is cleared before the dictionary is cleared, so references to a group
 				// held elsewhere also see it as empty.
 				foreach (var g in m_DevGroups.Values) {
@@ -400,6 +401,7 @@ namespace ChList.Storage
 
 			lock (this)
 			{
+				m_AllChannelsWithSameName_LastChannelID = new ChannelID();
 				// Null DevIDList means save every group, and IDs with no matching group are
 				// skipped.
 				keys.AddRange(m_DevGroups.Keys);
@@ -517,7 +519,7 @@ namespace ChList.Storage
 					}
 
 					stepCount++;
-					if (ip != null && cnt1Pers > 0 && stepCount / cnt1Pers > iPers)
+					if (ip != null && cnt1Pers > 0 && stepCount / cnt1Pers > iPers && iPers < 3)
 					{
 						ChannelList.g_Log.WriteLine(".");
 						iPers++;
@@ -540,6 +542,7 @@ namespace ChList.Storage
 			// see either the old set or the new one, never a partly loaded one.
 			lock (this)
 			{
+				m_AllChannelsWithSameName_LastChannelID = new ChannelID();
 				m_DevGroups.Clear();
 				m_DevGroups = groups;
 			}
@@ -550,6 +553,7 @@ namespace ChList.Storage
 			DevChannelsGroup dcg = null;
 
 			lock (this) {
+				m_AllChannelsWithSameName_LastChannelID = new ChannelID();
 				if (!m_DevGroups.TryGetValue(ch.m_ID.m_DevID.All, out dcg))
 					return false;
 			}
@@ -619,8 +623,7 @@ namespace ChList.Storage
 			foreach (Channel ch in _params.Channels)
 			{
 				// Any positive source index means the list already carries its own order.
-				// Otherwise channels are numbered 0, 1, 2… in list order, with a ushort counter
-				// that assumes fewer than 65536 channels.
+				// Otherwise channels are numbered 0, 1, 2… in list order.
 				if (ch.m_IndexInSourceList > 0)
 					hasSourceIndexes = true;
 
@@ -631,7 +634,7 @@ namespace ChList.Storage
 
 			if (!hasSourceIndexes)
 			{
-				for (ushort i = 0; i < _params.Channels.Count; ++i)
+				for (int i = 0; i < _params.Channels.Count; ++i)
 					_params.Channels[i].m_IndexInSourceList = i;
 			}
 		} /* UpdateParamsBeforeImport() */
@@ -652,10 +655,11 @@ namespace ChList.Storage
 				{
 					foreach (Channel ch in dcg._Channels)
 					{
-						// Every channel of the device is first reset to Unknow and only those of
-						// the given provider are tagged Lost. A later scan point on the same
-						// device resets the tags set by an earlier one.
-						ch.m_ScannerTag = Channel.EScannerTag.Unknow;
+						// Channels of the device that belong to none of the scan points are reset
+						// to Unknow and those of the given provider are tagged Lost, so a later
+						// scan point on the same device keeps the tags set by an earlier one.
+						if (!scanPointList.Exists(p => p.IsSameProviderID(ch)))
+							ch.m_ScannerTag = Channel.EScannerTag.Unknow;
 						if (id.IsSameProviderID(ch))
 							ch.m_ScannerTag = Channel.EScannerTag.Lost;
 					}
@@ -832,16 +836,13 @@ namespace ChList.Storage
 						}
 					}
 
-					// Devices whose channels changed group are re-sorted only once, and only when
-					// first added to the save list here. An old device that already reached the
-					// list through a move is saved but not re-sorted.
+					// Each device that receives or keeps a changed channel is saved and re-sorted
+					// once, also when it reached the save list as the old device of a move.
 					if (sp.DevIDList.IndexOf(newDevID) < 0)
-					{
 						sp.DevIDList.Add(newDevID);
 
-						if (tv_dcg.IndexOf(newDevID) < 0)
-							tv_dcg.Add(newDevID);
-					} /* if */
+					if (tv_dcg.IndexOf(newDevID) < 0)
+						tv_dcg.Add(newDevID);
 				} /* foreach */
 
 				foreach (var retevID in tv_dcg)
@@ -878,7 +879,10 @@ namespace ChList.Storage
 					// from the new scan.
 					foreach (Channel ch in dcg._Channels)
 					{
-						ch.m_ScannerTag = Channel.EScannerTag.Unknow;
+						// A channel of another scan point on the device keeps the tag its own
+						// pass gives it.
+						if (!_params.m_ScanPoints.Exists(p => p.IsSameProviderID(ch)))
+							ch.m_ScannerTag = Channel.EScannerTag.Unknow;
 						if (id.IsSameProviderID(ch))
 						{
 							old_list.Channels.Add(ch);
@@ -1039,9 +1043,10 @@ namespace ChList.Storage
 
 		public void ResetLogoCache() 
 		{
-			// Runs without lock(this) or group locks.
+			lock (this)
 			foreach (var dcg in m_DevGroups.Values) 
 			{
+				lock (dcg)
 				foreach (var ch in dcg.Channels) 
 				{
 					ch.m_LogoFileNameCache = null;

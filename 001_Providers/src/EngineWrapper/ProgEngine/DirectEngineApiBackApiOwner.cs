@@ -307,9 +307,7 @@ namespace EngineWrapper.ProgEngine
         }
         public void OnRemoteControlKey(string key)
         {
-            // This invokes the handler without a null check, so it throws when no handler is
-            // attached.
-            BaseEngineCP.StaticProgEngineEvents.OnRemoteControl.Invoke(key);
+            BaseEngineCP.StaticProgEngineEvents.OnRemoteControl?.Invoke(key);
         }
         public void OnChannelTextInfo(ChannelTextInfo info, string channel)
         {

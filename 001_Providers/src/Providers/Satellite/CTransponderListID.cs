@@ -144,8 +144,8 @@ namespace Providers.Satellite
         {
             get
             {
-                // TUNER_ERROR with -1 marks "none"; IsEmpty is true for it.
-                return new CTransponderListID(BaseTypes.ETunerTypes.TUNER_ERROR, -1);
+                // TUNER_ERROR with an empty id marks "none"; IsEmpty is true for it.
+                return new CTransponderListID(BaseTypes.ETunerTypes.TUNER_ERROR, "");
             }
         }
 

@@ -805,7 +805,7 @@ namespace Providers.Satellite.TranspondersBase
                                         {
                                             string zz = CfgString.ToLower(strs[z]);
                                             if (zz == "mis")
-                                                tp.m_S2Ext = S2ExtParams.GetAutoPlpValue();  
+                                                tp.m_S2Ext.MultiInputStreamIDCtl = true;
                                             else if (zz == "p:on")
                                                 tp.m_DvbModulationPack.Pilot = EPilotValues.On;
                                             else if (zz == "p:off")

@@ -20,9 +20,7 @@ namespace Providers.SyneNia.API
             // The password is never sent in clear: it is MD5(lowercased MD5(login) + MD5(pass)),
             // so changing the casing step changes the hash the server expects.
             string password_md5 = CalculateMD5Hash(Tools.CfgString.ToLower(CalculateMD5Hash(login) + CalculateMD5Hash(pass)));
-            // The login goes into the query string unescaped, so characters like '&' or '#' in it
-            // would split the URL.
-            return string.Format("{0}/login?login={1}&pass={2}", ApiManagerBase.GetProviderType().ApiServerUrl, login, password_md5);
+            return string.Format("{0}/login?login={1}&pass={2}", ApiManagerBase.GetProviderType().ApiServerUrl, Uri.EscapeDataString(login), password_md5);
         }
 
         protected override string GetDebugXmlText()
