@@ -168,16 +168,16 @@ namespace EPG.Data
 						int _minute = 0;
 						int _sec = 0;
 
-						if (_str.Length >= 14)
+						if (_str.Length >= 12)
 						{
 							_timeZone = 0d;
 							_hour = int.Parse(_str.Substring(8,2));
 							_minute = int.Parse(_str.Substring(10,2));
 							int _addIndex = 0;
 							_sec = 0;
-							// Seconds are optional. Position 12 is either seconds or the start of
-							// the zone.
-							if (char.IsDigit(_str[12]))
+							// Seconds are optional. Position 12, when present, is either seconds or
+							// the start of the zone.
+							if (_str.Length > 12 && char.IsDigit(_str[12]))
 							{
 								_sec = int.Parse(_str.Substring(12,2));
 								_addIndex = 2;
