@@ -109,6 +109,37 @@ namespace Tests.GuideUI
             }
         }
 
+        static string Text(RParams.Parameter p)
+        {
+            Font f = p.Value as Font;
+            return p.ID + "=" + (f != null ? f.Name + ":" + Math.Round(f.Size, 2) + ":" + f.Style
+                : p.Value is Color ? ((Color)p.Value).ToArgb().ToString() : p.Value.ToString());
+        }
+
+        [Fact]
+        public void RParams_SavedListPresetReadsBackTheSameValuesAtUiScale()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = new TestGuideForm(null))
+            {
+                form.Switch(ERender.EpgMagazineList);
+                MeldaTraNet.CMyOptions._m.UI.m_ScaleF = 1.5f;
+                try
+                {
+                    RParams.Init(Path.Combine(fx.Dir, "styles.txt"));
+                    RParams saved = new RParams(form.Render);
+                    Assert.True(RParams.SavePreset(saved, "t1", "Test"));
+                    RParams loaded = RParams.LoadPreset(RParams.EListType.List, "t1", "none");
+                    Assert.Equal(saved.List.Select(Text).OrderBy(s => s), loaded.List.Select(Text).OrderBy(s => s));
+                }
+                finally
+                {
+                    MeldaTraNet.CMyOptions._m.UI.m_ScaleF = 1f;
+                    fx.InitStrings();
+                }
+            }
+        }
+
         [Fact]
         public void FindHistory_NewestFirstNoDuplicatesAtMost50_SeparatorRejected()
         {

@@ -190,6 +190,8 @@ namespace EPG.UI
          m_IDNames.Add("RecordMarkLineColor", EID.RecordMarkLineColor);
          m_IDNames.Add("ReminderMarkLineWidth", EID.ReminderMarkLineWidth);
          m_IDNames.Add("ReminderMarkLineColor", EID.ReminderMarkLineColor);
+         m_IDNames.Add("ArchiveMarkLineWidth", EID.ArchiveMarkLineWidth);
+         m_IDNames.Add("ArchiveMarkLineColor", EID.ArchiveMarkLineColor);
          m_IDNames.Add("bShowProgramsDuration", EID.bShowProgramsDuration);
 
          m_IDNames.Add("Grid_ContentBackColor", EID.Grid_ContentBackColor);
@@ -335,9 +337,10 @@ namespace EPG.UI
                   if ((fs & FontStyle.Strikeout) != 0) style += "S";
 
                   // Writes family:size:styles, for example "Arial:10:BI". The size is formatted
-                  // with the current culture, so the separator may be ',' or '.'.
+                  // with the current culture, so the separator may be ',' or '.'. It is written
+                  // unscaled, since reading multiplies it by the UI scale factor.
                   return string.Format("{0}:{1}:{2}",
-                     f.FontFamily.Name, f.Size, style);
+                     f.FontFamily.Name, f.Size / MeldaTraNet.CMyOptions._m.UI.m_ScaleF, style);
                }
          }
          return "";
@@ -654,9 +657,9 @@ namespace EPG.UI
       /// <summary>
       /// Writes to the shared file only. The preset's lines are sorted, preceded by the header
       /// "=kind=id=caption" and followed by a blank line, and placed first. All other lines of the
-      /// file are copied after it.
+      /// file are copied after it. Returns false when the file could not be written.
       /// </summary>
-      public static void SavePreset(RParams prm, string id, string caption)
+      public static bool SavePreset(RParams prm, string id, string caption)
       {
          string t = prm.ListType == EListType.List ? "list" : "grid";
 
@@ -699,7 +702,9 @@ namespace EPG.UI
          }
          catch
          { 
+            return false;
          }
+         return true;
       }
    }
 }
