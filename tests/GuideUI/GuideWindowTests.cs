@@ -1,9 +1,14 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using EPG.Data;
 using EPG.UI;
 using EPG.UIForms;
 using Xunit;
@@ -148,6 +153,107 @@ namespace Tests.GuideUI
                     form.Switch(ERender.Grid);
                     Assert.Equal(77, ((GridEpgRender)form.Render).DescriptionPanel.Height);
                 }
+            }
+        }
+
+        const BindingFlags Hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        /// <summary>
+        /// The control's own paint of the clip area into a bitmap of its size, as the window
+        /// system asks for it.
+        /// </summary>
+        static Bitmap Paint(Control c, Rectangle clip)
+        {
+            Bitmap b = new Bitmap(c.Width, c.Height);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.SetClip(clip);
+                typeof(Control).GetMethod("OnPaint", Hidden).Invoke(c, new object[] { new PaintEventArgs(g, clip) });
+            }
+            return b;
+        }
+
+        [Fact]
+        public void G2_GridPartialRepaintShowsWhatAFullPaintShows()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                form.Switch(ERender.Grid);
+                GridEpgRenderPanel panel = ((GridEpgRender)form.Render).GridPanel;
+                Rectangle part = new Rectangle(10, 30, 80, 60);
+                using (Bitmap whole = Paint(panel, panel.ClientRectangle), uncovered = Paint(panel, part))
+                    for (int x = part.Left; x < part.Right; x++)
+                        for (int y = part.Top; y < part.Bottom; y++)
+                            Assert.Equal(whole.GetPixel(x, y).ToArgb(), uncovered.GetPixel(x, y).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void G2_GridShowsTheRatingInTheContentStrip()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                form.Switch(ERender.Grid);
+                GridEpgRender grid = (GridEpgRender)form.Render;
+                BaseTypes.EpgEvent ev = grid.EpgStorage.FindGlobal(form.ChannelID("Alpha")).Events[2];
+                ev.ParentControl = 16;
+                ev.SetAdditionDescriptorFlag();
+                grid.GridPanel.TelecastContentTextColor = Color.FromArgb(0, 200, 0);
+                grid.GridPanel.Refresh();
+                grid.Goto(form.ChannelID("Alpha"), ev.UtcTime);
+                // Green text shows nowhere but in the strip.
+                using (Bitmap b = Paint(grid.GridPanel, grid.GridPanel.ClientRectangle))
+                    Assert.Contains(Enumerable.Range(0, b.Width * b.Height), i => { Color c = b.GetPixel(i % b.Width, i / b.Width); return c.G > 150 && c.R < 100 && c.B < 100; });
+            }
+        }
+
+        class SchedulerApi : EpgRenderBackAPIDemo, IEpgRenderBackAPI
+        {
+            public SchedulerTimeInterval Recording;
+
+            public new List<SchedulerTimeInterval> IEpgRenderBackAPI_GetSchedulerIntervals(List<BaseTypes.ChannelID> listID, DateTime begin, DateTime end)
+            {
+                return new List<SchedulerTimeInterval>() { Recording };
+            }
+        }
+
+        [Fact]
+        public void G2_GridRecordingBackgroundScrollsWithTheProgrammes()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            using (Form host = new Form() { Width = 400, Height = 300 })
+            {
+                BaseTypes.ChannelID alpha = form.ChannelID("Alpha");
+                // A recording in a gap between Alpha's programmes, where only its background shows.
+                form.Render.EpgStorage.FindGlobal(alpha).Events.RemoveAt(1);
+                SchedulerApi api = new SchedulerApi() { Recording = new SchedulerTimeInterval() {
+                    ChannelID = alpha, UtcStart = fx.Start.AddHours(1), UtcEnd = fx.Start.AddHours(2), Type = SchedulerTimeLineType.Record } };
+                GridEpgRender grid = new GridEpgRender() { SchedulerFunctions = true, Dock = DockStyle.Fill };
+                grid.Init(CommonFunctions.MakeEPGChannelListHelperParams(form.Render.EpgStorage), api);
+                host.Controls.Add(grid);
+                host.Show();
+                grid.GridPanel.TelecastRecordBackColor = Color.FromArgb(0, 200, 0);
+                // The arrow key scrolls the view a little to the right.
+                grid.Goto(alpha, fx.Start.AddHours(3));
+                grid.GridPanel.OnArrowKey(Keys.Right);
+                int x = (int)typeof(GridEpgRenderPanel).GetMethod("DateTimeToX", Hidden).Invoke(grid.GridPanel, new object[] { api.Recording.UtcStart });
+                int scrolled = ((Point)typeof(GridEpgRenderPanel).GetField("m_scrollPos", Hidden).GetValue(grid.GridPanel)).X;
+                Assert.True(scrolled > 3 && x > grid.GridPanel.ChNamesWidth, scrolled + " " + x);
+                using (Bitmap b = Paint(grid.GridPanel, grid.GridPanel.ClientRectangle))
+                    Assert.Contains(Enumerable.Range(0, b.Height), y => b.GetPixel(x + 3, y).ToArgb() == Color.FromArgb(0, 200, 0).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void G2_GridWithoutStorageTakesTimerTicksWhileHidden()
+        {
+            using (GridEpgRender grid = new GridEpgRender() { Visible = false })
+            {
+                grid.Init(new EPGChannelListHelperParams() { ChannelsFilter = EChannelsFilter.CurrentChannelList }, null);
+                typeof(GridEpgRenderPanel).GetMethod("curTimeTimer_Tick", Hidden).Invoke(grid.GridPanel, new object[] { null, EventArgs.Empty });
             }
         }
 

@@ -917,9 +917,9 @@ namespace EPG.UI {
     private void curTimeTimer_Tick(object sender, EventArgs e) {
       if (this.Visible) {
         this.Invalidate();
-      } else {
+      } else if (EpgStorage != null) {
         // While the panel is hidden, pending row updates are applied under the storage lock
-        // without any repaint.
+        // without any repaint. With no storage there is nothing to apply.
         lock (EpgStorage) {
           RefreshRowData();
         }
@@ -1217,6 +1217,7 @@ namespace EPG.UI {
       DecodeId(m_selectedId, out p.selectedRowIndex, out p.selectedTelecastIndex);
       // add channel if it does not exist
       GridRowData row = ChannelList.GetOrCreateItem(e.ChannelID, p);
+      si = p.selectedRowIndex; ETi = p.selectedTelecastIndex;
       if (!row.ShowContentStrip) {
         row.ShowContentStrip = e.Event.IsContentPresent;
       }
@@ -1289,12 +1290,12 @@ namespace EPG.UI {
           PaintChNames(e.ClipRectangle, g);
           PaintTelecasts(e.ClipRectangle, g);
 
-          // When painting to the buffer, it is copied to the screen at the clip origin, and the
-          // buffer Graphics is disposed.
+          // When painting to the buffer, its clip area is copied to the same place on the screen,
+          // and the buffer Graphics is disposed.
           if (e.Graphics!=g)
           {
               if (m_bufferBitmap != null)
-                  e.Graphics.DrawImage(m_bufferBitmap, e.ClipRectangle.Left, e.ClipRectangle.Top);
+                  e.Graphics.DrawImage(m_bufferBitmap, e.ClipRectangle, e.ClipRectangle, GraphicsUnit.Pixel);
               g.Dispose();
           }
         
@@ -1841,7 +1842,7 @@ namespace EPG.UI {
         int recordIndex;
         for (int j = 0; j < row.RecordRectangles.Count; j++) {
           Rectangle rt = (Rectangle)row.RecordRectangles[j];
-          rt.Y = rt.Y + y;
+          rt.X -= m_scrollPos.X; rt.Y = rt.Y + y;
 
           //SCHEDULER Reminder
           if ((ESchedulerEventTypes)row.RecordRectangles_Types[j] == ESchedulerEventTypes.Record)
@@ -1888,7 +1889,7 @@ namespace EPG.UI {
                 {
                     RectangleF rrr = new RectangleF(rr.X, rr.Y + 2, rr.Width, sf.Height);
                     rr.Height = (int)sf.Height + 2 -1;
-                    g.DrawString(s, m_Telecasts.Normal.Font, this.m_telecastContentBackBrush, rrr);
+                    g.DrawString(s, m_Telecasts.Normal.Font, this.m_telecastContentTextBrush, rrr);
                 }
                 //shift text rect
                 d = (int)sf.Width + 2;
