@@ -186,8 +186,8 @@ namespace EPG.UI {
           }
         }
 
-        //show empty panel if reference not found
-        if (!goto_result) {
+        //show empty panel if reference not found; a selection kept above stays
+        if (!goto_result && row != null) {
           // The selection-changed event is raised only when a selection actually existed before,
           // so repeated misses stay quiet.
           bool send_event = SelectedId != -1;
@@ -711,7 +711,7 @@ namespace EPG.UI {
             xx = hScrollBar.Maximum - dx + 1;
           }
           if (yy > (vScrollBar.Maximum - row.Height + 1)) {
-            yy = vScrollBar.Maximum - row.Height + 1 + 1;
+            yy = vScrollBar.Maximum - row.Height + 1;
           }
           if (xx < 0) {
             xx = 0;
@@ -1300,10 +1300,12 @@ namespace EPG.UI {
           }
         
         } else {
-          e.Graphics.FillRectangle(new SolidBrush(this.BackColor), base.ClientRectangle);
+          using (SolidBrush b = new SolidBrush(this.BackColor))
+            e.Graphics.FillRectangle(b, base.ClientRectangle);
         }
       } catch (Exception) {
-        e.Graphics.FillRectangle(new SolidBrush(this.BackColor), base.ClientRectangle);
+        using (SolidBrush b = new SolidBrush(this.BackColor))
+          e.Graphics.FillRectangle(b, base.ClientRectangle);
       }
 
       return;
@@ -1800,7 +1802,7 @@ namespace EPG.UI {
           if (MyStrings.IsRTLPresent(row.FolderHeader)) { //RTL
             StringFormat _sf=new StringFormat();
             _sf.FormatFlags = _sf.FormatFlags | StringFormatFlags.DirectionRightToLeft;
-            g.DrawString(s, m_ChannelNames.HeaderFont, m_ChannelNames.RectData.ForegroundBrush, srf);
+            g.DrawString(s, m_ChannelNames.HeaderFont, m_ChannelNames.RectData.ForegroundBrush, srf, _sf);
           } else {
             g.DrawString(s, m_ChannelNames.HeaderFont, m_ChannelNames.RectData.ForegroundBrush, srf);
           }
