@@ -258,6 +258,29 @@ namespace Tests.GuideUI
         }
 
         [Fact]
+        public void G2_GridStyleSizesKeepThroughParameterRoundTripAtUiScale()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = new TestGuideForm(null))
+            {
+                form.Switch(ERender.Grid);
+                GridEpgRender grid = (GridEpgRender)form.Render;
+                MeldaTraNet.CMyOptions._m.UI.m_ScaleF = 1.5f;
+                try
+                {
+                    grid.SetParameters(RParams.LoadPreset(RParams.EListType.Grid, "g0", "g0"));
+                    int[] sizes = { grid.GridPanel.TimeScaleHeight, grid.GridPanel.ChNamesWidth };
+                    grid.SetParameters(new RParams(grid));
+                    Assert.Equal(sizes, new[] { grid.GridPanel.TimeScaleHeight, grid.GridPanel.ChNamesWidth });
+                }
+                finally
+                {
+                    MeldaTraNet.CMyOptions._m.UI.m_ScaleF = 1f;
+                }
+            }
+        }
+
+        [Fact]
         public void G3_SelectedProgrammeShowsDescription_ContextMenu_CopiesText()
         {
             using (GuideFixture fx = new GuideFixture())

@@ -375,14 +375,14 @@ namespace EPG.UI
       p.AddP(RParams.EID.Grid_SelectedReminderForegroundColor, RParams.EType.Color, GridPanel.TelecastSelectedReminderForegroundColor);
       p.AddP(RParams.EID.Grid_SpaceColor, RParams.EType.Color, GridPanel.TelecastSpaceColor);
       p.AddP(RParams.EID.Grid_LineColor, RParams.EType.Color, GridPanel.TelecastLineColor);
-      p.AddP(RParams.EID.Grid_TimeScaleHeight, RParams.EType.Int, GridPanel.TimeScaleHeight);
+      p.AddP(RParams.EID.Grid_TimeScaleHeight, RParams.EType.Int, (int)Math.Round(GridPanel.TimeScaleHeight / CMyOptions._m.UI.m_ScaleF));
       p.AddP(RParams.EID.Grid_TimeScaleFont, RParams.EType.Font, GridPanel.TimeScaleFont);
       p.AddP(RParams.EID.Grid_TimeScaleDateFont, RParams.EType.Font, GridPanel.TimeScaleDateFont);
       p.AddP(RParams.EID.Grid_TimeScaleBackColor, RParams.EType.Color, GridPanel.TimeScaleBackColor);
       p.AddP(RParams.EID.Grid_TimeScaleForegroundColor, RParams.EType.Color, GridPanel.TimeScaleForegroundColor);
       p.AddP(RParams.EID.Grid_TimeScaleLineColor, RParams.EType.Color, GridPanel.TimeScaleLineColor);
       p.AddP(RParams.EID.Grid_TimeScaleCurTimeLineColor, RParams.EType.Color, GridPanel.TimeScaleCurTimeLineColor);
-      p.AddP(RParams.EID.Grid_ChNamesWidth, RParams.EType.Int, GridPanel.ChNamesWidth);
+      p.AddP(RParams.EID.Grid_ChNamesWidth, RParams.EType.Int, (int)Math.Round(GridPanel.ChNamesWidth / CMyOptions._m.UI.m_ScaleF));
       p.AddP(RParams.EID.Grid_ChNamesFont, RParams.EType.Font, GridPanel.ChNamesFont);
       p.AddP(RParams.EID.Grid_ChNamesBackColor, RParams.EType.Color, GridPanel.ChNamesBackColor);
       p.AddP(RParams.EID.Grid_ChNamesForegroundColor, RParams.EType.Color, GridPanel.ChNamesForegroundColor);
