@@ -281,6 +281,31 @@ namespace Tests.GuideUI
         }
 
         [Fact]
+        public void Views_StorageHandlersFollowInitWindowHandleAndDispose()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                EpgDataStorage st = form.Render.EpgStorage, other = new EpgDataStorage();
+                Func<EpgDataStorage, object, int> handlers = (s, r) => ((Delegate)typeof(EpgDataStorage).GetField("DataChangedEvent", Hidden).GetValue(s) ?? (Action)delegate { })
+                    .GetInvocationList().Count(d => d.Target == r);
+
+                // A view whose window handle is made again still gets the updates.
+                typeof(Control).GetMethod("RecreateHandle", Hidden).Invoke(form.Render, null);
+                Assert.Equal(1, handlers(st, form.Render));
+
+                // A view set up again on another storage, then disposed without ever being shown,
+                // leaves nothing behind.
+                MagazineListEpgRender view = new MagazineListEpgRender();
+                view.Init(CommonFunctions.MakeEPGChannelListHelperParams(st), new EpgRenderBackAPIDemo());
+                view.Init(CommonFunctions.MakeEPGChannelListHelperParams(other), new EpgRenderBackAPIDemo());
+                Assert.Equal(new[] { 0, 1 }, new[] { handlers(st, view), handlers(other, view) });
+                view.Dispose();
+                Assert.Equal(0, handlers(other, view));
+            }
+        }
+
+        [Fact]
         public void G3_SelectedProgrammeShowsDescription_ContextMenu_CopiesText()
         {
             using (GuideFixture fx = new GuideFixture())

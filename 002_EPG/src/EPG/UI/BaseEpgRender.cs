@@ -9,8 +9,8 @@ using IPDev.Skins;
 namespace EPG.UI
 {
 	/// <summary>
-	/// Base class for the EPG views. It subscribes to storage events in Init and unsubscribes when
-	/// the handle is destroyed.
+	/// Base class for the EPG views. It subscribes to storage events in Init and again when the
+	/// handle is re-created, and unsubscribes when the handle is destroyed or the view disposed.
 	/// </summary>
 	public class BaseEpgRender : SkinUserControl
 	{
@@ -33,7 +33,9 @@ namespace EPG.UI
 		
 		public BaseEpgRender()
 		{
+			this.HandleCreated += EpgTable_HandleCreated;
 			this.HandleDestroyed += EpgTable_HandleDestroyed;
+			this.Disposed += delegate { UnAssignEventHandlers(); };
 		}
 		
 		protected virtual void DestoryAllGdiResources()
@@ -75,9 +77,11 @@ namespace EPG.UI
 		
 		public virtual void Init(EPGChannelListHelperParams p, IEpgRenderBackAPI EpgRenderBack)
 		{
+			// A second Init first lets go of the storage it was given before.
+			UnAssignEventHandlers();
 			EpgRenderBackAPI = EpgRenderBack;
 			EPGChannelListHelperParams = p;
-			// Subscriptions are made here rather than in HandleCreated. They need EpgStorage,
+			// Subscriptions are made here, not only in HandleCreated. They need EpgStorage,
 			// which only exists after p is set.
 			EpgTable_HandleCreated(null, null);
 		}
@@ -168,10 +172,15 @@ namespace EPG.UI
 			}
 		}
 
+		private bool m_bHandlersAssigned = false;
+
 		private void AssignEventHandlers()
 		{
+			if (m_bHandlersAssigned)
+				return;
 			EpgStorage.DataChangedEvent += OnUpdateEpgEvent;
 			EpgStorage.ChannelChangedEvent += OnChannelChangedEvent;
+			m_bHandlersAssigned = true;
 			// m_schedulerFunctions must keep the same value until the handle is destroyed.
 			// Otherwise registration and unregistration are unbalanced.
 			if (m_schedulerFunctions)
@@ -180,8 +189,11 @@ namespace EPG.UI
 		
 		private void UnAssignEventHandlers()
 		{
+			if (!m_bHandlersAssigned)
+				return;
 			EpgStorage.DataChangedEvent -= OnUpdateEpgEvent;
 			EpgStorage.ChannelChangedEvent -= OnChannelChangedEvent;
+			m_bHandlersAssigned = false;
 			if (m_schedulerFunctions)
 				EpgRenderBackAPI.IEpgRenderBackAPI_SchedulerTableChanged_EventUnRegistration(OnSchedulerListChanged);
 		}
@@ -202,7 +214,7 @@ namespace EPG.UI
 		{
 			if (MyDesignMode)
 				return;
-			// Exceptions from unsubscribing are swallowed, for example when there is no storage.
+			// Exceptions from unsubscribing are swallowed.
 			DestoryAllGdiResources();
 			try
 			{
