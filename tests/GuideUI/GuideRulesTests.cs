@@ -109,6 +109,36 @@ namespace Tests.GuideUI
             }
         }
 
+        [Theory]
+        [InlineData(false, false)]
+        [InlineData(true, true)]
+        public void ChannelListHelper_ChannelShownLaterGivesTheListABuildGives(bool folderItems, bool folderAsChannel)
+        {
+            using (GuideFixture fx = new GuideFixture())
+            {
+                string title = "";
+                List<ImportEpgChannel> imported = Import.ReadEpgFile(NoPCL.API.Owner.File_FromUri(fx.WriteXmlTv("g.xml")), null, null, null, ref title);
+                EpgDataStorage st = new EpgDataStorage();
+                ChList.Storage.DevChannelsGroup group = st.CreateFakeChListForEpgList(imported, new ChList.ChannelList(null));
+                BaseTypes.Channel alpha = group._Channels.First(c => c.m_Caption == "Alpha"), beta = group._Channels.First(c => c.m_Caption == "Beta");
+                st.ImportList(imported.Where(c => c.Caption == "Alpha").ToList(), BaseTypes.DeviceID.Empty(), group);
+
+                EPGChannelListHelperParams p = CommonFunctions.MakeEPGChannelListHelperParams(st);
+                p.ChannelsFilter = EChannelsFilter.CurrentChannelList;
+                p.Nodes.Add(new EPGChannelListHelperParams.Folder() { Caption = "News", Channels = { alpha } });
+                p.Nodes.Add(new EPGChannelListHelperParams.Folder() { Caption = "Sport", Channels = { beta } });
+                EpgChannelListHelper<string, List<string>> helper = new EpgChannelListHelper<string, List<string>>(new Captions(), folderItems);
+                helper.CreateNewList(p, folderAsChannel);
+
+                // Beta's programmes arrive after the list was built.
+                st.ImportList(imported.Where(c => c.Caption == "Beta").ToList(), BaseTypes.DeviceID.Empty(), group);
+                helper.GetOrCreateItem(beta.m_ID, null);
+                string later = string.Join(",", helper.Channels);
+                helper.CreateNewList(p, folderAsChannel);
+                Assert.Equal(string.Join(",", helper.Channels), later);
+            }
+        }
+
         static string Text(RParams.Parameter p)
         {
             Font f = p.Value as Font;

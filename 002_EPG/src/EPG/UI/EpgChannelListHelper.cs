@@ -23,6 +23,7 @@ namespace EPG.UI
         public TList Channels { get { return m_Channels; } }
         private TList m_Channels = new TList();
         private bool m_bCreateFolderItem;
+        private bool m_bFolderAsChanell;
         private EPGChannelListHelperParams m_ListParams;
 
         SortedDictionary<BaseTypes.ChannelID, T> m_ChannelID2RenderData;
@@ -190,6 +191,7 @@ namespace EPG.UI
         public bool CreateNewList(EPGChannelListHelperParams _params, bool folderAsChanell)
         {
             m_ListParams = _params;
+            m_bFolderAsChanell = folderAsChanell;
 
             m_Channels.Clear();
             m_AllChannels.Clear();
@@ -354,15 +356,16 @@ namespace EPG.UI
                     EpgChannel epgChannel = m_ListParams.Storage.FindGlobal(id);
                     if (epgChannel == null)
                         return default(T);
-                    if (bAddFolder)
+                    // As at build time: a separate caption item only with folder items on and not
+                    // standing for the channel; otherwise the channel item carries the caption.
+                    bool bFolderItem = bAddFolder && m_bCreateFolderItem && !m_bFolderAsChanell;
+                    if (bFolderItem)
                     {
                         T channelItemRender2 = m_pItemCreater.ICreateEPGDispChannelBase_Create(epgChannel, folder, param);
                         m_Channels.Insert(startIndex, channelItemRender2);
                         startIndex++;
                     }
-                    T channelItemRender = m_pItemCreater.ICreateEPGDispChannelBase_Create(epgChannel, null, param);
-                    // The channel item carries a null folder; any caption goes in the separate
-                    // item inserted above it.
+                    T channelItemRender = m_pItemCreater.ICreateEPGDispChannelBase_Create(epgChannel, bAddFolder && !bFolderItem ? folder : null, param);
                     m_Channels.Insert(startIndex, channelItemRender);
 
                     m_ChannelID2RenderData[epgChannel.OrigenalChannel.m_ID] = channelItemRender;
