@@ -281,6 +281,30 @@ namespace Tests.GuideUI
         }
 
         [Fact]
+        public void G2_MagazineAddedProgrammesGoUnderTheirOwnDayHeader()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                form.Switch(ERender.EpgMagazineList);
+                MagazineRenderEventsPanel panel = (MagazineRenderEventsPanel)typeof(MagazineListEpgRender).GetField("EventsPanel", Hidden).GetValue(form.Render);
+                Func<int, int, BaseTypes.EpgEvent> at = (day, hour) => new BaseTypes.EpgEvent() { UtcTime = new DateTime(2024, 1, day, hour, 0, 0), Duration = TimeSpan.FromHours(1) };
+                panel.SetList(new List<BaseTypes.EpgEvent>() { at(15, 12), at(15, 13) });
+                panel.AddNewItem(at(16, 12), true);
+                panel.AddNewItem(at(14, 12), true);
+                panel.AddNewItem(at(16, 8), true);
+
+                List<string> items = new List<string>();
+                foreach (object item in (IList)typeof(MagazineRenderEventsPanel).GetField("m_EventsOfCurrentChannel", Hidden).GetValue(panel))
+                {
+                    BaseTypes.EpgEvent ev = (BaseTypes.EpgEvent)item.GetType().GetField("Event").GetValue(item);
+                    items.Add(ev == null ? "day" : ev.UtcTime.ToString("dd HH"));
+                }
+                Assert.Equal("day,14 12,day,15 12,15 13,day,16 08,16 12", string.Join(",", items));
+            }
+        }
+
+        [Fact]
         public void Views_StorageHandlersFollowInitWindowHandleAndDispose()
         {
             using (GuideFixture fx = new GuideFixture())

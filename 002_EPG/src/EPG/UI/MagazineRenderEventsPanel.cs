@@ -669,11 +669,15 @@ namespace EPG.UI {
    if (m_EventsOfCurrentChannel.Count==0) {
     insertDate=true;
    }
-   else if (insertEvent>1 && !m_EventsOfCurrentChannel[insertEvent-1].IsEvent) {
+   else if (insertEvent>0 && !m_EventsOfCurrentChannel[insertEvent-1].IsEvent && !CompareUtcDays(ev.UtcTime,m_EventsOfCurrentChannel[insertEvent].Event.UtcTime)) {
+    // Another day than the header's: the event goes before the header, under its own day.
     insertEvent--;
-    if (m_EventsOfCurrentChannel[insertEvent-1].IsEvent && !CompareUtcDays(ev.UtcTime,m_EventsOfCurrentChannel[insertEvent-1].Event.UtcTime)) {
+    if (insertEvent==0 || m_EventsOfCurrentChannel[insertEvent-1].IsEvent && !CompareUtcDays(ev.UtcTime,m_EventsOfCurrentChannel[insertEvent-1].Event.UtcTime)) {
      insertDate=true;
     }
+   }
+   else if (m_EventsOfCurrentChannel[insertEvent-1].IsEvent && !CompareUtcDays(ev.UtcTime,m_EventsOfCurrentChannel[insertEvent-1].Event.UtcTime)) {
+    insertDate=true;
    }
    if (insertDate) {
     m_EventsOfCurrentChannel.Insert(insertEvent,new EpgEventRect(ev.UtcTime));
