@@ -1260,6 +1260,7 @@ namespace EPG.UI
 				else
 					rect.X += (int)gr.MeasureString(item.Caption, EventsPanel.ChannelListFont, 10000).Width;
 			}
+			sf.Dispose();
 			return rect.X - start_width;
 		}
 		private void channelListView_DrawItem(object sender, DrawItemEventArgs e)

@@ -846,7 +846,7 @@ namespace EPG.UI {
     if (needDraw) gr.DrawString(ev.TimeAndDurations, m_TimeFont, m_TimeFontBrush,rect);
 
     int right = rect.Left+(int)szTime.Width+3;
-    Rectangle rectCaption = new Rectangle(right,rect.Top,rect.Width-right,rect.Height);
+    Rectangle rectCaption = new Rectangle(right,rect.Top,rect.Right-right,rect.Height);
     string s = eet.Caption;
     StringFormat sfmt = new StringFormat();
     if (Tools.MyStrings.IsRTLPresent(s, lngID)) {
@@ -885,6 +885,7 @@ namespace EPG.UI {
       rect.Y += (int)(szTime.Height+0.9);
      }
     }
+    sfmt.Dispose();
 
     rect.Y += m_SpaceHeight;
    }
@@ -895,6 +896,7 @@ namespace EPG.UI {
      StringFormat sfmt = new StringFormat();
      sfmt.Alignment=StringAlignment.Center;
      gr.DrawString(ev.FolderCaption,m_FolderFont, m_FolderFontBrush,rect,sfmt);
+     sfmt.Dispose();
     }
     // Header height comes from the sample text "AA", so it does not depend on the caption's own
     // text.
@@ -1024,8 +1026,8 @@ namespace EPG.UI {
     if (m_CurrentEpgEvent.Height<height) {
      int b = m_CurrentEpgEvent.Height+m_CurrentEpgEvent.Top;
      int t = Math.Min(m_CurrentEpgEvent.Top,(height-m_CurrentEpgEvent.Height)/3);
-     b-=t;
-     if (b>vScrollBar.Value+height) {vScrollBar.Value=Math.Min(vScrollBar.Maximum,b);}
+     b+=t;
+     if (b>vScrollBar.Value+height) {vScrollBar.Value=Math.Min(vScrollBar.Maximum,b-height);}
     }
     if (m_CurrentEpgEvent.Top<vScrollBar.Value) {
      vScrollBar.Value = m_CurrentEpgEvent.Top;
