@@ -1,9 +1,14 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using EPG.Data;
 using EPG.UI;
 using EPG.UIForms;
 using Xunit;
@@ -148,6 +153,179 @@ namespace Tests.GuideUI
                     form.Switch(ERender.Grid);
                     Assert.Equal(77, ((GridEpgRender)form.Render).DescriptionPanel.Height);
                 }
+            }
+        }
+
+        const BindingFlags Hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        /// <summary>
+        /// The control's own paint of the clip area into a bitmap of its size, as the window
+        /// system asks for it.
+        /// </summary>
+        static Bitmap Paint(Control c, Rectangle clip)
+        {
+            Bitmap b = new Bitmap(c.Width, c.Height);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.SetClip(clip);
+                typeof(Control).GetMethod("OnPaint", Hidden).Invoke(c, new object[] { new PaintEventArgs(g, clip) });
+            }
+            return b;
+        }
+
+        [Fact]
+        public void G2_GridPartialRepaintShowsWhatAFullPaintShows()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                form.Switch(ERender.Grid);
+                GridEpgRenderPanel panel = ((GridEpgRender)form.Render).GridPanel;
+                Rectangle part = new Rectangle(10, 30, 80, 60);
+                using (Bitmap whole = Paint(panel, panel.ClientRectangle), uncovered = Paint(panel, part))
+                    for (int x = part.Left; x < part.Right; x++)
+                        for (int y = part.Top; y < part.Bottom; y++)
+                            Assert.Equal(whole.GetPixel(x, y).ToArgb(), uncovered.GetPixel(x, y).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void G2_GridShowsTheRatingInTheContentStrip()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                form.Switch(ERender.Grid);
+                GridEpgRender grid = (GridEpgRender)form.Render;
+                BaseTypes.EpgEvent ev = grid.EpgStorage.FindGlobal(form.ChannelID("Alpha")).Events[2];
+                ev.ParentControl = 16;
+                ev.SetAdditionDescriptorFlag();
+                grid.GridPanel.TelecastContentTextColor = Color.FromArgb(0, 200, 0);
+                grid.GridPanel.Refresh();
+                grid.Goto(form.ChannelID("Alpha"), ev.UtcTime);
+                // Green text shows nowhere but in the strip.
+                using (Bitmap b = Paint(grid.GridPanel, grid.GridPanel.ClientRectangle))
+                    Assert.Contains(Enumerable.Range(0, b.Width * b.Height), i => { Color c = b.GetPixel(i % b.Width, i / b.Width); return c.G > 150 && c.R < 100 && c.B < 100; });
+            }
+        }
+
+        class SchedulerApi : EpgRenderBackAPIDemo, IEpgRenderBackAPI
+        {
+            public SchedulerTimeInterval Recording;
+
+            public new List<SchedulerTimeInterval> IEpgRenderBackAPI_GetSchedulerIntervals(List<BaseTypes.ChannelID> listID, DateTime begin, DateTime end)
+            {
+                return new List<SchedulerTimeInterval>() { Recording };
+            }
+        }
+
+        [Fact]
+        public void G2_GridRecordingBackgroundScrollsWithTheProgrammes()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            using (Form host = new Form() { Width = 400, Height = 300 })
+            {
+                BaseTypes.ChannelID alpha = form.ChannelID("Alpha");
+                // A recording in a gap between Alpha's programmes, where only its background shows.
+                form.Render.EpgStorage.FindGlobal(alpha).Events.RemoveAt(1);
+                SchedulerApi api = new SchedulerApi() { Recording = new SchedulerTimeInterval() {
+                    ChannelID = alpha, UtcStart = fx.Start.AddHours(1), UtcEnd = fx.Start.AddHours(2), Type = SchedulerTimeLineType.Record } };
+                GridEpgRender grid = new GridEpgRender() { SchedulerFunctions = true, Dock = DockStyle.Fill };
+                grid.Init(CommonFunctions.MakeEPGChannelListHelperParams(form.Render.EpgStorage), api);
+                host.Controls.Add(grid);
+                host.Show();
+                grid.GridPanel.TelecastRecordBackColor = Color.FromArgb(0, 200, 0);
+                // The arrow key scrolls the view a little to the right.
+                grid.Goto(alpha, fx.Start.AddHours(3));
+                grid.GridPanel.OnArrowKey(Keys.Right);
+                int x = (int)typeof(GridEpgRenderPanel).GetMethod("DateTimeToX", Hidden).Invoke(grid.GridPanel, new object[] { api.Recording.UtcStart });
+                int scrolled = ((Point)typeof(GridEpgRenderPanel).GetField("m_scrollPos", Hidden).GetValue(grid.GridPanel)).X;
+                Assert.True(scrolled > 3 && x > grid.GridPanel.ChNamesWidth, scrolled + " " + x);
+                using (Bitmap b = Paint(grid.GridPanel, grid.GridPanel.ClientRectangle))
+                    Assert.Contains(Enumerable.Range(0, b.Height), y => b.GetPixel(x + 3, y).ToArgb() == Color.FromArgb(0, 200, 0).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void G2_GridWithoutStorageTakesTimerTicksWhileHidden()
+        {
+            using (GridEpgRender grid = new GridEpgRender() { Visible = false })
+            {
+                grid.Init(new EPGChannelListHelperParams() { ChannelsFilter = EChannelsFilter.CurrentChannelList }, null);
+                typeof(GridEpgRenderPanel).GetMethod("curTimeTimer_Tick", Hidden).Invoke(grid.GridPanel, new object[] { null, EventArgs.Empty });
+            }
+        }
+
+        [Fact]
+        public void G2_GridStyleSizesKeepThroughParameterRoundTripAtUiScale()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = new TestGuideForm(null))
+            {
+                form.Switch(ERender.Grid);
+                GridEpgRender grid = (GridEpgRender)form.Render;
+                MeldaTraNet.CMyOptions._m.UI.m_ScaleF = 1.5f;
+                try
+                {
+                    grid.SetParameters(RParams.LoadPreset(RParams.EListType.Grid, "g0", "g0"));
+                    int[] sizes = { grid.GridPanel.TimeScaleHeight, grid.GridPanel.ChNamesWidth };
+                    grid.SetParameters(new RParams(grid));
+                    Assert.Equal(sizes, new[] { grid.GridPanel.TimeScaleHeight, grid.GridPanel.ChNamesWidth });
+                }
+                finally
+                {
+                    MeldaTraNet.CMyOptions._m.UI.m_ScaleF = 1f;
+                }
+            }
+        }
+
+        [Fact]
+        public void G2_MagazineAddedProgrammesGoUnderTheirOwnDayHeader()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                form.Switch(ERender.EpgMagazineList);
+                MagazineRenderEventsPanel panel = (MagazineRenderEventsPanel)typeof(MagazineListEpgRender).GetField("EventsPanel", Hidden).GetValue(form.Render);
+                Func<int, int, BaseTypes.EpgEvent> at = (day, hour) => new BaseTypes.EpgEvent() { UtcTime = new DateTime(2024, 1, day, hour, 0, 0), Duration = TimeSpan.FromHours(1) };
+                panel.SetList(new List<BaseTypes.EpgEvent>() { at(15, 12), at(15, 13) });
+                panel.AddNewItem(at(16, 12), true);
+                panel.AddNewItem(at(14, 12), true);
+                panel.AddNewItem(at(16, 8), true);
+
+                List<string> items = new List<string>();
+                foreach (object item in (IList)typeof(MagazineRenderEventsPanel).GetField("m_EventsOfCurrentChannel", Hidden).GetValue(panel))
+                {
+                    BaseTypes.EpgEvent ev = (BaseTypes.EpgEvent)item.GetType().GetField("Event").GetValue(item);
+                    items.Add(ev == null ? "day" : ev.UtcTime.ToString("dd HH"));
+                }
+                Assert.Equal("day,14 12,day,15 12,15 13,day,16 08,16 12", string.Join(",", items));
+            }
+        }
+
+        [Fact]
+        public void Views_StorageHandlersFollowInitWindowHandleAndDispose()
+        {
+            using (GuideFixture fx = new GuideFixture())
+            using (TestGuideForm form = Opened(fx))
+            {
+                EpgDataStorage st = form.Render.EpgStorage, other = new EpgDataStorage();
+                Func<EpgDataStorage, object, int> handlers = (s, r) => ((Delegate)typeof(EpgDataStorage).GetField("DataChangedEvent", Hidden).GetValue(s) ?? (Action)delegate { })
+                    .GetInvocationList().Count(d => d.Target == r);
+
+                // A view whose window handle is made again still gets the updates.
+                typeof(Control).GetMethod("RecreateHandle", Hidden).Invoke(form.Render, null);
+                Assert.Equal(1, handlers(st, form.Render));
+
+                // A view set up again on another storage, then disposed without ever being shown,
+                // leaves nothing behind.
+                MagazineListEpgRender view = new MagazineListEpgRender();
+                view.Init(CommonFunctions.MakeEPGChannelListHelperParams(st), new EpgRenderBackAPIDemo());
+                view.Init(CommonFunctions.MakeEPGChannelListHelperParams(other), new EpgRenderBackAPIDemo());
+                Assert.Equal(new[] { 0, 1 }, new[] { handlers(st, view), handlers(other, view) });
+                view.Dispose();
+                Assert.Equal(0, handlers(other, view));
             }
         }
 

@@ -186,8 +186,8 @@ namespace EPG.UI {
           }
         }
 
-        //show empty panel if reference not found
-        if (!goto_result) {
+        //show empty panel if reference not found; a selection kept above stays
+        if (!goto_result && row != null) {
           // The selection-changed event is raised only when a selection actually existed before,
           // so repeated misses stay quiet.
           bool send_event = SelectedId != -1;
@@ -711,7 +711,7 @@ namespace EPG.UI {
             xx = hScrollBar.Maximum - dx + 1;
           }
           if (yy > (vScrollBar.Maximum - row.Height + 1)) {
-            yy = vScrollBar.Maximum - row.Height + 1 + 1;
+            yy = vScrollBar.Maximum - row.Height + 1;
           }
           if (xx < 0) {
             xx = 0;
@@ -917,9 +917,9 @@ namespace EPG.UI {
     private void curTimeTimer_Tick(object sender, EventArgs e) {
       if (this.Visible) {
         this.Invalidate();
-      } else {
+      } else if (EpgStorage != null) {
         // While the panel is hidden, pending row updates are applied under the storage lock
-        // without any repaint.
+        // without any repaint. With no storage there is nothing to apply.
         lock (EpgStorage) {
           RefreshRowData();
         }
@@ -1217,6 +1217,7 @@ namespace EPG.UI {
       DecodeId(m_selectedId, out p.selectedRowIndex, out p.selectedTelecastIndex);
       // add channel if it does not exist
       GridRowData row = ChannelList.GetOrCreateItem(e.ChannelID, p);
+      si = p.selectedRowIndex; ETi = p.selectedTelecastIndex;
       if (!row.ShowContentStrip) {
         row.ShowContentStrip = e.Event.IsContentPresent;
       }
@@ -1289,20 +1290,22 @@ namespace EPG.UI {
           PaintChNames(e.ClipRectangle, g);
           PaintTelecasts(e.ClipRectangle, g);
 
-          // When painting to the buffer, it is copied to the screen at the clip origin, and the
-          // buffer Graphics is disposed.
+          // When painting to the buffer, its clip area is copied to the same place on the screen,
+          // and the buffer Graphics is disposed.
           if (e.Graphics!=g)
           {
               if (m_bufferBitmap != null)
-                  e.Graphics.DrawImage(m_bufferBitmap, e.ClipRectangle.Left, e.ClipRectangle.Top);
+                  e.Graphics.DrawImage(m_bufferBitmap, e.ClipRectangle, e.ClipRectangle, GraphicsUnit.Pixel);
               g.Dispose();
           }
         
         } else {
-          e.Graphics.FillRectangle(new SolidBrush(this.BackColor), base.ClientRectangle);
+          using (SolidBrush b = new SolidBrush(this.BackColor))
+            e.Graphics.FillRectangle(b, base.ClientRectangle);
         }
       } catch (Exception) {
-        e.Graphics.FillRectangle(new SolidBrush(this.BackColor), base.ClientRectangle);
+        using (SolidBrush b = new SolidBrush(this.BackColor))
+          e.Graphics.FillRectangle(b, base.ClientRectangle);
       }
 
       return;
@@ -1799,7 +1802,7 @@ namespace EPG.UI {
           if (MyStrings.IsRTLPresent(row.FolderHeader)) { //RTL
             StringFormat _sf=new StringFormat();
             _sf.FormatFlags = _sf.FormatFlags | StringFormatFlags.DirectionRightToLeft;
-            g.DrawString(s, m_ChannelNames.HeaderFont, m_ChannelNames.RectData.ForegroundBrush, srf);
+            g.DrawString(s, m_ChannelNames.HeaderFont, m_ChannelNames.RectData.ForegroundBrush, srf, _sf);
           } else {
             g.DrawString(s, m_ChannelNames.HeaderFont, m_ChannelNames.RectData.ForegroundBrush, srf);
           }
@@ -1841,7 +1844,7 @@ namespace EPG.UI {
         int recordIndex;
         for (int j = 0; j < row.RecordRectangles.Count; j++) {
           Rectangle rt = (Rectangle)row.RecordRectangles[j];
-          rt.Y = rt.Y + y;
+          rt.X -= m_scrollPos.X; rt.Y = rt.Y + y;
 
           //SCHEDULER Reminder
           if ((ESchedulerEventTypes)row.RecordRectangles_Types[j] == ESchedulerEventTypes.Record)
@@ -1888,7 +1891,7 @@ namespace EPG.UI {
                 {
                     RectangleF rrr = new RectangleF(rr.X, rr.Y + 2, rr.Width, sf.Height);
                     rr.Height = (int)sf.Height + 2 -1;
-                    g.DrawString(s, m_Telecasts.Normal.Font, this.m_telecastContentBackBrush, rrr);
+                    g.DrawString(s, m_Telecasts.Normal.Font, this.m_telecastContentTextBrush, rrr);
                 }
                 //shift text rect
                 d = (int)sf.Width + 2;
