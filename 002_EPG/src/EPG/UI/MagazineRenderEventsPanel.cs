@@ -1016,8 +1016,8 @@ namespace EPG.UI {
   }
 
   /// <summary>
-  /// Scrolls so the selected item is visible. When the item fits, its bottom is placed about a
-  /// third of the way up from the bottom edge. For example, with a 300 px view and a 60 px item,
+  /// Scrolls so the selected item is visible. When the item fits and reaches below the view, its
+  /// bottom is placed about a third of the way up from the bottom edge. For example, with a 300 px view and a 60 px item,
   /// the margin is min(Top, 80). Whenever the item's top is above the view, the top wins.
   /// </summary>
   private void EventEnsureVisible() {
@@ -1027,7 +1027,7 @@ namespace EPG.UI {
      int b = m_CurrentEpgEvent.Height+m_CurrentEpgEvent.Top;
      int t = Math.Min(m_CurrentEpgEvent.Top,(height-m_CurrentEpgEvent.Height)/3);
      b+=t;
-     if (b>vScrollBar.Value+height) {vScrollBar.Value=Math.Min(vScrollBar.Maximum,b-height);}
+     if (b-t>vScrollBar.Value+height) {vScrollBar.Value=Math.Min(vScrollBar.Maximum,b-height);}
     }
     if (m_CurrentEpgEvent.Top<vScrollBar.Value) {
      vScrollBar.Value = m_CurrentEpgEvent.Top;
