@@ -1844,7 +1844,8 @@ namespace EPG.UI {
         int recordIndex;
         for (int j = 0; j < row.RecordRectangles.Count; j++) {
           Rectangle rt = (Rectangle)row.RecordRectangles[j];
-          rt.X -= m_scrollPos.X; rt.Y = rt.Y + y;
+          rt.X -= m_scrollPos.X;
+          rt.Y = rt.Y + y;
 
           //SCHEDULER Reminder
           if ((ESchedulerEventTypes)row.RecordRectangles_Types[j] == ESchedulerEventTypes.Record)

@@ -1026,8 +1026,7 @@ namespace EPG.UI {
     if (m_CurrentEpgEvent.Height<height) {
      int b = m_CurrentEpgEvent.Height+m_CurrentEpgEvent.Top;
      int t = Math.Min(m_CurrentEpgEvent.Top,(height-m_CurrentEpgEvent.Height)/3);
-     b+=t;
-     if (b-t>vScrollBar.Value+height) {vScrollBar.Value=Math.Min(vScrollBar.Maximum,b-height);}
+     if (b>vScrollBar.Value+height) {vScrollBar.Value=Math.Min(vScrollBar.Maximum,b+t-height);}
     }
     if (m_CurrentEpgEvent.Top<vScrollBar.Value) {
      vScrollBar.Value = m_CurrentEpgEvent.Top;
