@@ -38,7 +38,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G1_OpensCommandLineDroppedAndRecentFiles()
+        public void OpensCommandLineDroppedAndRecentFiles()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -61,7 +61,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G1_BrokenFileShowsImportError()
+        public void BrokenFileShowsImportError()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -87,7 +87,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G2_SwitchingViewsKeepsChannelAndTime_NowGoesToNow()
+        public void SwitchingViewsKeepsChannelAndTime_NowGoesToNow()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -114,7 +114,7 @@ namespace Tests.GuideUI
         [InlineData("120 %", null, 120)]
         [InlineData("1190", "ZoomInToolStripButton7", 1200)]
         [InlineData("60", "ZoomOutToolStripButton6", 50)]
-        public void G2_ZoomBoxAndButtonsKeepTo50To1200(string typed, string button, int zoom)
+        public void ZoomBoxAndButtonsKeepTo50To1200(string typed, string button, int zoom)
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = new TestGuideForm(null))
@@ -127,7 +127,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G2_ViewStylePresetZoomAndPanelRestoredOnNextStart()
+        public void ViewStylePresetZoomAndPanelRestoredOnNextStart()
         {
             using (GuideFixture fx = new GuideFixture())
             {
@@ -174,7 +174,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G2_GridPartialRepaintShowsWhatAFullPaintShows()
+        public void GridPartialRepaintShowsWhatAFullPaintShows()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -190,7 +190,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G2_GridShowsTheRatingInTheContentStrip()
+        public void GridShowsTheRatingInTheContentStrip()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -220,7 +220,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G2_GridRecordingBackgroundScrollsWithTheProgrammes()
+        public void GridRecordingBackgroundScrollsWithTheProgrammes()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -248,7 +248,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G2_GridWithoutStorageTakesTimerTicksWhileHidden()
+        public void GridWithoutStorageTakesTimerTicksWhileHidden()
         {
             using (GridEpgRender grid = new GridEpgRender() { Visible = false })
             {
@@ -258,7 +258,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G2_GridStyleSizesKeepThroughParameterRoundTripAtUiScale()
+        public void GridStyleSizesKeepThroughParameterRoundTripAtUiScale()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = new TestGuideForm(null))
@@ -281,7 +281,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G2_MagazineAddedProgrammesGoUnderTheirOwnDayHeader()
+        public void MagazineAddedProgrammesGoUnderTheirOwnDayHeader()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -330,7 +330,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G3_SelectedProgrammeShowsDescription_ContextMenu_CopiesText()
+        public void SelectedProgrammeShowsDescription_ContextMenu_CopiesText()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -349,7 +349,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G4_FindMatchCaseFirstNextHistory_EmptyDoesNothing()
+        public void FindMatchCaseFirstNextHistory_EmptyDoesNothing()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -383,7 +383,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G5_ExportedXmlTvReopens_HtmlHoldsProgrammes()
+        public void ExportedXmlTvReopens_HtmlHoldsProgrammes()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -400,7 +400,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G6_LanguageMenuListsGuideLanguagesAndSwitchesTexts()
+        public void LanguageMenuListsGuideLanguagesAndSwitchesTexts()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
@@ -417,7 +417,7 @@ namespace Tests.GuideUI
         }
 
         [Fact]
-        public void G7_SettingsDialogWritesBackOnOk_InformationShowsFigures()
+        public void SettingsDialogWritesBackOnOk_InformationShowsFigures()
         {
             using (GuideFixture fx = new GuideFixture())
             using (TestGuideForm form = Opened(fx))
