@@ -193,7 +193,7 @@ namespace EPG.UI
         {
           // A value that does not parse comes back as 0 from TryParse. Together with any negative
           // or zero height, it falls back to 10 pixels, so the pane never loads collapsed.
-          int.TryParse((string)(table[key]), out value);
+          int.TryParse(table[key], out value);
           if (value < 1)
             value = 10;
           this.DescriptionPanel.Height = value;
@@ -273,8 +273,7 @@ namespace EPG.UI
     //-------------------------------------------------------------
     public override EpgChannel GetCurrentEpgChannel()
     {
-      EpgChannel chan = GridPanel.GetCurrentEpgChannel();
-      return chan;
+      return GridPanel.GetCurrentEpgChannel();
 
     }
     //-------------------------------------------------------------
