@@ -1143,8 +1143,8 @@ namespace EPG.UI {
       Graphics g = p.g = this.CreateGraphics();
       try {
         // create channel list for display
-        p.maxNameTextSize = new SizeF(m_ChannelNames.Width - 4, m_ChannelNames.RectData.FontHeight * 3);
-        p.maxRowTextSize = new SizeF(0, m_Telecasts.Normal.FontHeight * 3);
+        p.maxNameTextSize = new SizeF(m_ChannelNames.Width - 4, m_ChannelNames.RectData.FontHeight * MaxLinesInRow);
+        p.maxRowTextSize = new SizeF(0, m_Telecasts.Normal.FontHeight * MaxLinesInRow);
         if (this.EPGChannelListHelperParams != null) {
           this.EPGChannelListHelperParams.Tag = p;
           ChannelList.CreateNewList(this.EPGChannelListHelperParams,true);
@@ -1210,7 +1210,7 @@ namespace EPG.UI {
       p.g = g;
       p.y = 0;
       p.maxRowTextSize = maxTextSize;
-      p.maxNameTextSize = new SizeF(m_ChannelNames.Width - 4, m_ChannelNames.RectData.FontHeight * 3);
+      p.maxNameTextSize = new SizeF(m_ChannelNames.Width - 4, m_ChannelNames.RectData.FontHeight * MaxLinesInRow);
       p.selectedRowIndex = -1;
       p.selectedTelecastIndex = -1;
       int si = -1, ETi = -1;
@@ -1321,7 +1321,7 @@ namespace EPG.UI {
       if (m_ChannelListNeedReset) {
         CreateRowData();
       } else {
-        SizeF maxTextSize = new SizeF(0, m_Telecasts.Normal.FontHeight * 3);
+        SizeF maxTextSize = new SizeF(0, m_Telecasts.Normal.FontHeight * MaxLinesInRow);
         using (Graphics g = this.CreateGraphics()) {
           foreach (EpgDataChangedEventArgs o in m_rowUpdates) {
             RefreshRowData(o, g, maxTextSize);
@@ -2066,7 +2066,7 @@ namespace EPG.UI {
       if (textRc.Width >= 3) {
         if (textRc.Width > m_minWidthForTelecastText) {
           RectangleF textSf = new RectangleF(textRc.Left, textRc.Top, textRc.Width, textRc.Height);
-          textSf.Inflate(-2, -2);
+          textSf.Inflate(-TextRectanglePad, -TextRectanglePad);
           // Height is rounded down to whole lines, so a partly fitting line is not drawn half cut
           // off.
           textSf.Height = (int)(textSf.Height / textRcData.FontHeight) * textRcData.FontHeight;
