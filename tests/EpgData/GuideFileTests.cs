@@ -115,7 +115,7 @@ namespace Tests.EpgData
 			Assert.Equal("World news", a[0].GetDefaultEpgText(En).Description);
 			Assert.Equal("Film", a[1].GetDefaultEpgText(De).Caption);
 			Assert.Equal(new DateTime(2024, 1, 15, 20, 0, 0), Channel(st, "Unknow channel c.tv").Events[0].UtcTime);
-			Assert.Equal(new Dictionary<uint, int> { { En.UIntValue, 4 }, { De.UIntValue, 1 } }, st.GetLanguageList2(Channels(st)));
+			Assert.Equal(new Dictionary<uint, int> { { En.UIntValue, 4 }, { De.UIntValue, 1 } }, st.GetLanguageList(Channels(st)));
 			Assert.Equal("Hand made", Import.m_LastXmlInfo.m_DocAttrs["source-info-name"]);
 			Assert.Equal("test", Import.m_LastXmlInfo.m_DocAttrs["generator-info-name"]);
 		}

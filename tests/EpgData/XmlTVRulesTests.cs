@@ -29,9 +29,9 @@ namespace Tests.EpgData
 		[InlineData("20240230120000", null)]
 		[InlineData("2024x115103000", null)]
 		[InlineData("2024", null)]
-		public void ReadTime2_ZonesNamesAndMalformed(string input, string expectedUtc)
+		public void ReadTime_ZonesNamesAndMalformed(string input, string expectedUtc)
 		{
-			DateTime t = new XmlTVImport(null).ReadTime2(input);
+			DateTime t = new XmlTVImport(null).ReadTime(input);
 			Assert.Equal(expectedUtc == null ? DateTime.MinValue : DateTime.Parse(expectedUtc), t);
 		}
 

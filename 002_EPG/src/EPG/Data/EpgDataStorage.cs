@@ -115,7 +115,7 @@ namespace EPG.Data
 		/// For each language that texts of the given channels use: the number of programmes with
 		/// a text in it.
 		/// </summary>
-		public Dictionary<uint, int> GetLanguageList2(List<EpgChannel> channels)
+		public Dictionary<uint, int> GetLanguageList(List<EpgChannel> channels)
 		{
 			Dictionary<uint, int> res = new Dictionary<uint, int>();
 			lock (this)

@@ -150,7 +150,7 @@ namespace EPG.Data
 		/// or a name from TimeZoneNames. Returns UTC, or DateTime.MinValue for input that is too
 		/// short, cannot be parsed, or is not a real date. With no zone the time is taken as UTC.
 		/// </summary>
-		public DateTime ReadTime2(string xmlTVTimeStr)
+		public DateTime ReadTime(string xmlTVTimeStr)
 		{
 			string _str = xmlTVTimeStr.Trim();
 			if (_str.Length >= 8)
@@ -359,9 +359,9 @@ namespace EPG.Data
 						}
 						AddEventToChannel(currentEvent);
 						currentEvent = new XmlTVEvent(channel);
-						currentEvent.StartTime = ReadTime2(start);
+						currentEvent.StartTime = ReadTime(start);
 						if (currentEvent.StartTime != DateTime.MinValue)
-							currentEvent.StopTime = string.IsNullOrEmpty(stop) ? DateTime.MinValue : ReadTime2(stop);
+							currentEvent.StopTime = string.IsNullOrEmpty(stop) ? DateTime.MinValue : ReadTime(stop);
 						break;
 					}
 					case "title":
@@ -399,7 +399,7 @@ namespace EPG.Data
 							ReadMultiLanguageElement(date);
 							// Only a parseable date is kept. It replaces any earlier "en"
 							// technical text for this event.
-							if (ReadTime2((string)date) != DateTime.MinValue)
+							if (ReadTime((string)date) != DateTime.MinValue)
 								currentEvent.TechnicalDesctiption["en"] = (string)date;
 						}
 						catch (Exception) { }

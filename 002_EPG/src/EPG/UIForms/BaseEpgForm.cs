@@ -572,7 +572,7 @@ namespace EPG.UIForms
         void CreateLanguageList()
             {
             // Only languages used by the channels currently listed are offered.
-            Dictionary<uint, int> dic = EpgStorage.GetLanguageList2(EpgRender.GetEpgChannelList());
+            Dictionary<uint, int> dic = EpgStorage.GetLanguageList(EpgRender.GetEpgChannelList());
             List<BaseTypes.LanguageID> lngs = new List<BaseTypes.LanguageID>();
             foreach (uint id in dic.Keys)
                 {
