@@ -928,7 +928,7 @@ namespace EPG.UI {
   }
 
 
-  private void Paint2(PaintEventArgs e) {
+  private void OnPaintHelper(PaintEventArgs e) {
    int vw = this.vScrollBar.Visible?this.vScrollBar.Width:0;
    int width =  ClientSize.Width-2*BORDER_SIZE-vw;
    int height = ClientSize.Height-2*BORDER_SIZE;
@@ -972,11 +972,11 @@ namespace EPG.UI {
   protected override void OnPaint(PaintEventArgs e) {
    if (EpgStorage!=null) {
     lock(EpgStorage) {
-     Paint2(e);
+     OnPaintHelper(e);
     }
    }
    else {
-    Paint2(e);
+    OnPaintHelper(e);
    }
   }
 
@@ -987,7 +987,7 @@ namespace EPG.UI {
   }
 
   /// <summary>
-  /// Background erasing is swallowed because Paint2 fills the whole client area itself, and erasing
+  /// Background erasing is swallowed because OnPaintHelper fills the whole client area itself, and erasing
   /// first would cause flicker.
   /// </summary>
   protected override void WndProc(ref Message msg) {

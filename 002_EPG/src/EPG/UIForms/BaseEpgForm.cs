@@ -1123,8 +1123,8 @@ namespace EPG.UIForms
                 {
                 form.m_EpgStorage = EpgStorage;
                 // When no file is open, "epg.dat" is shown only in the host mode flagged by
-                // bMeldaTraMode2.
-                form.m_FileName = !String.IsNullOrEmpty(m_FileName) ? m_FileName : CommonFunctions.bMeldaTraMode2 ? "epg.dat" : "";
+                // bMeldaTraMode.
+                form.m_FileName = !String.IsNullOrEmpty(m_FileName) ? m_FileName : CommonFunctions.bMeldaTraMode ? "epg.dat" : "";
                 form.m_XmlInfo = !String.IsNullOrEmpty(m_FileName) ? m_XmlInfo : null;
                 form.ShowDialog(this);
                 }

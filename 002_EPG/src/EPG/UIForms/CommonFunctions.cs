@@ -17,7 +17,7 @@ namespace EPG.UIForms
 
 	public class CommonFunctions
 	{
-		internal static bool bMeldaTraMode2 = false;
+		internal static bool bMeldaTraMode = false;
 		//--------------------------------------------------
 		static private ResourceManager m_EpgStrings = null;
 
@@ -55,7 +55,7 @@ namespace EPG.UIForms
 			// Must run before any settings read or write, since those use Ini without a null
 			// check.
 			Ini = inifile;
-			bMeldaTraMode2 = bFromMeldaTra;
+			bMeldaTraMode = bFromMeldaTra;
 
 			string s_currdir_static = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			EPG.UI.RParams.Init(s_currdir_static + @"\GuideStyles.txt");
@@ -63,7 +63,7 @@ namespace EPG.UIForms
 
 			CommonFunctions t = new CommonFunctions();
 			Assembly assembly = Assembly.GetAssembly(t.GetType());
-			m_EpgStrings = new ResourceManager(bMeldaTraMode2 ? "MeldaTraNet.CD.Resources.EpgStrings" : "ProgGuide.Resources.EpgStrings", assembly);
+			m_EpgStrings = new ResourceManager(bMeldaTraMode ? "MeldaTraNet.CD.Resources.EpgStrings" : "ProgGuide.Resources.EpgStrings", assembly);
 
 			//---------------------------------------
 			// Load local strings
