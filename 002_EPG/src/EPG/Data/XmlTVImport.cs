@@ -84,20 +84,20 @@ namespace EPG.Data
 		{
 			try 
 			{
-				string rln = m_xml.GetAttribute("lang");
-				rln = (string.IsNullOrEmpty(rln) || rln.Length < 2)?"en":rln.Substring(0,2);
+				string lang = m_xml.GetAttribute("lang");
+				lang = (string.IsNullOrEmpty(lang) || lang.Length < 2)?"en":lang.Substring(0,2);
 				
 				string s = m_xml.ReadString(); 
 				s = EpgStrings.FromWeb(s); 
 				s = s.Trim();
 				if (!string.IsNullOrEmpty(s))
 				{
-					if (mlStr.ContainsKey(rln))
+					if (mlStr.ContainsKey(lang))
 					{
-						mlStr[rln] += "; "+s;
+						mlStr[lang] += "; "+s;
 					}
 					else
-						mlStr[rln] = s;
+						mlStr[lang] = s;
 				}
 			}
 			catch { }

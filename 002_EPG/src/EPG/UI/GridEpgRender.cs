@@ -188,8 +188,8 @@ namespace EPG.UI
       // whatever its casing.
       foreach (string key in table.Keys)
       {
-        string kk = key.ToLower();
-        if (kk == "descriptionpanel.height")
+        string lowerKey = key.ToLower();
+        if (lowerKey == "descriptionpanel.height")
         {
           // A value that does not parse comes back as 0 from TryParse. Together with any negative
           // or zero height, it falls back to 10 pixels, so the pane never loads collapsed.
@@ -678,11 +678,11 @@ namespace EPG.UI
           if (forHint)
           {
             if (s.Length > 500) s = s.Substring(0, 500) + "...";
-            string[] aa = s.Split(' ');
+            string[] words = s.Split(' ');
             s = "";
-            for (int i = 0; i < aa.Length; i++)
+            for (int i = 0; i < words.Length; i++)
             {
-              s += aa[i] + " ";
+              s += words[i] + " ";
               if (((i + 1) % 10) == 0)
                 s += "\r\n";
             }

@@ -1477,7 +1477,7 @@ namespace EPG.UI {
       if (m_scrollBarsCalculated) {
         return;
       }
-      bool ff = false;
+      bool scrollPosChanged = false;
       int width = this.ClientSize.Width - m_ChannelNames.Width;
       int height = this.ClientSize.Height - m_TimeScaleRuler.Height;
       // Each scroll bar takes space from the other axis, so the second bar is checked against the
@@ -1488,7 +1488,7 @@ namespace EPG.UI {
         hScrollBarPanel.Visible = false;
         vScrollBar.Value = 0;
         hScrollBar.Value = 0;
-        ff = true;
+        scrollPosChanged = true;
       } else if (width < m_data.Width) {
         if (width >= 0) {
           // set hScroll
@@ -1508,13 +1508,13 @@ namespace EPG.UI {
               vScrollBarPanel.Visible = false;
               vScrollBar.Value = 0;
               hScrollBar.Value = 0;
-              ff = true;
+              scrollPosChanged = true;
             }
           } else {
             vScrollBarPanel.Visible = false;
             scrollBarRectPanel.Visible = false;
             vScrollBar.Value = 0;
-            ff = true;
+            scrollPosChanged = true;
           }
         } else {
           // hide scroll bars
@@ -1535,20 +1535,20 @@ namespace EPG.UI {
         } else {
           hScrollBarPanel.Visible = false;
           hScrollBar.Value = 0;
-          ff = true;
+          scrollPosChanged = true;
         }
       }
       // Keeps Value within Maximum - LargeChange + 1, which is the largest value a user can reach
       // by scrolling.
       if (vScrollBar.Value > vScrollBar.Maximum - vScrollBar.LargeChange + 1) {
         vScrollBar.Value = vScrollBar.Maximum - vScrollBar.LargeChange + 1;
-        ff = true;
+        scrollPosChanged = true;
       }
       if (hScrollBar.Value > hScrollBar.Maximum - hScrollBar.LargeChange + 1) {
         hScrollBar.Value = hScrollBar.Maximum - hScrollBar.LargeChange + 1;
-        ff = true;
+        scrollPosChanged = true;
       }
-      if (ff) {
+      if (scrollPosChanged) {
         RefreshScrollPos();
       }
       m_scrollBarsCalculated = true;
@@ -1626,12 +1626,12 @@ namespace EPG.UI {
       }
 
       if (list != null) {
-        foreach (SchedulerTimeInterval ii in list) {
+        foreach (SchedulerTimeInterval interval in list) {
           GridRowData row = null;
 
           //find row with found in scheduler channel ID
           foreach (GridRowData row_works in ChannelList.Channels) {
-            if (row_works.Channel.OrigenalChannel.m_ID.CompareIDes(ii.ChannelID) == 0) {
+            if (row_works.Channel.OrigenalChannel.m_ID.CompareIDes(interval.ChannelID) == 0) {
               row = row_works;
               break;
             }
@@ -1640,14 +1640,14 @@ namespace EPG.UI {
           if (row != null) {
             // Record rectangles are stored without the horizontal scroll and relative to the row
             // top. Painting applies the current scroll and row Y.
-            int xLeft = DateTimeToX(ii.UtcStart) + m_scrollPos.X;
-            int xRight = DateTimeToX(ii.UtcEnd) + m_scrollPos.X;
+            int xLeft = DateTimeToX(interval.UtcStart) + m_scrollPos.X;
+            int xRight = DateTimeToX(interval.UtcEnd) + m_scrollPos.X;
             // Highlights skip the content strip, so only the event area is tinted.
             int yTop = row.ShowContentStrip ? m_rowContextStripHeight : 0;
             Rectangle r = new Rectangle(xLeft, yTop, xRight - xLeft, row.Height - yTop);
             row.RecordRectangles.Add(r);
             //SCHEDULER Reminder
-            row.RecordRectangles_Types.Add(ii.Type);
+            row.RecordRectangles_Types.Add(interval.Type);
           }
         }
       }

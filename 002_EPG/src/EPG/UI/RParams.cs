@@ -480,8 +480,8 @@ namespace EPG.UI
          List<string> s = new List<string>();
          foreach (Parameter par in List)
          {
-            string vv = WriteValueToString(par.Type, par.Value);
-            s.Add(string.Format("{0}={1}", (string)m_NamesID[par.ID], vv));
+            string value = WriteValueToString(par.Type, par.Value);
+            s.Add(string.Format("{0}={1}", (string)m_NamesID[par.ID], value));
          }
 
          return s;
