@@ -195,7 +195,7 @@ namespace EPG.Data
 											if (gmt.StartsWith(TimeZoneNames[i]))
 											{
 												gmt = TimeZoneValues[i];
-												break;;
+												break;
 											}
 									}
 									// An unknown zone name stays non-numeric, so the parse throws

@@ -71,26 +71,26 @@ namespace EPG.UIForms
             }
         void InitStrings()
             {
-            fileToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_File"); ;
-            openToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Open"); ;
-            exportToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Export"); ;
-            importToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Import"); ;
-            importRelationsToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Import_Relations"); ;
-            xmlTVToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_ExportXmlTV"); ;
-            htmlToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_ExportHtml"); ;
-            recentFilesToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Recent"); ;
-            exitToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Exit"); ;
-            playbackFromArchiveToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Playback_from_archive"); ;
-            viewToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_View"); ;
-            listToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_List"); ;
-            magazineToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Magazine"); ;
-            gridToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Grid"); ;
-            zoomOutToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Zoom_Out"); ;
-            zoomInToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Zoom_In"); ;
-            nowToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Now"); ;
-            findToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Find"); ;
+            fileToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_File");
+            openToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Open");
+            exportToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Export");
+            importToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Import");
+            importRelationsToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Import_Relations");
+            xmlTVToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_ExportXmlTV");
+            htmlToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_ExportHtml");
+            recentFilesToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Recent");
+            exitToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Exit");
+            playbackFromArchiveToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Playback_from_archive");
+            viewToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_View");
+            listToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_List");
+            magazineToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Magazine");
+            gridToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Grid");
+            zoomOutToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Zoom_Out");
+            zoomInToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Zoom_In");
+            nowToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Now");
+            findToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Find");
 
-            toolsToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Tools"); ;
+            toolsToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_Tools");
             copyToClipboardToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_CopyProgramm");
             markForReminderToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_MarkForReminder");
             markForRecordToolStripMenuItem.Text = CommonFunctions.GetString("EpgForm_MarkForRecord");
