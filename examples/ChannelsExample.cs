@@ -10,7 +10,7 @@ using NoPCL;
 namespace Example
 {
     /// <summary>
-    /// The channel database (P1) and channel trees (P2) in a fresh folder: two devices are
+    /// The channel database and channel trees in a fresh folder: two devices are
     /// imported, saved, loaded back and searched; a tree is built and edited as a UI would.
     /// </summary>
     static class ChannelsExample
@@ -116,7 +116,7 @@ namespace Example
         {
             Directory.CreateDirectory(folder);
             PclFolder path = API.Owner.Folder_FromPath(folder);
-            Console.WriteLine("== P1 channel database in " + folder);
+            Console.WriteLine("== channel database in " + folder);
 
             ChListOptions._m.m_ChNumberStrategy = ChListOptions.EChNumberStrategy.Force;
             ChannelList list = new ChannelList(path);
@@ -168,7 +168,7 @@ namespace Example
             Console.WriteLine("    link kept: " + Describe(oldList.FindUrlInChannelsAndAdditionsLink("http://old.example/two")));
 
             Console.WriteLine();
-            Console.WriteLine("== P2 channel trees");
+            Console.WriteLine("== channel trees");
             // ChannelTree.New asks the providers for a default one; here there are none.
             Providers.ProvidersManager._m = new Providers.ProvidersManager();
             list = new ChannelList(path);

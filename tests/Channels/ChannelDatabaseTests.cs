@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.Channels
 {
     /// <summary>
-    /// P1: the channel database through ChannelList.
+    /// The channel database through ChannelList.
     /// </summary>
     public class ChannelDatabaseTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.Channels
 {
     /// <summary>
-    /// P2: channel trees through ChannelTree and the list that owns them.
+    /// Channel trees through ChannelTree and the list that owns them.
     /// </summary>
     public class ChannelTreeTests
     {
