@@ -131,7 +131,7 @@ namespace ChList
                                 {
                                     // This divides off the extra trailing digits, e.g. 4205 with
                                     // mask 42: szA=3, nMaskSz=1, and 4205/100 truncates to 42.
-                                    int aaa = szA == nMaskSz ? ch.m_ChannelNumber : (int)((double)ch.m_ChannelNumber / Math.Pow(10, (szA - nMaskSz)));
+                                    int aaa = szA == nMaskSz ? ch.m_ChannelNumber : (int)(ch.m_ChannelNumber / Math.Pow(10, (szA - nMaskSz)));
                                     if (aaa == nMask)
                                         dst_nodes.Add(new Node(ch, sr_nodes[i]));
                                 }
@@ -162,7 +162,7 @@ namespace ChList
 
                                     if (numS.Length >= sMask.Length)
                                     {
-                                        if (numS.ToString().Substring(0, sMask.Length) == sMask)
+                                        if (numS.Substring(0, sMask.Length) == sMask)
                                             dst_nodes.Add(new Node(ch, sr_nodes[i]));
                                     }
 

@@ -571,7 +571,7 @@ namespace Providers.Satellite.TranspondersBase
                 user_file.WriteInt(current_id, "0", list.Count);
                 for (int i = 0; i < list.Count; i++)
                 {
-                    TransponderInfo tp = (TransponderInfo)list[i];
+                    TransponderInfo tp = list[i];
                     // A FEC value with no mapping is saved as "34".
                     string fec = "34";
                     switch (tp.m_DvbModulationPack.FEC)
@@ -759,7 +759,7 @@ namespace Providers.Satellite.TranspondersBase
                                 char pol = strs[1][0];
                                 // 'R' is grouped with 'V' and 'L' with horizontal, because only
                                 // the first character is tested.
-                                tp.m_IsVertPol = (bool)(pol == 'V' || pol == 'R');
+                                tp.m_IsVertPol = (pol == 'V' || pol == 'R');
                                 tp.m_SymbolRate = MyStrings.SafeToInt(strs[2]);
                                 tp.m_DvbModulationPack.RollOff = ERollOffValues.NotDefined;
                                 tp.m_DvbModulationPack.Pilot = EPilotValues.NotDefined;
