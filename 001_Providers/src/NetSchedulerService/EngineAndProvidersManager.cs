@@ -661,8 +661,7 @@ namespace NetSchedulerService
             if (chOld != null)
                 ch = chOld.CloneMe();
             
-            List<BaseEngine.ProviderParams> pl = new List<BaseEngine.ProviderParams>();
-            pl = TvSourcesManager._m.FindSameDiseqTreeItems(prov, ch.m_ID, ServiceSchedulerManager.m_bDualTunerMode);
+            List<BaseEngine.ProviderParams> pl = TvSourcesManager._m.FindSameDiseqTreeItems(prov, ch.m_ID, ServiceSchedulerManager.m_bDualTunerMode);
 
             // The same UTC start time goes into the provider request and into the Normal
             // set-channel call below, so both describe one playback moment.
@@ -687,8 +686,7 @@ namespace NetSchedulerService
             // Writes the address into the copy carried by the request parameters, not into the
             // channel list entry.
             prms.CopyOfChannel.m_Url = url;
-            List<BaseEngine.ProviderParams> pl = new List<BaseEngine.ProviderParams>();
-            pl = TvSourcesManager._m.FindSameDiseqTreeItems(prov, prms.CopyOfChannel.m_ID, ServiceSchedulerManager.m_bDualTunerMode);
+            List<BaseEngine.ProviderParams> pl = TvSourcesManager._m.FindSameDiseqTreeItems(prov, prms.CopyOfChannel.m_ID, ServiceSchedulerManager.m_bDualTunerMode);
             CPC.Engines.Main.Engines.Current.Engine_SetChannel(prms.GraphID, prms.CopyOfChannel, pl, prms.UtcStartTime, BaseEngine.ESetChildChannelMode.ApplyDynamicUrlValue, EChannelPlaybackModeTag.None);
         }
 
@@ -732,8 +730,7 @@ namespace NetSchedulerService
         internal static BaseEngine.GraphID SetCurrentChannel(BaseEngine.GraphID graphID, ChannelID channelID, BaseEngine.ESetChildChannelMode mode)
         {
 
-            Channel ch = null;
-            ch = ch = ChList.ChannelList._m.FindChannel(channelID);
+            Channel ch = ChList.ChannelList._m.FindChannel(channelID);
             List<ProviderParams> pl = new List<ProviderParams>();
             Provider prov = null;
             if (ch != null)
