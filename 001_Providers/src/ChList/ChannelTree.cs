@@ -827,12 +827,8 @@ namespace ChList
                     }
                 case ETunerTypes.DVB_C:
                     {
-                        int[] ss = new int[] { 16, 32, 64, 128, 256 };
-
-                        string s1 = (ch.m_Frequency / 1000).ToString() + " - " +
+                        return (ch.m_Frequency / 1000).ToString() + " - " +
                                     (ch.m_SymbolRate / 1000).ToString() + " - " + Values.ModulationAsString(ch.m_DvbModulationPack.Modulation, true);
-
-                        return s1;
                     }
                 case ETunerTypes.DVB_T:
                 case ETunerTypes.ISDB_T:
@@ -851,10 +847,8 @@ namespace ChList
                     return ch.m_Url;
                 case ETunerTypes.ATSC:
                     {
-                        string s1 = (ch.m_Frequency / 1000).ToString() + " - " +
+                        return (ch.m_Frequency / 1000).ToString() + " - " +
                                     Values.ModulationAsString(ch.m_DvbModulationPack.Modulation, true);
-
-                        return s1;
                     }
             }
 
