@@ -719,7 +719,7 @@ namespace ChList
 
         /// <summary>
         /// The index is the numeric value of EChannelType, so TV, Radio and Other must stay 0, 1
-        /// and 2 to match InitFilterData.
+        /// and 2 to fit the array.
         /// </summary>
         private bool[] m_cahsed_ChannelTypesCache = new bool[3];
         private int m_cahsed_MinBitrate = int.MinValue;
@@ -1064,9 +1064,9 @@ namespace ChList
 
         private void InitFilterData()
         {
-            m_cahsed_ChannelTypesCache[0] = m_Parameters.m_bTV;
-            m_cahsed_ChannelTypesCache[1] = m_Parameters.m_bRadio;
-            m_cahsed_ChannelTypesCache[2] = m_Parameters.m_bOther;
+            m_cahsed_ChannelTypesCache[(int)EChannelType.TV] = m_Parameters.m_bTV;
+            m_cahsed_ChannelTypesCache[(int)EChannelType.Radio] = m_Parameters.m_bRadio;
+            m_cahsed_ChannelTypesCache[(int)EChannelType.Other] = m_Parameters.m_bOther;
 
             // Bitrate limits are multiplied by 1024, e.g. 512 gives 524288. Zero or negative means
             // no limit.
