@@ -219,7 +219,7 @@ namespace EngineWrapper.ProgEngine
                     {
                         // Channels are separated by "||||". Entries that do not parse, or that
                         // carry SID 0, are dropped, so the handler can receive an empty list.
-                        List<string> strChannels = JniTextConvertor.MySplit(strParam, "||||");
+                        List<string> strChannels = JniTextConvertor.MySplit(strParam, JniTextConvertor.ListSeparator);
                         List<Channel> channels = new List<Channel>();
                         foreach (string oneCh in strChannels)
                         {
@@ -236,7 +236,7 @@ namespace EngineWrapper.ProgEngine
                     {
                         // The text must hold at least three parts: the channel, a last-update flag
                         // that is "1" only when true, and the channel id.
-                        List<string> lst = JniTextConvertor.MySplit(strParam, "||||");
+                        List<string> lst = JniTextConvertor.MySplit(strParam, JniTextConvertor.ListSeparator);
                         Channel ch = JniTextConvertor.JniToChannel(lst[0]);
                         bool bLast = (lst[1] == "1");
                         ChannelID id = JniToChannelID(lst[2]);
@@ -247,7 +247,7 @@ namespace EngineWrapper.ProgEngine
                 case (CMD_PatParser_SidList):
                     if (StaticProgEngineEvents.OnPatParserSidListReceive != null)
                     {
-                        List<string> lst = JniTextConvertor.MySplit(strParam, "||||");
+                        List<string> lst = JniTextConvertor.MySplit(strParam, JniTextConvertor.ListSeparator);
                         Channel chPat = JniTextConvertor.JniToChannel(lst[0]);
                         Dictionary<int, int> sid2serviceType = new Dictionary<int, int>();
                         string[] pairs = lst[1].Split(',');
@@ -300,7 +300,7 @@ namespace EngineWrapper.ProgEngine
                 // The separator is written only between channels, so a single channel is sent
                 // without one. Both the separator and each channel end with a line break.
                 if (sb.Length > 0)
-                    sb.AppendLine("||||");
+                    sb.AppendLine(JniTextConvertor.ListSeparator);
                 sb.AppendLine(JniTextConvertor.JniFromChannel(ch));
             }
             EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi.OsWrapper.EnAPI_UiCommandResult(CMD_RequestChannelList, sb.ToString());
