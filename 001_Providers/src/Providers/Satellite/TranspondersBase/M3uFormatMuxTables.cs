@@ -50,15 +50,15 @@ namespace Providers.Satellite.TranspondersBase
         {
             list.Clear();
 
-            NoPCL.PclFolder user_path = MuxTablesManager._m.GetTranspondersPath2(BaseTypes.ETunerTypes.IPTV, false);
-            NoPCL.PclFolder user_path2 = MuxTablesManager._m.GetTranspondersPath2(BaseTypes.ETunerTypes.IPTV, true);
+            NoPCL.PclFolder app_path = MuxTablesManager._m.GetTranspondersPath2(BaseTypes.ETunerTypes.IPTV, false);
+            NoPCL.PclFolder user_path = MuxTablesManager._m.GetTranspondersPath2(BaseTypes.ETunerTypes.IPTV, true);
 
             // The user folder is scanned first, so its entries come before those from the app
             // folder.
-            ScanM3uFromDirectory(list, user_path2);
+            ScanM3uFromDirectory(list, user_path);
 
-            if (TransponderList.NeedCheckAppFolder(0, user_path2, user_path))
-                ScanM3uFromDirectory(list, user_path);
+            if (TransponderList.NeedCheckAppFolder(0, user_path, app_path))
+                ScanM3uFromDirectory(list, app_path);
         }
     }
 }
