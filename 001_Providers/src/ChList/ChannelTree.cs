@@ -2061,24 +2061,23 @@ namespace ChList
 
             if (st == ChListOptions.EChNumberStrategy.Force)
             {
-                bool exist_source_numbers = false;
+                bool missing_source_numbers = false;
                 foreach (Node n in this)
                 {
                     if (n.Type == EType.Channel)
                     {
                         Channel ch = n.Channel;
-                        // The name exist_source_numbers is the opposite of the test: it becomes
-                        // true when any non-Other channel lacks a source number, and that triggers
+                        // One non-Other channel without a source number is enough to trigger
                         // sequential numbering.
                         if (ch.m_OrigenalChannelNumber == 0 && ch.GetChannelType() != EChannelType.Other)
                         {
-                            exist_source_numbers = true;
+                            missing_source_numbers = true;
                             break;
                         }
                     }
                 }
 
-                if (exist_source_numbers)
+                if (missing_source_numbers)
                 {
                     int curN = 1;
                     foreach (Node n in this)
