@@ -131,8 +131,8 @@ namespace ChList
                                 {
                                     // This divides off the extra trailing digits, e.g. 4205 with
                                     // mask 42: szA=3, nMaskSz=1, and 4205/100 truncates to 42.
-                                    int aaa = szA == nMaskSz ? ch.m_ChannelNumber : (int)(ch.m_ChannelNumber / Math.Pow(10, (szA - nMaskSz)));
-                                    if (aaa == nMask)
+                                    int leading = szA == nMaskSz ? ch.m_ChannelNumber : (int)(ch.m_ChannelNumber / Math.Pow(10, (szA - nMaskSz)));
+                                    if (leading == nMask)
                                         dst_nodes.Add(new Node(ch, sr_nodes[i]));
                                 }
 

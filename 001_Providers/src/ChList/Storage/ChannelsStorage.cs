@@ -361,11 +361,11 @@ namespace ChList.Storage
 						dcgList2.AddRange(m_DevGroups.Values);
 					}
 
-					foreach (var mtmm in dcgList2)
+					foreach (var gr in dcgList2)
 					{
-						lock (mtmm)
+						lock (gr)
 						{
-							result.AddRange(mtmm._Channels);
+							result.AddRange(gr._Channels);
 						}
 					} /* foreach */
 
@@ -767,7 +767,7 @@ namespace ChList.Storage
 				}
 			}			
 
-			List<uint> tv_dcg = new List<uint>();
+			List<uint> sortDevIDs = new List<uint>();
 			lock (this)
 			{
 				for (int i = 0; i < chList.Count; ++i)
@@ -841,14 +841,14 @@ namespace ChList.Storage
 					if (sp.DevIDList.IndexOf(newDevID) < 0)
 						sp.DevIDList.Add(newDevID);
 
-					if (tv_dcg.IndexOf(newDevID) < 0)
-						tv_dcg.Add(newDevID);
+					if (sortDevIDs.IndexOf(newDevID) < 0)
+						sortDevIDs.Add(newDevID);
 				} /* foreach */
 
-				foreach (var retevID in tv_dcg)
+				foreach (var devID in sortDevIDs)
 				{
 					DevChannelsGroup dcgNew;
-					if (m_DevGroups.TryGetValue(retevID, out dcgNew))
+					if (m_DevGroups.TryGetValue(devID, out dcgNew))
 					{
 						lock (dcgNew)
 						{

@@ -713,10 +713,10 @@ namespace Providers.Satellite.TranspondersBase
                                 tp.m_ChName = strs[0];
                                 // Frequencies below 10000 are taken as MHz. Example: 474 becomes
                                 // 474000.
-                                double n001 = CfgString.ToDouble(strs[1]);
-                                if (n001 < 10000)
-                                    n001 *= 1000;
-                                tp.m_Frequency = (int)n001;
+                                double freq = CfgString.ToDouble(strs[1]);
+                                if (freq < 10000)
+                                    freq *= 1000;
+                                tp.m_Frequency = (int)freq;
                                 // strs[4] must exist; a shorter row throws and stops loading the
                                 // rest. Unknown bandwidth codes default to 8 MHz.
                                 switch (strs[4])
