@@ -329,13 +329,10 @@ namespace ChList
         public void SetUniqFileName(PclFolder path)
         {
             String s = String.Format("CL-{0}.tree", System.Guid.NewGuid());
-            int rnd = 0;
-            // A new GUID is drawn until no file of that name exists in the folder. rnd only counts
-            // the retries.
+            // A new GUID is drawn until no file of that name exists in the folder.
             while (path.OpenFileInfo(s).IsExists())
             {
                 s = String.Format("CL-{0}.tree", System.Guid.NewGuid());
-                rnd++;
             }
 
             m_Parameters.m_FileName = s;
@@ -465,7 +462,6 @@ namespace ChList
                 // of those devices.
                 if (!CheckMap(mapOrNull)) return;
             }
-            TreeParams prms = new TreeParams();
 
             List<TreeNode> nodes = new List<TreeNode>();
             if (Nodes.Count > 0)
@@ -540,8 +536,6 @@ namespace ChList
             old_format = false;
             List<TreeNode> nodes = new List<TreeNode>();
             TreeParams prms = null;
-
-            List<ETunerTypes> lLockedTuningInfos = new List<ETunerTypes>();
 
             // The file is read from GetCurrentPath() and not from the folder argument.
             if (!ChannelsReader.LoadTree(GetCurrentPath().OpenFileInfo(shortname), out prms, nodes))
