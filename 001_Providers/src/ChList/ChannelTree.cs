@@ -131,8 +131,8 @@ namespace ChList
                                 {
                                     // This divides off the extra trailing digits, e.g. 4205 with
                                     // mask 42: szA=3, nMaskSz=1, and 4205/100 truncates to 42.
-                                    int aaa = szA == nMaskSz ? ch.m_ChannelNumber : (int)((double)ch.m_ChannelNumber / Math.Pow(10, (szA - nMaskSz)));
-                                    if (aaa == nMask)
+                                    int leading = szA == nMaskSz ? ch.m_ChannelNumber : (int)(ch.m_ChannelNumber / Math.Pow(10, (szA - nMaskSz)));
+                                    if (leading == nMask)
                                         dst_nodes.Add(new Node(ch, sr_nodes[i]));
                                 }
 
@@ -162,7 +162,7 @@ namespace ChList
 
                                     if (numS.Length >= sMask.Length)
                                     {
-                                        if (numS.ToString().Substring(0, sMask.Length) == sMask)
+                                        if (numS.Substring(0, sMask.Length) == sMask)
                                             dst_nodes.Add(new Node(ch, sr_nodes[i]));
                                     }
 
@@ -329,13 +329,10 @@ namespace ChList
         public void SetUniqFileName(PclFolder path)
         {
             String s = String.Format("CL-{0}.tree", System.Guid.NewGuid());
-            int rnd = 0;
-            // A new GUID is drawn until no file of that name exists in the folder. rnd only counts
-            // the retries.
+            // A new GUID is drawn until no file of that name exists in the folder.
             while (path.OpenFileInfo(s).IsExists())
             {
                 s = String.Format("CL-{0}.tree", System.Guid.NewGuid());
-                rnd++;
             }
 
             m_Parameters.m_FileName = s;
@@ -465,7 +462,6 @@ namespace ChList
                 // of those devices.
                 if (!CheckMap(mapOrNull)) return;
             }
-            TreeParams prms = new TreeParams();
 
             List<TreeNode> nodes = new List<TreeNode>();
             if (Nodes.Count > 0)
@@ -540,8 +536,6 @@ namespace ChList
             old_format = false;
             List<TreeNode> nodes = new List<TreeNode>();
             TreeParams prms = null;
-
-            List<ETunerTypes> lLockedTuningInfos = new List<ETunerTypes>();
 
             // The file is read from GetCurrentPath() and not from the folder argument.
             if (!ChannelsReader.LoadTree(GetCurrentPath().OpenFileInfo(shortname), out prms, nodes))
@@ -719,7 +713,7 @@ namespace ChList
 
         /// <summary>
         /// The index is the numeric value of EChannelType, so TV, Radio and Other must stay 0, 1
-        /// and 2 to match InitFilterData.
+        /// and 2 to fit the array.
         /// </summary>
         private bool[] m_cahsed_ChannelTypesCache = new bool[3];
         private int m_cahsed_MinBitrate = int.MinValue;
@@ -827,12 +821,8 @@ namespace ChList
                     }
                 case ETunerTypes.DVB_C:
                     {
-                        int[] ss = new int[] { 16, 32, 64, 128, 256 };
-
-                        string s1 = (ch.m_Frequency / 1000).ToString() + " - " +
+                        return (ch.m_Frequency / 1000).ToString() + " - " +
                                     (ch.m_SymbolRate / 1000).ToString() + " - " + Values.ModulationAsString(ch.m_DvbModulationPack.Modulation, true);
-
-                        return s1;
                     }
                 case ETunerTypes.DVB_T:
                 case ETunerTypes.ISDB_T:
@@ -851,10 +841,8 @@ namespace ChList
                     return ch.m_Url;
                 case ETunerTypes.ATSC:
                     {
-                        string s1 = (ch.m_Frequency / 1000).ToString() + " - " +
+                        return (ch.m_Frequency / 1000).ToString() + " - " +
                                     Values.ModulationAsString(ch.m_DvbModulationPack.Modulation, true);
-
-                        return s1;
                     }
             }
 
@@ -1070,9 +1058,9 @@ namespace ChList
 
         private void InitFilterData()
         {
-            m_cahsed_ChannelTypesCache[0] = m_Parameters.m_bTV;
-            m_cahsed_ChannelTypesCache[1] = m_Parameters.m_bRadio;
-            m_cahsed_ChannelTypesCache[2] = m_Parameters.m_bOther;
+            m_cahsed_ChannelTypesCache[(int)EChannelType.TV] = m_Parameters.m_bTV;
+            m_cahsed_ChannelTypesCache[(int)EChannelType.Radio] = m_Parameters.m_bRadio;
+            m_cahsed_ChannelTypesCache[(int)EChannelType.Other] = m_Parameters.m_bOther;
 
             // Bitrate limits are multiplied by 1024, e.g. 512 gives 524288. Zero or negative means
             // no limit.
@@ -2067,24 +2055,23 @@ namespace ChList
 
             if (st == ChListOptions.EChNumberStrategy.Force)
             {
-                bool exist_source_numbers = false;
+                bool missing_source_numbers = false;
                 foreach (Node n in this)
                 {
                     if (n.Type == EType.Channel)
                     {
                         Channel ch = n.Channel;
-                        // The name exist_source_numbers is the opposite of the test: it becomes
-                        // true when any non-Other channel lacks a source number, and that triggers
+                        // One non-Other channel without a source number is enough to trigger
                         // sequential numbering.
                         if (ch.m_OrigenalChannelNumber == 0 && ch.GetChannelType() != EChannelType.Other)
                         {
-                            exist_source_numbers = true;
+                            missing_source_numbers = true;
                             break;
                         }
                     }
                 }
 
-                if (exist_source_numbers)
+                if (missing_source_numbers)
                 {
                     int curN = 1;
                     foreach (Node n in this)

@@ -571,7 +571,7 @@ namespace Providers.Satellite.TranspondersBase
                 user_file.WriteInt(current_id, "0", list.Count);
                 for (int i = 0; i < list.Count; i++)
                 {
-                    TransponderInfo tp = (TransponderInfo)list[i];
+                    TransponderInfo tp = list[i];
                     // A FEC value with no mapping is saved as "34".
                     string fec = "34";
                     switch (tp.m_DvbModulationPack.FEC)
@@ -713,10 +713,10 @@ namespace Providers.Satellite.TranspondersBase
                                 tp.m_ChName = strs[0];
                                 // Frequencies below 10000 are taken as MHz. Example: 474 becomes
                                 // 474000.
-                                double n001 = CfgString.ToDouble(strs[1]);
-                                if (n001 < 10000)
-                                    n001 *= 1000;
-                                tp.m_Frequency = (int)n001;
+                                double freq = CfgString.ToDouble(strs[1]);
+                                if (freq < 10000)
+                                    freq *= 1000;
+                                tp.m_Frequency = (int)freq;
                                 // strs[4] must exist; a shorter row throws and stops loading the
                                 // rest. Unknown bandwidth codes default to 8 MHz.
                                 switch (strs[4])
@@ -759,7 +759,7 @@ namespace Providers.Satellite.TranspondersBase
                                 char pol = strs[1][0];
                                 // 'R' is grouped with 'V' and 'L' with horizontal, because only
                                 // the first character is tested.
-                                tp.m_IsVertPol = (bool)(pol == 'V' || pol == 'R');
+                                tp.m_IsVertPol = (pol == 'V' || pol == 'R');
                                 tp.m_SymbolRate = MyStrings.SafeToInt(strs[2]);
                                 tp.m_DvbModulationPack.RollOff = ERollOffValues.NotDefined;
                                 tp.m_DvbModulationPack.Pilot = EPilotValues.NotDefined;
