@@ -611,8 +611,8 @@ namespace ChList
                 {
                     case ESortType.Type:
                         {
-                            int kk = (int)n1.Channel.GetImageIndex() - (int)n2.Channel.GetImageIndex();
-                            if (kk != 0) return kk;
+                            int diff = (int)n1.Channel.GetImageIndex() - (int)n2.Channel.GetImageIndex();
+                            if (diff != 0) return diff;
                             return n1.Channel.m_Caption.CompareTo(n2.Channel.m_Caption);
                         }
                     case ESortType.Caption:
@@ -873,22 +873,22 @@ namespace ChList
             }
             else
             {
-                Hashtable hh = null;
+                Hashtable groups = null;
                 if (m_Parameters.m_GroupType == EGroupType.Provider)
                 {
-                    hh = new Hashtable();
+                    groups = new Hashtable();
                     foreach (Channel ch in channel_list)
                     {
                         // set key
                         string key = ProvidersManager.stGetProviderCaptionByShortProviderID(new ShortProviderID(ch));
 
                         NodesCollection g;
-                        if (hh.ContainsKey(key))
-                            g = (NodesCollection)hh[key];
+                        if (groups.ContainsKey(key))
+                            g = (NodesCollection)groups[key];
                         else
                         {
                             g = new NodesCollection();
-                            hh.Add(key, g);
+                            groups.Add(key, g);
                         }
 
                         g.Add(new Node(ch, ch));
@@ -898,7 +898,7 @@ namespace ChList
                 {
                     // This table uses a case-insensitive comparer, so "BBC" and "bbc" share a
                     // folder. The Provider table above is case sensitive.
-                    hh = new Hashtable(m_MyComparer);
+                    groups = new Hashtable(m_MyComparer);
                     // With root channels allowed, unnamed channels get the "" key, and that key is
                     // flattened into the root below instead of getting a folder.
                     string DEFr = m_Parameters.m_bIsPossibleChannelsInRootInGroupMode ? "" : "Other";
@@ -923,12 +923,12 @@ namespace ChList
                         }
 
                         NodesCollection g;
-                        if (hh.ContainsKey(key))
-                            g = (NodesCollection)hh[key];
+                        if (groups.ContainsKey(key))
+                            g = (NodesCollection)groups[key];
                         else
                         {
                             g = new NodesCollection();
-                            hh.Add(key, g);
+                            groups.Add(key, g);
                         }
 
                         g.Add(new Node(ch, ch));
@@ -937,15 +937,15 @@ namespace ChList
 
                 {
                     NodesCollection cur_n = new NodesCollection();
-                    foreach (string key in hh.Keys)
+                    foreach (string key in groups.Keys)
                     {
-                        NodesCollection nn = (NodesCollection)hh[key];
+                        NodesCollection nn = (NodesCollection)groups[key];
                         SortNodes(nn);
                         {
                             bool bT = key == "";
                             // A single group is flattened into the root when no folders exist yet,
                             // so one folder is never created alone.
-                            if (!bT && hh.Count == 1)
+                            if (!bT && groups.Count == 1)
                             {
                                 bT = true;
                                 foreach (Node nt in Nodes)
